@@ -1,0 +1,69 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class titlelogo : MonoBehaviour
+{
+
+    Vector2 initPos;
+    int muki = 1;
+    public float speed = 0.01f;
+    public float height = 0.5f;
+    public float sespeed = 0.005f;
+    // Use this for initialization
+    void Start()
+    {
+        // The bob is measured from the start position in world space, so moving the logo's parent
+        // afterwards does not move the bob's centre.
+        initPos = transform.position;
+        muki = 1;
+        //フェードロジック
+        Fade _fade;
+        _fade = GameObject.Find("FadeCanvas").GetComponent<Fade>();
+        //ほんのちょっとフェードアウト
+        _fade.FadeOut(0.05f);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Moves toward ±height around initPos. Past the halfway point it uses the slower sespeed,
+        // so it eases before turning. With the defaults, it moves at 0.01 per frame until 0.25
+        // below, then at 0.005 until 0.5 below.
+        Vector2 vector2 = transform.position;
+        switch (muki)
+        {
+            case 1:
+                if (vector2.y <= initPos.y - (height / 2))
+                {
+                    vector2.y -= sespeed;
+                }
+                else
+                {
+                    vector2.y -= speed;
+                }
+                // Clamps to the limit before reversing so the drift never builds up.
+                if (vector2.y <= initPos.y - height)
+                {
+                    vector2.y = initPos.y - height;
+                    muki = 2;
+                }
+                break;
+            case 2:
+                if (vector2.y >= initPos.y + (height / 2))
+                {
+                    vector2.y += sespeed;
+                }
+                else
+                {
+                    vector2.y += speed;
+                }
+                if (vector2.y >= initPos.y + height)
+                {
+                    vector2.y = initPos.y + height;
+                    muki = 1;
+                }
+                break;
+        }
+        transform.position = vector2;
+    }
+}
