@@ -45,7 +45,6 @@ public class ShipButtons : MonoBehaviour {
             return;
         }
         
-        btntouchflag = false;
 
 		int _buggymode = 0;
 		if(_buggy != null){
@@ -53,6 +52,7 @@ public class ShipButtons : MonoBehaviour {
 		}
 
 		if (move.movemode != 1 && _buggymode != 4) {
+			btntouchflag = false;
 
 			characterset.mode = mode;
 
