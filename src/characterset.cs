@@ -34,7 +34,8 @@ public class characterset : MonoBehaviour {
 	public void changeWindow (int _mode) {
 		setSE.SE (4);
 		mode = _mode;
-		showWindow ();
+		// Reloaded as from the ship, so the window starts from the item list the others changed.
+		SceneManager.LoadScene ("characterset");
 	}
 
 	/// <summary>

@@ -77,12 +77,23 @@ public static class ShipScenes
 
     public class Set { public characterset cs; public kyoka kyoka; public kakou kakou; public kakouitem[] slots; public souko souko; }
 
+    /// <summary>Loads "characterset" on the window chosen as the ship's buttons do; the set is rebuilt on each load.</summary>
+    public static Set Open(int mode)
+    {
+        var set = new Set();
+        Host.SceneBuilder += n => { if (n == "characterset") BuildCharacterset(set); };
+        characterset.mode = mode;
+        UnityEngine.SceneManagement.SceneManager.LoadScene("characterset");
+        Host.Frames(2);
+        return set;
+    }
+
     static GameObject Forcus() => Host.MakeAsset(Obj("souko_0003_itemForcus"));
 
     /// <summary>"characterset": the upgrade (kyoka), processing (kakou, kakouitem slots) and chest (souko) windows, terminal and goal alert.</summary>
-    public static Set BuildCharacterset()
+    public static Set BuildCharacterset(Set s = null)
     {
-        var s = new Set();
+        s ??= new Set();
         TitleSceneSetup.Common();
         var tw = Obj("tanmatuWindow").AddComponent<tanmatu>();
         tw.enabled = false; // the terminal (J12) stays closed
@@ -103,6 +114,7 @@ public static class ShipScenes
             Obj("statusupbtn", w);
         }
         k.popupWindow.AddComponent<Animator>();
+        k.popupWindow.SetActive(false);
         s.kyoka = k;
 
         var kk = Fill(Obj("kakou").AddComponent<kakou>());
