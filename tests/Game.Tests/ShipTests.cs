@@ -137,8 +137,8 @@ public static class ShipScenes
             Host.Set(g.AddComponent<T>(), "forcus", forcus);
             return g;
         }
-        so.chestbtn = Enumerable.Range(0, 8).Select(i => Slot<chestbtn>("chestbtn" + i)).ToArray();
-        so.bagbtn = Enumerable.Range(0, 6).Select(i => Slot<bagbtn>("bagbtn" + i)).ToArray();
+        so.chestbtn = Enumerable.Range(0, 15).Select(i => Slot<chestbtn>("chestbtn" + i)).ToArray();
+        so.bagbtn = Enumerable.Range(0, 12).Select(i => Slot<bagbtn>("bagbtn" + i)).ToArray();
         Fill(so);
         so.itemThumbnail.AddComponent<Image>(); so.fill.AddComponent<Image>();
         Label("Text", so.alertWindow); so.alertWindow.SetActive(false);
