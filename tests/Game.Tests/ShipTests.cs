@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -169,9 +168,14 @@ public class ShipTests : GameTest
         var doors = s.ship.shipbtn.GetComponent<Animator>();
         Host.Frames(3);
         HP.hp = 100; battery.Battery = 179;
+        var bg = s.ship.Buggy.GetComponent<buggy>();
+        (bg.mode, buggy.buggybattery, SystemScript.woobloodflag) = (2, 0.5f, true);
         s.chara.transform.position = new Vector3(28, -3, 0);
         Host.Frames(3);
         Assert.Equal((104, 180), (HP.hp, battery.Battery)); // 2 a frame while inside, battery capped
+        Assert.Equal(0.7f, buggy.buggybattery, 4);
+        Assert.False(SystemScript.woobloodflag || s.chara.GetComponent<move>().wooEf.activeSelf); // washed off
+        bg.mode = 0;
         Assert.True(doors.GetBool("inflagR"));
         s.chara.transform.position = new Vector3(20, -3, 0);
         Host.Frame();
