@@ -104,6 +104,8 @@ public class TitleSceneSetup
         }
         s.options.jpBtn = TextButton("JapaneseButton", s.optionWindow, "");
         s.options.enBtn = TextButton("EnglishButton", s.optionWindow, "");
+        s.options.jpBtn.onClick.AddListener(s.options.changeJapanese);
+        s.options.enBtn.onClick.AddListener(s.options.changeEnglish);
         s.options.creditWindow = Obj("CreditWindow", s.optionWindow, false);
         s.options.deleteWindow = Obj("DeleteWindow", s.optionWindow, false);
         s.options.languageObjects = new[] { Label("Message", s.options.deleteWindow), Label("Yes", s.options.deleteWindow), Label("No", s.options.deleteWindow) };

@@ -154,7 +154,7 @@ public class menusetting : MonoBehaviour {
             if (SceneManager.GetActiveScene().name == "main_b7")
             {
                 GameObject mainbuggy = GameObject.Find("main");
-                if (buggyObj && buggyObj.transform.parent != mainbuggy)
+                if (buggyObj && buggyObj.transform.parent != (mainbuggy ? mainbuggy.transform : null))
                 {
                     buggyflag = false;
                 }
