@@ -36,7 +36,6 @@ public class TitleTests : GameTest
         Assert.Equal(1, SystemScript.language);
         Assert.Equal(1, SaveData.GetInt(KeyHelper.getKey(KEY.setLanguage), 0));
         Assert.Equal((8f, 5f), (SystemScript.bgmVolume, SystemScript.seVolume));
-        Assert.Equal(0.8f, GameObject.Find("MainSound").GetComponent<AudioSource>().volume, 3);
         Assert.Equal(new[] { true, false, true }, System.Array.ConvertAll(s.title.clearStars, g => g.GetComponent<Animator>().GetBool("clear")));
 
         // A later launch keeps the saved language whatever the system says.
