@@ -365,8 +365,7 @@ public class gameoverbtn : MonoBehaviour {
         SaveData.SetString(KeyHelper.getKey(KEY.initScene), "main2");
 
 
-        // weaponbtn.mode was set to 0 just above, so this check never passes.
-        if (weaponbtn.mode == 3)
+        if (SaveData.GetInt(KeyHelper.getKey(KEY.initWepon), 0) == 3)
         {
             SaveData.Remove(KeyHelper.getKey(KEY.initWepon));
         }
