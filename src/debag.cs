@@ -986,7 +986,7 @@ public class debag : MonoBehaviour {
     {
         // Looks up the selected id in itemlist.item and passes the amount as a one-element array
         // to Inventory.itemupdate with mode 0. If no item has that id, nothing is added.
-        foreach (itemdata i in itemlist.item)
+        foreach (itemdata i in itemlist.item.ToArray())
         {
             if (i.id == itemIDList[drop_itemlist.value])
             {
@@ -2099,7 +2099,7 @@ public class debag : MonoBehaviour {
         SaveData.Remove(KeyHelper.getKey(KEY.Maxinventory));
         mainstatus.MAXInventory = 6;
         SaveData.Save();
-        foreach (itemdata item in itemlist.item)
+        foreach (itemdata item in itemlist.item.ToArray())
         {
             if (item.id == 22)
             {
