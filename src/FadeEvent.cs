@@ -54,10 +54,9 @@ public class FadeEvent : MonoBehaviour
 				// Speed grows each frame: frame 1 gives 2/60, so the byte step stays 0 until 3 *
 				// speed reaches 1, around frame 19.
 				speed = 1.0f / 60 + m_phaseFrame * 1.0f / 60;
-				m_bAlpha += (byte)( 3 * speed );;
+				m_bAlpha = (byte)Mathf.Min( 255, m_bAlpha + (int)( 3 * speed ) );
 				m_fade.color = new Color(255.0f, 255.0f, 255.0f, (float) ( m_bAlpha / 255.0) );
 				
-				// m_bAlpha is a byte, so this test only holds when it lands exactly on 255.
 				if( m_bAlpha >= 255 )
 				{
 					m_eStatus = STATUS.FADE_OUT_END;
@@ -78,10 +77,9 @@ public class FadeEvent : MonoBehaviour
 				}
 			}else if(m_tyepflag == 1){
 				speed = 1.0f / 60 + m_phaseFrame * 1.0f / 60;
-				m_bAlpha -= (byte)( 3 * speed );
+				m_bAlpha = (byte)Mathf.Max( 0, m_bAlpha - (int)( 3 * speed ) );
 				m_fade.color = new Color(255.0f, 255.0f, 255.0f, (float)( m_bAlpha / 255.0) );
 				
-				// A byte is never below zero, so this only holds when m_bAlpha lands exactly on 0.
 				if( m_bAlpha <= 0 ){
 					m_eStatus = STATUS.FADE_IN_END;
 				}
