@@ -36,6 +36,9 @@ public class TitleTests : GameTest
         Assert.Equal(1, SystemScript.language);
         Assert.Equal(1, SaveData.GetInt(KeyHelper.getKey(KEY.setLanguage), 0));
         Assert.Equal((8f, 5f), (SystemScript.bgmVolume, SystemScript.seVolume));
+        Assert.Equal(0f, GameObject.Find("FadeCanvas").GetComponent<FadeUI>().Range);
+        Assert.True(s.startButton.transform.Find("Text").GetComponent<Text>().color.a < 1f);
+        Assert.True(GameObject.Find("Canvas/titlelogo").transform.position.y < 2f);
         Assert.Equal(new[] { true, false, true }, System.Array.ConvertAll(s.title.clearStars, g => g.GetComponent<Animator>().GetBool("clear")));
 
         // A later launch keeps the saved language whatever the system says.
