@@ -93,7 +93,6 @@ public class MovieReward : MonoBehaviour {
 			break;
 
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.NO_LOAD:    //動画が読み込まれてなかった.
-			playMusic ();
 			break;
 		default:
 			//エラー用 ダイアログ表示

@@ -98,18 +98,19 @@ public class GameOverTests : GameTest
 
     // On a phone the continue waits for the movie reward; the ad stand-in answers that no movie is loaded.
     [Theory]
-    [InlineData(false, 3)]
-    [InlineData(true, 2)]
-    public void OnAPhoneContinueWaitsForTheMovieUnlessAdsAreOff(bool adsOff, int left)
+    [InlineData(false, 3, RuntimePlatform.IPhonePlayer)]
+    [InlineData(true, 2, RuntimePlatform.Android)]
+    public void OnAPhoneContinueWaitsForTheMovieUnlessAdsAreOff(bool adsOff, int left, RuntimePlatform phone)
     {
         SaveData.SetBool(KEY.Store_Douga.getKey(), adsOff);
         Scene();
-        Application.platform = RuntimePlatform.Android;
+        SystemScript.seVolume = 5;
+        Application.platform = phone;
         over.OpenGameOver();
         over.CON();
         over.conok();
-        Host.Frames(1);
-        Assert.Equal((left, !adsOff), (SystemScript.continuecount, over.Gameover.activeSelf));
+        Host.Frames(2);
+        Assert.Equal((left, !adsOff, 5f), (SystemScript.continuecount, over.Gameover.activeSelf, SystemScript.seVolume));
         Assert.Empty(Host.Errors);
     }
 
