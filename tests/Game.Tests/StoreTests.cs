@@ -27,6 +27,7 @@ public class StoreTests : GameTest
         Inventory.Invent = new List<itemdata>();
         Inventory.other = new List<itemdata>();
         mainstatus.MAXInventory = 6;
+        Inventory.updateflag = 0;
         var win = Obj("StoreWindow", null, false);
         store = win.AddComponent<StoreWindow>();
         buy = Enumerable.Range(0, 4).Select(i => Obj("buy" + i, win)).ToArray();

@@ -29,6 +29,7 @@ public class TitleTests : GameTest
     [Fact]
     public void FirstLaunchTakesTheSystemLanguageAndShowsSavedVolumesAndClearStars()
     {
+        var system = Application.systemLanguage;
         Application.systemLanguage = SystemLanguage.English;
         SaveData.SetFloat(KeyHelper.getKey(KEY.initMusicVolume), 8f);
         SaveData.SetList(KeyHelper.getKey(KEY.clearEnding), new List<int> { 1, 3 });
@@ -46,6 +47,7 @@ public class TitleTests : GameTest
         Application.systemLanguage = SystemLanguage.Japanese;
         SaveData.SetInt(KeyHelper.getKey(KEY.setLanguage), 1);
         Title();
+        Application.systemLanguage = system;
         Assert.Equal(1, SystemScript.language);
         Assert.Empty(Host.Errors);
     }
