@@ -89,7 +89,7 @@ public class Message : MonoBehaviour
 								window_tutorial.SetActive (false);
 						}
 						if (window_map.activeSelf) {
-								GameObject.Find ("CanvasMap").GetComponent<mapui> ().close3 ();
+								GameObject.Find ("CanvasMAP").GetComponent<mapui> ().close3 ();
 						}
 						if (window_tanmatu.activeSelf) {
 								GameObject.Find ("tanmatuWindow").GetComponent<tanmatu> ().GameOverClose ();

@@ -323,7 +323,7 @@ public class tanmatu : MonoBehaviour
                 {
                     s2 = gameObject2.GetComponent<MessageList>().getMessageList(3);
                 }
-                Message.selectflag = true;
+                if (!SaveData.GetBool(StoryKeyHelper.getKey(STORYKEY.secondItai), false)) Message.selectflag = true;
                 Message.skey = STORYKEY.secondItai;
                 gameObject2.GetComponent<SetStory>().setMainStory(STORYKEY.secondItai, s2);
                 SaveData.SetBool(StoryKeyHelper.getKey(Message.skey), true);
@@ -884,7 +884,7 @@ public class tanmatu : MonoBehaviour
             {
                 if (data.rewardkindnum == 1)
                 {
-                    foreach (itemdata i in itemlist.item)
+                    foreach (itemdata i in itemlist.item.ToArray())
                     {
                         if (i.id == data.reward1ID)
                         {
@@ -896,7 +896,7 @@ public class tanmatu : MonoBehaviour
                 else
                 {
 
-                    foreach (itemdata i in itemlist.item)
+                    foreach (itemdata i in itemlist.item.ToArray())
                     {
                         if (i.id == data.reward1ID)
                         {
