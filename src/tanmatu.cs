@@ -43,7 +43,7 @@ public class tanmatu : MonoBehaviour
     int goalid;
     /// <summary>
     /// Set by the game-over closers. It makes the next normal close skip restoring the movement
-    /// mode, and that close clears it again.
+    /// mode, and that close (or opening the self panel) clears it again.
     /// </summary>
     bool _gameoverflag;
     /// <summary>
@@ -543,6 +543,7 @@ public class tanmatu : MonoBehaviour
             // Init runs only on a real open, before the panel starts growing.
             selfobj3.GetComponent<tanmatuSelf>().Init();
             selfflag = true;
+            _gameoverflag = false;
             selfobj3.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
             selfobj3.SetActive(true);
         }

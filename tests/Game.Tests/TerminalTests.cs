@@ -28,8 +28,11 @@ public class TerminalTests : MainSceneTest
         Assert.Equal(new[] { 13 }, Ints(KEY.goalclearedlist));
         Assert.Equal("仲間の安否を確認しよう1", Label(s.goalAlert.transform, "title"));
 
+        s.tanmatu.text(3); // the log again, then a tap on the alert while it shows
+        Host.Frames(80);
         s.goal.visibleGoalList();
         Host.Frames(60);
+        Assert.False(s.tanmatu.btn.activeSelf);
         Assert.True(s.self.goalWindow.activeSelf);
         var row = s.self.goalContent.GetChild(0);
         Assert.Equal("仲間の安否を確認しよう1", Label(row, "Text"));
