@@ -18,7 +18,7 @@ public class MainSceneSetup
     public tanmatuSelf self;
     public Goal goal;
     public Animator obi;
-    public Text text, select1, select2, alertText;
+    public Text text, select1, alertText;
     public GameObject selectWindow, mapWindow, tutorialWindow, rewardWindow, goalAlert;
 
     static GameObject O(string name, GameObject parent = null, bool active = true) => TitleSceneSetup.Obj(name, parent, active);
@@ -152,7 +152,7 @@ public class MainSceneSetup
         m.messageObi = obiGo;
         s.selectWindow = m.selectWindow = O("select", mc, false);
         m.select1Btn = s.select1 = T("select1", s.selectWindow);
-        m.select2Btn = s.select2 = T("select2", s.selectWindow);
+        m.select2Btn = T("select2", s.selectWindow);
         m.window_menu = O("menu", mc, false);
         m.window_tutorial = s.tutorialWindow;
         m.window_map = s.mapWindow;

@@ -14,6 +14,10 @@ public class StoryTests : MainSceneTest
         Host.Seconds(1.2f);
         Assert.True(Host.TriggerSet(s.obi, "frameIn"));
         Assert.Equal(1, move.movemode);
+        Assert.True(Host.RunUntil(() => s.text.gameObject.activeSelf, 60));
+        Host.Frames(9);
+        Assert.Equal("調査員", s.text.text);
+        MainSceneSetup.Tap(); // a tap while the line is typed does not skip it
         var lines = Story();
         Assert.Equal(2, lines.Count);
         Assert.StartsWith("調査員３人の通信が途絶えてから数日経っている。", lines[0]);
