@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class TerminalTests : MainSceneTest
+public class TerminalTests : StorySceneTest
 {
     static string Label(Transform t, string path) => t.Find(path).GetComponent<Text>().text;
 

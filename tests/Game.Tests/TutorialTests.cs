@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class TutorialTests : MainSceneTest
+public class TutorialTests : StorySceneTest
 {
     [Fact]
     public void AlertsChainThroughTheirPagesWhichAreSavedAsSeen()
