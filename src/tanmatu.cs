@@ -43,7 +43,7 @@ public class tanmatu : MonoBehaviour
     int goalid;
     /// <summary>
     /// Set by the game-over closers. It makes the next normal close skip restoring the movement
-    /// mode, and that close clears it again.
+    /// mode, and that close (or opening the self panel) clears it again.
     /// </summary>
     bool _gameoverflag;
     /// <summary>
@@ -323,7 +323,7 @@ public class tanmatu : MonoBehaviour
                 {
                     s2 = gameObject2.GetComponent<MessageList>().getMessageList(3);
                 }
-                Message.selectflag = true;
+                if (!SaveData.GetBool(StoryKeyHelper.getKey(STORYKEY.secondItai), false)) Message.selectflag = true;
                 Message.skey = STORYKEY.secondItai;
                 gameObject2.GetComponent<SetStory>().setMainStory(STORYKEY.secondItai, s2);
                 SaveData.SetBool(StoryKeyHelper.getKey(Message.skey), true);
@@ -543,6 +543,7 @@ public class tanmatu : MonoBehaviour
             // Init runs only on a real open, before the panel starts growing.
             selfobj3.GetComponent<tanmatuSelf>().Init();
             selfflag = true;
+            _gameoverflag = false;
             selfobj3.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
             selfobj3.SetActive(true);
         }
@@ -884,7 +885,7 @@ public class tanmatu : MonoBehaviour
             {
                 if (data.rewardkindnum == 1)
                 {
-                    foreach (itemdata i in itemlist.item)
+                    foreach (itemdata i in itemlist.item.ToArray())
                     {
                         if (i.id == data.reward1ID)
                         {
@@ -896,7 +897,7 @@ public class tanmatu : MonoBehaviour
                 else
                 {
 
-                    foreach (itemdata i in itemlist.item)
+                    foreach (itemdata i in itemlist.item.ToArray())
                     {
                         if (i.id == data.reward1ID)
                         {
