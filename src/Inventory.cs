@@ -77,9 +77,8 @@
         bool drone = SaveData.GetBool(KeyHelper.getKey(KEY.Store_Drone));
         if (drone == true)
         {
-            // Drone id 22 gets its stock reset to 1 and saved. The list is read before the
-            // foreach, then reassigned while the foreach is still running.
-            foreach (itemdata data in itemlist.item)
+            // Drone id 22 gets its stock reset to 1 and saved.
+            foreach (itemdata data in itemlist.item.ToArray())
             {
                 if (data.id == 22)
                 {
