@@ -96,6 +96,7 @@ public class item : MonoBehaviour {
                 }
                 // A pickup with weapon 0 grants no weapon, and any other value equips that weapon.
                 weaponbtn.mode = this.weapon;
+                SaveData.SetInt(KeyHelper.getKey(KEY.initWepon), this.weapon);
             }
             item.itemp = 0;
             this.p = 0;
