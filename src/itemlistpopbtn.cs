@@ -217,7 +217,7 @@ public class itemlistpopbtn : MonoBehaviour
 	/// each one is decremented.
 	/// </summary>
 	void useItem(int id){
-		foreach(itemdata id2 in itemlist.item){
+		foreach(itemdata id2 in itemlist.item.ToArray()){
 			if(id2.id == id){
 				Inventory.itemupdate (id2, 2, new int[]{1});
 			}

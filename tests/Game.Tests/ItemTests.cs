@@ -88,7 +88,8 @@ public class ItemScene
     /// <summary>A saved list: the default catalogue with these bag and chest stocks.</summary>
     public static void Save(params (int id, int bag, int chest)[] stocks)
     {
-        var l = Enumerable.Range(0, 24).Select(i => new itemdata("x" + i, i, i < 15 ? 1 + i % 3 : 0, i < 15 ? 0 : i < 18 ? 1 : 2, 0, "", 0, 0, "Item/i" + i)).ToList();
+        int[] weight = { 3, 2, 1, 3, 2, 1, 1, 1, 1, 1, 5, 1, 1, 1, 1 }, kouka = { 1, 2, 3, 0, 0, 0, 0, 0, 4, 0, 0, 0, 0, 5, 6, 3, 4, 5, 8, 1, 2, 0, 6, 7 };
+        var l = Enumerable.Range(0, 24).Select(i => new itemdata("x", i, i < 15 ? weight[i] : 0, i < 15 ? 0 : i < 18 ? 1 : 2, kouka[i], "", 0, 0, "Item/i" + i)).ToList();
         foreach (var (id, bag, chest) in stocks) { var d = l[id]; d.Istock = bag; d.Sstock = chest; l[id] = d; }
         SaveData.SetList(KeyHelper.getKey(KEY.itemlist), l);
     }
