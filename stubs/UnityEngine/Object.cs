@@ -107,7 +107,7 @@ namespace UnityEngine
             activeSelfFlag = value;
             bool after = activeInHierarchy;
             if (!before && after) Host.Activate(this);
-            else if (before && !after) Host.Deactivate(this);
+            else if (before && !after) { Physics2D.Release(this); Host.Deactivate(this); }
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

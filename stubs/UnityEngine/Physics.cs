@@ -78,6 +78,15 @@ namespace UnityEngine
             foreach (var p in now) Message(p, contacts.Contains(p) ? "Stay" : "Enter");
             contacts = now;
         }
+        /// <summary>An object leaving (deactivated or destroyed) ends its contacts with Exit messages, as Unity does.</summary>
+        internal static void Release(GameObject go)
+        {
+            foreach (var p in contacts.Where(p => p.Item1.transform.IsChildOf(go.transform) || p.Item2.transform.IsChildOf(go.transform)).ToList())
+            {
+                contacts.Remove(p);
+                Message(p, "Exit");
+            }
+        }
         static void Message((Collider2D a, Collider2D b) p, string phase)
         {
             bool trigger = p.a.isTrigger || p.b.isTrigger;

@@ -49,6 +49,7 @@ public class PickupTests : GameTest
         Assert.True(character.GetComponent<move>().slider1.activeSelf);
         Host.Frames(40);
         Assert.True(ore == null);
+        Assert.False(character.GetComponent<move>().slider1.activeSelf);
         Assert.Equal("Ore", log[0].text);
         Assert.Equal((1, 1), (itemlist.item[7].Istock, ItemScene.Saved(7).Istock));
         Assert.Equal("1", ItemScene.Count(s.main[1]));
