@@ -124,7 +124,7 @@ public class itemlistpopuseselect : MonoBehaviour
 
 
 	void useItem(int id){
-		foreach(itemdata id2 in itemlist.item){
+		foreach(itemdata id2 in itemlist.item.ToArray()){
 			if(id2.id == id){
 				Inventory.itemupdate (id2, 2, new int[]{1});
 			}

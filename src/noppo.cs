@@ -158,7 +158,7 @@ public class noppo : MonoBehaviour
                 {
                     Destroy(this.gameObject);
                     Destroy(_obj);
-                    foreach (itemdata itemdata in itemlist.item)
+                    foreach (itemdata itemdata in itemlist.item.ToArray())
                     {
                         if (itemdata.id == 10)
                         {

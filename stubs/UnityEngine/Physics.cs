@@ -30,6 +30,9 @@ namespace UnityEngine
         public override bool OverlapPoint(Vector2 p) => Vector2.Distance(p, Center) <= Radius;
     }
 
+    /// <summary>A body: colliders on its object and below (without a body of their own) move and touch as one.</summary>
+    public class Rigidbody2D : Component { }
+
     public class Collision2D
     {
         public Collider2D collider, otherCollider;
@@ -48,6 +51,14 @@ namespace UnityEngine
         /// <summary>A collider that holds the point, triggers included (the last one added is on top).</summary>
         public static Collider2D OverlapPoint(Vector2 point) => Live().LastOrDefault(c => c.OverlapPoint(point));
         public static Collider2D[] OverlapPointAll(Vector2 point) => Live().Where(c => c.OverlapPoint(point)).ToArray();
+
+        /// <summary>A collider below another's object is part of that body (no contacts between them) unless a Rigidbody2D of its own lies between.</summary>
+        static bool OnBody(Collider2D child, Collider2D parent)
+        {
+            if (!child.transform.IsChildOf(parent.transform)) return false;
+            for (var t = child.transform; t != parent.transform; t = t.parent) if (t.GetComponent<Rigidbody2D>() != null) return false;
+            return true;
+        }
 
         static bool Overlap(Collider2D a, Collider2D b)
         {
@@ -72,7 +83,7 @@ namespace UnityEngine
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
-                    if (live[i].gameObject != live[j].gameObject && !live[i].transform.IsChildOf(live[j].transform) && !live[j].transform.IsChildOf(live[i].transform) && Overlap(live[i], live[j]))
+                    if (live[i].gameObject != live[j].gameObject && !OnBody(live[i], live[j]) && !OnBody(live[j], live[i]) && Overlap(live[i], live[j]))
                         now.Add((live[i], live[j]));
             foreach (var p in contacts.Where(p => !now.Contains(p)).ToList()) Message(p, "Exit");
             foreach (var p in now) Message(p, contacts.Contains(p) ? "Stay" : "Enter");
