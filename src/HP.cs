@@ -73,7 +73,7 @@ public class HP : MonoBehaviour {
 		if (battery.emptyFlag) {
 			D.gameObject.SetActive(true);
 			if (move.movemode == (int)MOVEMODE.通常 || move.movemode == (int)MOVEMODE.跨ぎ) {
-				if (this.buggy.GetComponent<buggy> ().mode != (int)BUGGYMODE.居ない &&
+				if (this.buggy == null || this.buggy.GetComponent<buggy> ().mode != (int)BUGGYMODE.居ない &&
 					this.buggy.GetComponent<buggy> ().mode != (int)BUGGYMODE.精算待ち) {
 					// While the battery is empty and the player is active, 10 damage is dealt
 					// every second along with a camera shake.

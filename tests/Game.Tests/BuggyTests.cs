@@ -37,6 +37,7 @@ public class BuggyWorld
 		SaveData.SetString(KeyHelper.getKey(KEY.initBuggyScene), scene);
 		SaveData.SetFloat(KeyHelper.getKey(KEY.initBuggyBattery), buggyBattery);
 		SaveData.SetBool(StoryKeyHelper.getKey(STORYKEY.openingAfter), true);
+		SaveData.SetBool(KeyHelper.getKey(KEY.firstCheckLanguage), true);
 		SaveData.SetBool(StoryKeyHelper.getKey(STORYKEY.firstLookBuggy), true);
 
 		var w = new BuggyWorld();
@@ -161,6 +162,44 @@ public class BuggyTests : GameTest
 		Assert.Null(w.chara.transform.parent);
 		Assert.Equal("pin4", Assert.Single(mappop.pin).name);
 		Assert.Equal((Vector2)w.buggyGo.transform.position, SaveData.GetVector2(KeyHelper.getKey(KEY.initBuggyPos), Vector2.zero));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void AnEmptyBuggyWontStartAndRunningDryPutsTheRiderOff()
+	{
+		var w = BuggyWorld.Build(buggyBattery: 0);
+		Host.Frames(12);
+		w.bg.ridebtn();
+		Assert.True(w.bg.alertWindow.activeSelf);
+		Assert.Equal("Since there is no battery of the buggy, you can't ride it.", w.bg.languageObjects[3].text);
+		Assert.Equal(1, move.movemode);
+		w.bg.alertClose();
+		Assert.Equal(0, move.movemode);
+		Assert.Null(w.chara.transform.parent);
+
+		buggy.buggybattery = 0.01f;
+		w.bg.ridebtn();
+		Host.Frames(2);
+		Assert.Equal((0, 0f), (move.movemode, buggy.buggybattery));
+		Assert.Null(w.chara.transform.parent);
+		Assert.Equal("pin4", Assert.Single(mappop.pin).name);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void AnEmptySuitHurtsInASceneWithoutABuggy()
+	{
+		Host.Reset("main_a2");
+		TitleSceneSetup.Common();
+		BuggyWorld.Obj("MainCanvas");
+		var hp = BuggyWorld.Obj("HP").AddComponent<HP>();
+		hp.slider = BuggyWorld.Obj("slider").AddComponent<Slider>();
+		hp.waku = BuggyWorld.Obj("waku");
+		hp.D = BuggyWorld.Obj("D").AddComponent<Text>();
+		move.movemode = 0; battery.emptyFlag = true;
+		Host.Frames(2);
+		Assert.Equal(170, HP.hp);
 		Assert.Empty(Host.Errors);
 	}
 }
