@@ -126,6 +126,23 @@ public class BuggyWorld
 
 public class BuggyTests : GameTest
 {
+	/// <summary>The item window on "MainCanvas" with its bag tab, and the weapon tab it closes.</summary>
+	static itembtn ItemWindow()
+	{
+		BuggyWorld.Obj("weapontab").AddComponent<weapontab>().enabled = false;
+		var win = GameObject.Find("MainCanvas").AddComponent<itembtn>();
+		GameObject Page(string name) => BuggyWorld.Obj(name, win.gameObject, false);
+		win.itemwin = Page("itemwin"); win.mbtn = Page("menubtn"); win.main = Page("main"); win.other = Page("other");
+		win.itemmenu1 = Page("menu1"); win.itemmenu2 = Page("menu2"); win.itemmenu4 = Page("menu4"); win.itemmenu5 = Page("menu5");
+		win.itemmenu3 = Page("menu3");
+		win.itemmenu3.AddComponent<menusetting>().creditWindow = Page("credit");
+		win.t1 = Page("t1").AddComponent<Text>(); win.t2 = Page("t2").AddComponent<Text>();
+		win.menuBtn = new Button[5];
+		for (int i = 0; i < 5; i++) { var b = Page("tab" + i); b.AddComponent<Image>(); win.menuBtn[i] = b.AddComponent<Button>(); }
+		win.onBtn = win.offBtn = new Sprite[5];
+		return win;
+	}
+
 	[Fact]
 	public void RideDriveChargeAndGetOffWithAPin()
 	{
@@ -145,14 +162,20 @@ public class BuggyTests : GameTest
 		Assert.InRange(w.buggyGo.transform.position.x, 14.9f, 15.3f);
 		Assert.True(buggy.buggybattery < 0.5f);
 
+		var win = ItemWindow();
+		BuggyWorld.Stock(0, 1);
+		w.bg.chargebtn();
+		Assert.True(win.itemwin.activeSelf && win.main.activeSelf);
+		Assert.Equal(4, w.bg.mode);
 		var pop = BuggyWorld.Obj("popup").AddComponent<itemlistpopuseselect>();
 		pop.itemImage = pop.gameObject.AddComponent<Image>();
 		pop.itemName = BuggyWorld.Obj("name").AddComponent<Text>(); pop.itemNum = BuggyWorld.Obj("num").AddComponent<Text>();
-		BuggyWorld.Stock(0, 1);
 		pop.setDesc(itemlist.item[0]);
 		pop.useBuggy();
 		Assert.Equal(1f, buggy.buggybattery);
 		Assert.Equal(0, itemlist.item[0].Istock);
+		win.close();
+		Assert.Equal(2, w.bg.mode);
 
 		Host.Frames(70);
 		Assert.True(w.downBtn.GetBool("inflag"));

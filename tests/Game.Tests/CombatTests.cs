@@ -94,15 +94,22 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void ADeadEnemyIsNeitherTargetedNorHurtsAndDiesOnce()
+	public void ADeadEnemyIsNeitherTargetedNorHurtsAndCountsOnceForTheKillGoal()
 	{
 		var w = BuggyWorld.Build();
+		SaveData.SetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 4);
+		BuggyWorld.Obj("tanmatuWindow").AddComponent<tanmatu>().enabled = false;
+		var alert = BuggyWorld.Obj("alert");
+		foreach (var n in new[] { "Text", "title", "hosoku" }) BuggyWorld.Obj(n, alert).AddComponent<UnityEngine.UI.Text>();
+		BuggyWorld.Obj("GoalCanvas").AddComponent<Goal>().alert = alert;
 		weaponbtn.mode = 2;
-		var enemy = PlaceEnemy(9.5f, 0);
+		PlaceEnemy(9.5f, 0);
 		Host.Frames(25);
 		Assert.Equal(180, HP.hp);
 		Assert.False(w.anim.GetBool("attack2"));
 		Assert.Null(GameObject.Find("enemy_x"));
-		Assert.Equal(1, SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0));
+		Assert.Equal(5, SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0));
+		Assert.Equal(9, Assert.Single(SaveData.GetList(KeyHelper.getKey(KEY.goalclearedlist), new System.Collections.Generic.List<int>())));
+		Assert.Empty(Host.Errors);
 	}
 }
