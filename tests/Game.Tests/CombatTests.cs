@@ -34,7 +34,7 @@ public class CombatTests : GameTest
 	public void EnemySpawnsHurtsThePlayerIsKnifedDownDropsAndRespawnsAfterItsTime()
 	{
 		var w = BuggyWorld.Build();
-		weaponbtn.mode = 2;
+		weaponbtn.mode = 2; itemRadar.rader = true;
 		var point = BuggyWorld.Obj("enemypoint");
 		point.transform.position = new Vector3(9.8f, -3, 0);
 		var ep = point.AddComponent<enemypoint>();
@@ -47,6 +47,7 @@ public class CombatTests : GameTest
 		Assert.Equal(170, HP.hp);
 		Assert.True(w.anim.GetBool("damage"));
 		Assert.True(w.anim.GetBool("attack2"));
+		Assert.NotNull(GameObject.Find("itemRadarM/r0/ore"));
 
 		Swing(w.anim, "attack2");
 		Assert.Equal(1, enemy.enemyHP);

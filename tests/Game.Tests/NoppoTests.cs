@@ -31,6 +31,9 @@ public class NoppoTests : GameTest
 		Assert.Equal(0, itemlist.item[10].Istock);
 		Assert.True(SaveData.GetBool("noppo_main_a2", false));
 		Assert.Equal((21, STORYKEY.itaiGiveNoppo), (SetStory.messageNumber, Message.skey));
+		var again = Noppo(17);
+		Host.Frame();
+		Assert.False(again);
 		Assert.Empty(Host.Errors);
 	}
 
