@@ -23,7 +23,12 @@ public class bagbtn : MonoBehaviour {
 		gameObject.transform.Find("Image").GetComponent<Image>().color = new Color(1f,1f,1f,1f);
 		gameObject.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load<Sprite>(d.gazou);
 		gameObject.transform.Find("Image").GetComponent<Image>().preserveAspect = true;
-		gameObject.transform.Find("c1").GetComponent<Text>().text = d.Istock.ToString();
+		gameObject.transform.Find("c1").GetComponent<Text>().text = count(d).ToString();
+	}
+
+	// A bag slot shows the bag stock; chestbtn shows the chest stock.
+	protected virtual int count(itemdata d){
+		return d.Istock;
 	}
 
 	public void setForcus(){
@@ -37,7 +42,7 @@ public class bagbtn : MonoBehaviour {
 		_forcus.transform.localScale=new Vector3(1f,1f,1f);
 	}
 
-	public void push(){
+	public virtual void push(){
 		if(data.name == null){
 			return;
 		}
