@@ -213,7 +213,7 @@ public class move : MonoBehaviour {
                                 SaveData.SetString(KeyHelper.getKey(KEY.initBuggyScene), road.nextArea);
                             } else if (SceneManager.GetActiveScene().name == "main_b7") {
                                 GameObject main = GameObject.Find("main");
-                                if (buggyObj.transform.parent != main) {
+                                if (buggyObj.transform.parent != (main != null ? main.transform : null)) {
                                     save = false;
                                 }
                             }
@@ -757,7 +757,7 @@ public class move : MonoBehaviour {
             // "main", as in the area change above.
             if (SceneManager.GetActiveScene().name == "main_b7" && movemode != 3) {
                 GameObject main = GameObject.Find("main");
-                if (buggyObj.transform.parent != main) {
+                if (buggyObj.transform.parent != (main != null ? main.transform : null)) {
                     savebug = false;
                 }
             }
