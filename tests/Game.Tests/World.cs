@@ -41,6 +41,8 @@ public class World
     {
         var w = new World();
         TitleSceneSetup.Common();
+        var bg = w.buggyObj = O("buggy"); // in every area; Awakes find it before its Start parks it
+
         var canvas = O("MainCanvas");
         w.closed = O("closedWindow", canvas, false);
         O("weapontab").AddComponent<weapontab>();
@@ -148,7 +150,6 @@ public class World
         var shadow = O("character_shadow", ch);
         shadow.AddComponent<SpriteRenderer>();
 
-        var bg = w.buggyObj = O("buggy");
         bg.AddComponent<Animator>(); bg.AddComponent<AudioSource>(); bg.AddComponent<SpriteRenderer>();
         O("btnCanvas", bg);
         var by = bg.AddComponent<buggy>();
