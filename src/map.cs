@@ -113,15 +113,15 @@ public class map : MonoBehaviour {
 		}
 
 		Color defaultColor = new Color(0.39f, 0.78f, 0.78f);
-		// Repaints the previous cell from yellow back to explored colour and saves it, skipping
-		// duplicate entries.
-		texture.SetPixel(X, Y, defaultColor);
+		// Repaints the previous cell from yellow back to explored colour and saves the entered
+		// cell, skipping duplicate entries.
+		if (sel[X, Y] == 1) texture.SetPixel(X, Y, defaultColor);
 
 		List<string> cords = SaveData.GetList(KeyHelper.getKey(KEY.initMap), new List<string>()); 
 		bool addFlag = true;
 		foreach (var cord in cords)
 		{
-			if (cord == X + "," + Y)
+			if (cord == x + "," + y)
 			{
 				addFlag = false;
 				break;
@@ -129,12 +129,12 @@ public class map : MonoBehaviour {
 		}
 		if (addFlag)
 		{
-			cords.Add(X + "," + Y);
+			cords.Add(x + "," + y);
 		}
 		SaveData.SetList(KeyHelper.getKey(KEY.initMap), cords); 
 		SaveData.Save();
 			
-		// The new cell becomes current and is drawn yellow; it is saved on the next move.
+		// The new cell becomes current and is drawn yellow.
 		X = x;
 		Y = y;
 		Color color = Color.yellow;

@@ -217,7 +217,7 @@ public class mappop : MonoBehaviour {
         GameObject obj = Instantiate(p4, pp1, Quaternion.identity);
         obj.name = p4.gameObject.name;
         pin.Add(obj);
-        pinpos.Add(pp2);
+        pinpos.Add(pp2 / 2);
         Save();
     }
 

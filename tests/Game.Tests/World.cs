@@ -28,6 +28,7 @@ public class World
     public static World Load(string scene)
     {
         if (Host.SceneName == "title") (move.movemode, map.sel, map.X, map.Y, item.itemp, HP.hp, battery.Battery) = (1, null, 64, 64, 0, -1, -1);
+        typeof(MainSoundScript).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null); // a fresh process
         SystemScript.warpflag = SystemScript.woobloodflag = SystemScript.koukaFlag_cold = SystemScript.koukaFlag_hot = false;
         Host.SceneBuilder -= Builder;
         Host.SceneBuilder += Builder;
@@ -181,7 +182,7 @@ public class World
         {
             var mpnt = C<mappoint>("mappoint" + i);
             mpnt.gameObject.tag = "mappoint";
-            mpnt.transform.position = new Vector3(9 + 5 * i, -3, 0);
+            mpnt.transform.position = new Vector3(9 + 5 * i, -2, 0);
             (mpnt.x, mpnt.y) = (40 + i, 60);
         }
         w.warpPoint = O("warpPoint");
