@@ -50,6 +50,29 @@ public class AreaTests : GameTest
     }
 
     [Fact]
+    public void ASideArrowLeadsOnOnlyFromTheSideItAsksFor()
+    {
+        World.Load("main_a3");
+        Host.Frames(30);
+        var edge = new GameObject("edge");
+        edge.transform.position = new Vector3(14, 3, 0);
+        var n = edge.AddComponent<moveNext>();
+        (n.R, n.L, n.nextArea, n.nextPos, n.nextMuki) = (new GameObject("R"), new GameObject("L"), "main_a2", new Vector2(2, -3), "右");
+        var arrow = new GameObject("arrowLR") { tag = "road2" };
+        arrow.transform.position = new Vector3(12, 0, 0);
+        arrow.AddComponent<BoxCollider2D>();
+        var a = arrow.AddComponent<markArrowLR>();
+        (a.nearPoint, a.next, a.nextMuki) = (new GameObject("near"), edge, 2);
+        a.nearPoint.transform.position = new Vector3(10, -3, 0);
+        Tap(12, 0);
+        Host.Frames(40);
+        Assert.Equal(("main_a3", 0), (Host.SceneName, move.movemode));
+        Tap(12, 0);
+        Assert.True(Host.RunUntil(() => Host.SceneName == "main_a2", 60));
+        Assert.Equal(new Vector2(2, -3), Saved(KEY.initPos));
+    }
+
+    [Fact]
     public void InMainB7AnArrowSavesTheBuggysPlaceWhileItIsUnderMain()
     {
         SaveData.SetString(KeyHelper.getKey(KEY.initBuggyScene), "main_b7");

@@ -65,7 +65,7 @@ public class MapTests : GameTest
         Host.Frames(30);
         var cam = GameObject.Find("mapCamera").GetComponent<Camera>();
         w.pops[0].pin4(new Vector3(-13.35f + 64 * 0.1015625f, 16f + 64 * 0.1015625f, 0), new Vector2(64, 64));
-        w.ui.open();
+        Host.MouseDownAt(new Vector3(6, 4, 0)); Host.Frame(); Host.MouseUp(); Host.Frame();
         for (int i = 0; i < 11; i++)
         {
             Hold(new Vector2(100 + 30 * i, 200));

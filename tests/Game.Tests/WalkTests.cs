@@ -13,6 +13,7 @@ public class WalkTests : GameTest
         Host.Frames(30);
         Assert.Equal(0, move.movemode);
         Assert.Equal(new Vector3(9, -3, 0), w.chara.transform.position);
+        Assert.Equal(("snow_background", true), (GameObject.Find("background").GetComponent<SpriteRenderer>().sprite.name, GameObject.Find("snow") != null));
 
         Tap(12); Host.Frames(40);
         Assert.Equal(12f, w.chara.transform.position.x, 3);

@@ -27,7 +27,7 @@ public class World
     /// <summary>Loads an area as the game does (SceneManager.LoadScene) and runs its first frame.</summary>
     public static World Load(string scene)
     {
-        if (Host.SceneName == "title") (move.movemode, map.sel, map.X, map.Y, item.itemp, HP.hp, battery.Battery) = (1, null, 64, 64, 0, -1, -1);
+        if (Host.SceneName == "title") (move.movemode, map.mapmode, map.sel, map.X, map.Y, item.itemp, HP.hp, battery.Battery) = (1, 0, null, 64, 64, 0, -1, -1);
         typeof(MainSoundScript).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null); // a fresh process
         SystemScript.warpflag = SystemScript.woobloodflag = SystemScript.koukaFlag_cold = SystemScript.koukaFlag_hot = false;
         Host.SceneBuilder -= Builder;
@@ -186,10 +186,11 @@ public class World
             (mpnt.x, mpnt.y) = (40 + i, 60);
         }
         w.warpPoint = O("warpPoint");
-        w.warpPoint.transform.position = new Vector3(40, -3, 0);
+        var scene = SceneManager.GetActiveScene().name;
+        w.warpPoint.transform.position = new Vector3(scene == "main2" ? 11.90272f : 25.77809f, -3, 0);
         w.warpPoint.AddComponent<Animator>();
         w.warpPoint.AddComponent<BoxCollider2D>().isTrigger = true;
-        w.warpPoint.AddComponent<warp>().warpTag = "2";
+        w.warpPoint.AddComponent<warp>().warpTag = scene == "main2" ? "1" : "2";
         return w;
     }
 }
