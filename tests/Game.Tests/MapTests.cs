@@ -26,8 +26,14 @@ public class MapTests : GameTest
         Host.MouseDownAt(new Vector3(6, 4, 0)); Host.Frame(); Host.MouseUp(); Host.Frame();
         var cam = GameObject.Find("mapCamera").GetComponent<Camera>();
         Assert.Equal((true, 1, 2.7f, 10f), (w.mapwin.activeSelf, move.movemode, cam.orthographicSize, w.ui.slider.value));
+        Host.MouseDown(new Vector2(568, 320), 1); Host.Frame();
+        Host.MouseMove(new Vector2(2568, 320)); Host.Frame(); Host.MouseUp(1);
+        Assert.Equal(-0.35f - 1136 * 2.7f / (640 * cam.rect.height) / 2, cam.transform.position.x, 3); // dragged to the right edge
         w.ui.maptasu();
         Assert.Equal(0.5f + 0.22f * 11, cam.orthographicSize);
+        w.ui.slider.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(400, 500, 10));
+        Hold(new Vector2(400, 500)); // a drag on the zoom slider is no pin hold
+        Assert.DoesNotContain(w.pops, p => p.gameObject.activeSelf);
         Hold(new Vector2(400, 200));
         var pop = w.pops[0];
         Assert.True(pop.gameObject.activeSelf);
@@ -61,10 +67,11 @@ public class MapTests : GameTest
     [Fact]
     public void TenPinsAtMostWhileTheBuggysPinIsLeftOutAndATapOnItRemovesIt()
     {
+        SaveData.SetInt(KeyHelper.getKey(KEY.initMode), 3); // saved on the buggy: getting off pins it
         var w = World.Load("main_a3");
         Host.Frames(30);
         var cam = GameObject.Find("mapCamera").GetComponent<Camera>();
-        w.pops[0].pin4(new Vector3(-13.35f + 64 * 0.1015625f, 16f + 64 * 0.1015625f, 0), new Vector2(64, 64));
+        Assert.Equal("pin4", mappop.pin[0].name);
         Host.MouseDownAt(new Vector3(6, 4, 0)); Host.Frame(); Host.MouseUp(); Host.Frame();
         for (int i = 0; i < 11; i++)
         {

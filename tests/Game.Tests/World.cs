@@ -92,6 +92,8 @@ public class World
         var zoom = C<Slider>("mapSlider", cmap, false); zoom.maxValue = 30;
         mp.btn = O("closeBtn", cmap, false); mp.tasu = O("tasu", cmap, false); mp.hiku = O("hiku", cmap, false);
         mp.slider = zoom.gameObject; mp.mapwin = w.mapwin;
+        zoom.gameObject.AddComponent<BoxCollider2D>();
+        zoom.gameObject.AddComponent<mapsliderevent>().mapcamera = mapCam;
         mp.warpObjects = new[] { O("warpList", cmap, false) };
         mp.warpPointText = Enumerable.Range(0, 4).Select(i => Txt("wp" + i, mp.warpObjects[0])).ToArray();
         mp.warpPointImage = Enumerable.Range(0, 4).Select(i => O("wpi" + i, mp.warpObjects[0])).ToArray();
