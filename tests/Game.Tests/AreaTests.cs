@@ -73,13 +73,16 @@ public class AreaTests : GameTest
     }
 
     [Fact]
-    public void InMainB7AnArrowSavesTheBuggysPlaceWhileItIsUnderMain()
+    public void InMainB7QuitAndArrowSaveTheBuggysPlaceWhileItIsUnderMain()
     {
         SaveData.SetString(KeyHelper.getKey(KEY.initBuggyScene), "main_b7");
         var w = World.Load("main_b7");
         Host.Frames(30);
         Arrow("main_b6");
         w.buggyObj.transform.SetParent(new GameObject("main").transform);
+        w.buggyObj.transform.position = new Vector3(14, -2.3f, 0);
+        Host.Quit();
+        Assert.Equal(new Vector2(14, -2.3f), Saved(KEY.initBuggyPos));
         w.buggyObj.transform.position = new Vector3(15, -2.3f, 0);
         Tap(9, 0);
         Assert.Equal(new Vector2(15, -2.3f), Saved(KEY.initBuggyPos));
