@@ -27,9 +27,13 @@ public class World
     /// <summary>Loads an area as the game does (SceneManager.LoadScene) and runs its first frame.</summary>
     public static World Load(string scene)
     {
-        if (Host.SceneName == "title") (move.movemode, map.mapmode, map.sel, map.X, map.Y, item.itemp, HP.hp, battery.Battery) = (1, 0, null, 64, 64, 0, -1, -1);
-        typeof(MainSoundScript).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null); // a fresh process
-        SystemScript.warpflag = SystemScript.woobloodflag = SystemScript.koukaFlag_cold = SystemScript.koukaFlag_hot = false;
+        if (Host.SceneName == "title") // a fresh process: the statics the areas read start over
+        {
+            (move.movemode, map.mapmode, map.sel, map.X, map.Y, item.itemp, HP.hp, battery.Battery, SystemScript.language) = (1, 0, null, 64, 64, 0, -1, -1, 0);
+            SystemScript.warpflag = SystemScript.woobloodflag = SystemScript.koukaFlag_cold = SystemScript.koukaFlag_hot = false;
+            typeof(MainSoundScript).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            SaveData.SetBool(KeyHelper.getKey(KEY.firstCheckLanguage), true); // Japanese chosen at first launch
+        }
         Host.SceneBuilder -= Builder;
         Host.SceneBuilder += Builder;
         SceneManager.LoadScene(scene);
