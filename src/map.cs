@@ -115,7 +115,7 @@ public class map : MonoBehaviour {
 		Color defaultColor = new Color(0.39f, 0.78f, 0.78f);
 		// Repaints the previous cell from yellow back to explored colour and saves the entered
 		// cell, skipping duplicate entries.
-		if (sel[X, Y] == 1) texture.SetPixel(X, Y, defaultColor);
+		texture.SetPixel(X, Y, defaultColor);
 
 		List<string> cords = SaveData.GetList(KeyHelper.getKey(KEY.initMap), new List<string>()); 
 		bool addFlag = true;

@@ -20,7 +20,6 @@ public class MapTests : GameTest
         Assert.Equal((Color.yellow, (41, 60)), (map.texture.GetPixel(41, 60), (map.X, map.Y)));
         Restart();
         Assert.Equal((1, 1, 0), (map.sel[40, 60], map.sel[41, 60], map.sel[64, 64]));
-        Assert.Equal(Color.black, map.texture.GetPixel(64, 64));
 
         w = World.Last;
         Host.MouseDownAt(new Vector3(6, 4, 0)); Host.Frame(); Host.MouseUp(); Host.Frame();

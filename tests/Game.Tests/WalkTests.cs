@@ -76,7 +76,6 @@ public class World
         {
             (move.movemode, map.mapmode, map.sel, map.X, map.Y, item.itemp, HP.hp, battery.Battery, SystemScript.language) = (1, 0, null, 64, 64, 0, -1, -1, 0);
             SystemScript.warpflag = SystemScript.woobloodflag = SystemScript.koukaFlag_cold = SystemScript.koukaFlag_hot = false;
-            typeof(MainSoundScript).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             SaveData.SetBool(KeyHelper.getKey(KEY.firstCheckLanguage), true); // Japanese chosen at first launch
         }
         Host.SceneBuilder -= Builder;
