@@ -58,7 +58,12 @@ public class TitleSceneSetup
         s.audioClip_enemy = Clips("enemy", 10);
 
         Obj("System").AddComponent<SystemScript>();
+        FadeCanvas();
+    }
 
+    /// <summary>The fade over the screen: Fade driving FadeUI's cutout.</summary>
+    public static Fade FadeCanvas()
+    {
         var fade = Obj("FadeCanvas");
         fade.AddComponent<RawImage>();
         fade.AddComponent<Mask>();
@@ -66,7 +71,7 @@ public class TitleSceneSetup
         Host.Set(ui, "mat", new Material((Shader)null));
         Host.Set(ui, "rt", new RenderTexture(1136, 640, 0));
         Host.Set(ui, "texture", new Texture2D(1, 1));
-        fade.AddComponent<Fade>();
+        return fade.AddComponent<Fade>();
     }
 
     public static TitleSceneSetup Build()

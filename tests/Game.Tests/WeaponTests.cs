@@ -43,14 +43,7 @@ public class WeaponTests : GameTest
     public void TheRadarShowsWhatTheNearEnemyDrops()
     {
         var s = ItemScene.Build(1, (16, 1, 0), (18, 1, 0));
-        var fade = Obj("FadeCanvas");
-        fade.AddComponent<RawImage>();
-        fade.AddComponent<Mask>();
-        var ui = fade.AddComponent<FadeUI>();
-        Host.Set(ui, "mat", new Material((Shader)null));
-        Host.Set(ui, "rt", new RenderTexture(1136, 640, 0));
-        Host.Set(ui, "texture", new Texture2D(1, 1));
-        fade.AddComponent<Fade>();
+        TitleSceneSetup.FadeCanvas();
         Obj("ondoSlider").AddComponent<ondo>().enabled = false;
         var character = Obj("character");
         character.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "character_0" };
