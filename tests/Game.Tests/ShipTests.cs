@@ -150,7 +150,7 @@ public static class ShipScenes
 
 public class ShipTests : GameTest
 {
-    public static void Lang(int language)
+    internal static void Lang(int language)
     {
         SaveData.SetBool(KeyHelper.getKey(KEY.firstCheckLanguage), true);
         SystemScript.language = language;
