@@ -68,7 +68,7 @@ public class TitleSceneSetup
         fade.AddComponent<RawImage>();
         fade.AddComponent<Mask>();
         var ui = fade.AddComponent<FadeUI>();
-        Host.Set(ui, "mat", new Material((Shader)null));
+        Host.Set(ui, "mat", new Material());
         Host.Set(ui, "rt", new RenderTexture(1136, 640, 0));
         Host.Set(ui, "texture", new Texture2D(1, 1));
         return fade.AddComponent<Fade>();

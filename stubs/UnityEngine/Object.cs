@@ -15,7 +15,6 @@ namespace UnityEngine
         string _name;
         internal bool destroyed;
         public virtual string name { get => _name; set => _name = value; }
-        public HideFlags hideFlags;
 
         public static bool operator ==(Object a, Object b)
         {
@@ -36,7 +35,6 @@ namespace UnityEngine
             if (t <= 0f) Host.pendingDestroy.Add(obj);
             else Host.timedDestroy.Add((obj, Time.time + t));
         }
-        public static void DestroyImmediate(Object obj) { if (!(obj is null)) Host.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -60,16 +58,11 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) => Host.Clone(original, null, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Host.Clone(original, null, null, parent);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Host.Clone(original, position, rotation, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Host.Clone(original, position, rotation, parent);
         public static T Instantiate<T>(T original) where T : Object => (T)Host.Clone(original, null, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Host.Clone(original, null, null, parent);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Host.Clone(original, position, rotation, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Host.Clone(original, position, rotation, parent);
     }
 
-    public enum HideFlags { None = 0 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum Space { World, Self }
 
@@ -80,7 +73,6 @@ namespace UnityEngine
         internal Scene scene;
         internal bool isAsset;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
@@ -125,7 +117,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-        public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -148,11 +139,9 @@ namespace UnityEngine
             return default;
         }
 
-        public bool CompareTag(string t) => tag == t;
 
         public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string method, object value) => SendMessage(method, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
         public void SendMessage(string method, object value, SendMessageOptions options)
         {
             bool found = false;
@@ -185,7 +174,6 @@ namespace UnityEngine
             return Host.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag) => Host.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Host.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 
@@ -198,19 +186,8 @@ namespace UnityEngine
         public override string name { get => go.name; set => go.name = value; }
         public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public bool CompareTag(string t) => go.tag == t;
-        public void SendMessage(string method) => go.SendMessage(method);
-        public void SendMessage(string method, object value) => go.SendMessage(method, value);
-        public void SendMessage(string method, object value, SendMessageOptions o) => go.SendMessage(method, value, o);
-        public void BroadcastMessage(string method) => go.BroadcastMessage(method);
-        public void BroadcastMessage(string method, object value) => go.BroadcastMessage(method, value);
     }
 
     public class Behaviour : Component
@@ -239,8 +216,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.timers.Add(new Host.Timer { target = this, method = methodName, due = Time.time + time, repeat = repeatRate });
         public void CancelInvoke() => Host.timers.RemoveAll(t => t.target == (object)this);
         public void CancelInvoke(string methodName) => Host.timers.RemoveAll(t => t.target == (object)this && t.method == methodName);
-        public bool IsInvoking(string methodName) => Host.timers.Any(t => t.target == (object)this && t.method == methodName);
-        public bool IsInvoking() => Host.timers.Any(t => t.target == (object)this);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.Start(this, routine);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -254,9 +229,7 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => Host.coroutines.RemoveAll(c => c.owner == this && c.stack.Count > 0 && c.stack.First() == routine);
         public void StopCoroutine(Coroutine routine) => Host.coroutines.Remove(routine);
         public void StopCoroutine(string methodName) => Host.coroutines.RemoveAll(c => c.owner == this && c.method == methodName);
-        public void StopAllCoroutines() => Host.coroutines.RemoveAll(c => c.owner == this);
 
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
@@ -274,13 +247,8 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string h) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute

@@ -50,7 +50,6 @@ namespace UnityEngine
 
         /// <summary>A collider that holds the point, triggers included (the last one added is on top).</summary>
         public static Collider2D OverlapPoint(Vector2 point) => Live().LastOrDefault(c => c.OverlapPoint(point));
-        public static Collider2D[] OverlapPointAll(Vector2 point) => Live().Where(c => c.OverlapPoint(point)).ToArray();
 
         /// <summary>A collider below another's object is part of that body (no contacts between them) unless a Rigidbody2D of its own lies between.</summary>
         static bool OnBody(Collider2D child, Collider2D parent)
@@ -120,7 +119,6 @@ namespace UnityEngine
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
     public class BoxCollider : Collider { }
-    public class MeshCollider : Collider { }
 
     public struct RaycastHit
     {
@@ -154,7 +152,6 @@ namespace UnityEngine
             }
             return found;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(new Ray(origin, direction), out _);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) => Raycast(new Ray(origin, direction), out hit, maxDistance);
     }
 

@@ -5,21 +5,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
 
     public class Material : Object
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public Texture mainTexture;
-        public Color color = Color.white;
-        public Material(Shader shader) { }
-        public Material(Material source) { mainTexture = source.mainTexture; color = source.color; }
         public void SetFloat(string property, float value) => floats[property] = value;
         public float GetFloat(string property) => floats.TryGetValue(property, out var v) ? v : 0f;
     }
 
     public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
 
     public class Texture : Object
     {
@@ -28,17 +23,15 @@ namespace UnityEngine
         public FilterMode filterMode = FilterMode.Bilinear;
     }
 
+    public class AudioClip : Object { }
+
     public class Texture2D : Texture
     {
         Color[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; for (int i = 0; i < pixels.Length; i++) pixels[i] = Color.white; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
         public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-        public Color[] GetPixels() => (Color[])pixels.Clone();
-        public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
-        public int applyCount;
-        public void Apply() => applyCount++;
+        public void Apply() { }
     }
 
     public class RenderTexture : Texture
@@ -54,19 +47,14 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public Rect rect = new Rect(0, 0, 100, 100);
         public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material = new Material((Shader)null);
+        public Material material = new Material();
         public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public bool isVisible;
         public virtual Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
     public class MeshRenderer : Renderer { }
@@ -75,7 +63,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
         /// <summary>The sprite's size scaled by the object (a missing sprite counts as one unit).</summary>
         public override Bounds bounds => new Bounds(transform.position, Vector3.Scale(sprite != null ? sprite.bounds.size : Vector3.one, transform.lossyScale));
     }
@@ -88,22 +75,17 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
-    public class AudioClip : Object { public float length; }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
-        public bool loop, mute, playOnAwake = true;
         public bool isPlaying { get; private set; }
         /// <summary>The clips started with PlayOneShot, in order (nothing is heard).</summary>
         public readonly List<AudioClip> shots = new List<AudioClip>();
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip c) => shots.Add(c);
-        public void PlayOneShot(AudioClip c, float volumeScale) => shots.Add(c);
     }
 
     public class Camera : Behaviour
@@ -112,8 +94,6 @@ namespace UnityEngine
         public bool orthographic = true;
         public Rect rect = new Rect(0, 0, 1, 1);
         public RenderTexture targetTexture;
-        public Color backgroundColor;
-        public float depth;
         public static Camera current;
         public static Camera main { get { var g = GameObject.FindGameObjectWithTag("MainCamera"); return g != null ? g.GetComponent<Camera>() : null; } }
 
@@ -149,32 +129,25 @@ namespace UnityEngine
         public float normalizedTime { get; }
         public AnimatorStateInfo(string name, float length, float normalizedTime) { stateName = name; this.length = length; this.normalizedTime = normalizedTime; }
         public bool IsName(string name) => stateName == name || (stateName != null && stateName.EndsWith("." + name));
-        public int shortNameHash => stateName?.GetHashCode() ?? 0;
     }
 
     public class Animator : Behaviour
     {
         internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         internal AnimatorStateInfo state;
-        public float speed = 1f;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
         /// <summary>A trigger stays set until the controller (the host) or ResetTrigger takes it.</summary>
         public void SetTrigger(string name) => parameters[name] = "trigger";
-        public void ResetTrigger(string name) => parameters.Remove(name);
         public void Play(string stateName) => state = new AnimatorStateInfo(stateName, state.length, 0);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => state;
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
     {
-        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     public class ScriptableObject : Object { }

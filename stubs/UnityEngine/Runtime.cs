@@ -14,13 +14,9 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float deltaTime => unscaledDeltaTime * timeScale;
         public static float unscaledDeltaTime => 1f / 60f;
-        public static float fixedDeltaTime = 0.02f;
         public static float time { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
-        public static float unscaledTime => realtimeSinceStartup;
-        public static int frameCount => Host.frameCount;
-        internal static void Advance() { time += deltaTime; realtimeSinceStartup += unscaledDeltaTime; }
-        internal static void Reset() { time = 0; realtimeSinceStartup = 0; timeScale = 1f; }
+        internal static void Advance() { time += deltaTime; }
+        internal static void Reset() { time = 0; timeScale = 1f; }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
@@ -33,7 +29,6 @@ namespace UnityEngine
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate = -1;
-        public static string lastOpenedURL;
         public static SystemLanguage systemLanguage = FromLocale();
         static string dataPath;
         /// <summary>The data folder: GAME_DATA_PATH when set, else a folder under the user's local data.</summary>
@@ -56,8 +51,7 @@ namespace UnityEngine
             if (lang.StartsWith("en")) return SystemLanguage.English;
             return SystemLanguage.Unknown;
         }
-        public static void OpenURL(string url) { lastOpenedURL = url; Debug.Log("OpenURL " + url); }
-        public static void Quit() => Host.Quit();
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     public static class Screen
@@ -67,40 +61,26 @@ namespace UnityEngine
     }
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, D = 100, F = 102, S = 115, F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public struct Touch
-    {
-        public int fingerId;
-        public Vector2 position;
-        public TouchPhase phase;
-    }
 
     public static class Input
     {
         internal static Vector2 mouse;
         internal static readonly HashSet<int> held = new HashSet<int>(), down = new HashSet<int>(), up = new HashSet<int>();
-        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
-        internal static List<Touch> touchList = new List<Touch>();
+        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         public static bool multiTouchEnabled = true;
         public static Vector3 mousePosition => mouse;
         public static bool GetMouseButton(int button) => held.Contains(button);
         public static bool GetMouseButtonDown(int button) => down.Contains(button);
         public static bool GetMouseButtonUp(int button) => up.Contains(button);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static int touchCount => touchList.Count;
-        public static Touch[] touches => touchList.ToArray();
-        public static Touch GetTouch(int i) => touchList[i];
         internal static void EndFrame() { down.Clear(); up.Clear(); keysDown.Clear(); }
-        internal static void Reset() { mouse = Vector2.zero; held.Clear(); EndFrame(); keys.Clear(); touchList.Clear(); multiTouchEnabled = true; Host.ResetMouse(); }
+        internal static void Reset() { mouse = Vector2.zero; held.Clear(); EndFrame(); multiTouchEnabled = true; Host.ResetMouse(); }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
-        public static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
     }
 
     /// <summary>Key-value store kept in prefs.json in the data folder; DeleteAll empties it.</summary>
@@ -122,13 +102,9 @@ namespace UnityEngine
         internal static void Reload() => store = null;
         static void Put(string key, object v) => Store[key] = JsonSerializer.SerializeToElement(v);
         public static void SetInt(string key, int value) => Put(key, value);
-        public static void SetFloat(string key, float value) => Put(key, value);
         public static void SetString(string key, string value) => Put(key, value);
         public static int GetInt(string key, int defaultValue = 0) => Store.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? (int)v.GetDouble() : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => Store.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? (float)v.GetDouble() : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Store.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
-        public static bool HasKey(string key) => Store.ContainsKey(key);
-        public static void DeleteKey(string key) => Store.Remove(key);
         public static void DeleteAll() { Store.Clear(); Save(); }
         public static void Save() => System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Store));
     }
@@ -146,10 +122,9 @@ namespace UnityEngine
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = last };
             if (type == typeof(AudioClip)) return new AudioClip { name = last };
             if (type == typeof(RenderTexture)) return new RenderTexture(1, 1, 0) { name = last };
-            if (type == typeof(Material)) return new Material((Shader)null) { name = last };
+            if (type == typeof(Material)) return new Material() { name = last };
             return null;
         }
-        public static T[] LoadAll<T>(string path) where T : Object => Host.resources.Where(p => p.Key.StartsWith(path)).Select(p => p.Value).OfType<T>().ToArray();
     }
 }
 
@@ -160,15 +135,13 @@ namespace UnityEngine.SceneManagement
         internal string sceneName;
         public Scene(string name) { sceneName = name; }
         public string name => sceneName;
-        public bool IsValid() => sceneName != null;
-        public int buildIndex => 0;
         public static bool operator ==(Scene a, Scene b) => a.sceneName == b.sceneName;
         public static bool operator !=(Scene a, Scene b) => a.sceneName != b.sceneName;
         public override bool Equals(object o) => o is Scene s && s == this;
         public override int GetHashCode() => sceneName?.GetHashCode() ?? 0;
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {
@@ -177,7 +150,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => Host.activeScene;
         /// <summary>Loads at the end of the frame, as Unity does.</summary>
         public static void LoadScene(string sceneName) => Host.pendingScene = sceneName;
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Host.pendingScene = sceneName;
         internal static void RaiseActiveSceneChanged(Scene a, Scene b)
         {
             if (activeSceneChanged == null) return;
