@@ -150,14 +150,6 @@ namespace UnityEngine
             if (!found && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
         }
-        public void BroadcastMessage(string method) => BroadcastMessage(method, null, SendMessageOptions.DontRequireReceiver);
-        public void BroadcastMessage(string method, object value) => BroadcastMessage(method, value, SendMessageOptions.DontRequireReceiver);
-        public void BroadcastMessage(string method, object value, SendMessageOptions options)
-        {
-            foreach (var c in GetComponentsInChildren<MonoBehaviour>())
-                Host.Call(c, method, value, value != null);
-        }
-
         /// <summary>Active objects only, an exact name, or a path "a/b" from a root (a leading "/" too).</summary>
         public static GameObject Find(string name)
         {
@@ -212,23 +204,13 @@ namespace UnityEngine
         internal bool started;
         public bool useGUILayout;
 
-        public void Invoke(string methodName, float time) => Host.timers.Add(new Host.Timer { target = this, method = methodName, due = Time.time + time, repeat = -1f });
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.timers.Add(new Host.Timer { target = this, method = methodName, due = Time.time + time, repeat = repeatRate });
+        public void Invoke(string methodName, float time) => Host.timers.Add(new Host.Timer { target = this, method = methodName, due = Time.time + time });
         public void CancelInvoke() => Host.timers.RemoveAll(t => t.target == (object)this);
         public void CancelInvoke(string methodName) => Host.timers.RemoveAll(t => t.target == (object)this && t.method == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.Start(this, routine);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var m = Host.FindMethod(GetType(), methodName, value != null);
-            var c = Host.Start(this, (IEnumerator)m.Invoke(this, value != null ? new[] { value } : null));
-            c.method = methodName;
-            return c;
-        }
         public void StopCoroutine(IEnumerator routine) => Host.coroutines.RemoveAll(c => c.owner == this && c.stack.Count > 0 && c.stack.First() == routine);
         public void StopCoroutine(Coroutine routine) => Host.coroutines.Remove(routine);
-        public void StopCoroutine(string methodName) => Host.coroutines.RemoveAll(c => c.owner == this && c.method == methodName);
 
     }
 
@@ -236,7 +218,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal float waitUntil;
         internal Coroutine waitFor;
