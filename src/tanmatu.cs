@@ -43,7 +43,7 @@ public class tanmatu : MonoBehaviour
     int goalid;
     /// <summary>
     /// Set by the game-over closers. It makes the next normal close skip restoring the movement
-    /// mode, and that close (or opening the self panel) clears it again.
+    /// mode, and that close (or opening a log or the self panel) clears it again.
     /// </summary>
     bool _gameoverflag;
     /// <summary>
@@ -422,6 +422,7 @@ public class tanmatu : MonoBehaviour
         if (size.y == 0)
         {
             flag = true;
+            _gameoverflag = false;
             obj.GetComponent<BoxCollider2D>().enabled = true;
         }
         else if (size.y == 800)

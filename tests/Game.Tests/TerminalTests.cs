@@ -82,4 +82,25 @@ public class TerminalTests : StorySceneTest
         Assert.Equal(new[] { 21 }, Ints(KEY.rewardGetList));
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void ALogOpenedAfterAStoryClosedTheLastOneHandsControlBackOnClose()
+    {
+        Enter("main_a3", 1, STORYKEY.openingAfter, STORYKEY.firstItai);
+        s.tanmatu.text(1);
+        Host.Frames(80);
+        var creature = new GameObject("iBMcol");
+        creature.AddComponent<SpriteRenderer>();
+        creature.AddComponent<IsRendered>();
+        Assert.NotEmpty(Story());
+        Assert.False(s.tanmatu.btn.activeSelf);
+        Assert.Equal(0, move.movemode);
+
+        s.tanmatu.text(3);
+        Host.Frames(80);
+        s.tanmatu.close();
+        Host.Seconds(2);
+        Assert.Equal(0, move.movemode);
+        Assert.Empty(Host.Errors);
+    }
 }
