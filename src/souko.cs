@@ -212,8 +212,8 @@ public class souko : MonoBehaviour
         {
             mode = 1;
 
-            // The bag being full or over weight leaves the field empty, so a move cannot start.
-            if (mainstatus.MAXWeight - weight <= 0)
+            // A bag without room for one of the item leaves the field empty, so a move cannot start.
+            if (mainstatus.MAXWeight - weight < d.weight)
             {
                 MAX = 0;
                 inp.text = string.Empty;
@@ -423,6 +423,7 @@ public class souko : MonoBehaviour
                         {
                             Destroy(GameObject.Find("souko_0003_itemForcus(Clone)"));
                         }
+                        selectIndex = -1;
                         set();
                     }
                     else
@@ -453,6 +454,7 @@ public class souko : MonoBehaviour
                         {
                             Destroy(GameObject.Find("souko_0003_itemForcus(Clone)"));
                         }
+                        selectIndex = -1;
                         set();
                     }
                     else

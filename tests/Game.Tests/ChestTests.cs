@@ -48,6 +48,24 @@ public class ChestTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void AMoveThatEmptiesTheChosenSlotLeavesNothingChosen()
+    {
+        var s = Open(1, 6, 60, ShipScenes.Item(7, 3, 20), ShipScenes.Item(11, 1, 6, weight: 2));
+        s.bagbtn[0].GetComponent<bagbtn>().push(); // the ore in the bag, then the jelly takes its slot
+        s.all(); s.SOUKO();
+        Host.Frame();
+        Assert.Equal(("", "", null), (s.t1.text, s.inp.text, Forcus()));
+        s.SOUKO();
+        Assert.Equal(("7x23,11x6", "11x1"), (Slots<chestbtn>(s.chestbtn), Slots<bagbtn>(s.bagbtn)));
+        s.chestbtn[0].GetComponent<chestbtn>().push(); // the same from the chest
+        s.all(); s.SOUKO();
+        Host.Frame();
+        Assert.Equal(("", "", null), (s.t1.text, s.inp.text, Forcus()));
+        s.SOUKO();
+        Assert.Equal(("11x6", "7x23,11x1"), (Slots<chestbtn>(s.chestbtn), Slots<bagbtn>(s.bagbtn)));
+    }
+
     [Theory]
     [InlineData(0, "BAGのアイテム枠がいっぱいです", "これ以上移動するアイテムを増やせません", "倉庫", "BAGに追加")]
     [InlineData(1, "Item type of bag is full", "You can't add more items to move.", "CHEST", "Add to BAG")]
@@ -67,6 +85,9 @@ public class ChestTests : GameTest
         Assert.Equal(new[] { (3, 8), (2, 2), (0, 5) }, itemlist.item.Select(i => (i.Istock, i.Sstock)));
         Assert.Equal(s.S2, s.fill.GetComponent<Image>().sprite); // 9 of 10: over 80%
         s.AlertCloseBtn();
+        s.chestbtn[1].GetComponent<chestbtn>().push(); // food again: 1 of 10 left is less than it weighs
+        s.SOUKO();
+        Assert.Equal(("", (2, 2)), (s.inp.text, (itemlist.item[1].Istock, itemlist.item[1].Sstock)));
         s.chestbtn[0].GetComponent<chestbtn>().push(); // ore: 1 of 10 left
         s.all(); s.SOUKO();
         s.chestbtn[0].GetComponent<chestbtn>().push(); // full: nothing to add
