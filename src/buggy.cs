@@ -780,9 +780,9 @@ public class buggy : MonoBehaviour
     public void chargebtn()
     {
         bool _find = false;
-        // Charging opens the item list only if some stocked item has kouka between 1 and 3.
+        // Charging opens the item list only if a battery pack (cate 0, kouka 1 to 3) is in the bag.
         foreach (var a in itemlist.item) {
-            if ((a.kouka >= 1) && (a.kouka <= 3) && (a.Istock > 0)) { _find = true; break; }
+            if ((a.cate == 0) && (a.kouka >= 1) && (a.kouka <= 3) && (a.Istock > 0)) { _find = true; break; }
         }
         
         if (_find) {

@@ -163,6 +163,10 @@ public class BuggyTests : GameTest
 		Assert.True(buggy.buggybattery < 0.5f);
 
 		var win = ItemWindow();
+		BuggyWorld.Stock(19, 1); BuggyWorld.Stock(15, 1); // a record and the gun, but no battery pack
+		w.bg.chargebtn();
+		Assert.Equal(("short of the battery to do", true, false), (w.bg.languageObjects[3].text, w.bg.alertWindow.activeSelf, win.itemwin.activeSelf));
+		w.bg.alertClose();
 		BuggyWorld.Stock(0, 1);
 		w.bg.chargebtn();
 		Assert.True(win.itemwin.activeSelf && win.main.activeSelf);
