@@ -98,6 +98,7 @@ public class FadeEvent : MonoBehaviour
 		if(type == 1){
 			m_tyepflag = 1;
 			m_bAlpha = 0;
+			m_phaseFrame = 0;
 		}else{
 			m_tyepflag = 0;
 			m_phaseFrame = 0;
@@ -112,6 +113,7 @@ public class FadeEvent : MonoBehaviour
 		if(type == 1){
 			m_tyepflag = 1;
 			m_bAlpha = 255;
+			m_phaseFrame = 0;
 		}else{
 			m_tyepflag = 0;
 			m_phaseFrame = 0;

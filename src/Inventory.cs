@@ -183,11 +183,11 @@
   		item = itemlist.item;
 
   		if (mode == 0) {//アイテムを取得したとき
-  			// Weight is not added in mode 0, but modes 1 and 2 subtract it. The total only matches
-  			// after itemload recomputes it.
+  			// Weight is added here for cate 0, as modes 1 and 2 subtract it.
   			itemdata test=item[d.id];
 
   			if (test.cate == 0) {//戦闘系アイテム
+  				weight += test.weight * cun[0];
   				if (test.Istock == 0) {
   					test.Istock += cun[0];
   					item [d.id] = test;

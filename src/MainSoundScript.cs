@@ -50,6 +50,7 @@ public class MainSoundScript : MonoBehaviour {
 			if (no == 99) {
 				audioSource.clip = null;
 				audioSource.Stop ();
+				nowNo = -1;
 			} else if (no == 91) {
 				getvol = SystemScript.bgmVolume;
 				SystemScript.bgmVolume = 0;

@@ -77,7 +77,7 @@ public class SetStory : MonoBehaviour
             }
         }
 
-        if (!goalclearflag)
+        if (!goalclearflag && !checkStory(STORYKEY.firstItai))
         {
             //最初の死体のストーリー
             List<string> blist = SaveData.GetList<string>(KeyHelper.getKey(KEY.getlist), new List<string>());
@@ -145,10 +145,9 @@ public class SetStory : MonoBehaviour
             Message.skey = STORYKEY.secondItai;
             Invoke("setVisibleSelect",0.8f);
         }
-
-
         //地図作成のセレクト
-        if (checkStory(STORYKEY.mapComp) && !checkStory(STORYKEY.mapcompSelect))
+        // While the second-body choice above is pending, this one waits for a later scene.
+        else if (checkStory(STORYKEY.mapComp) && !checkStory(STORYKEY.mapcompSelect))
         {
             Message.skey = STORYKEY.mapComp;
             Invoke("setVisibleSelect", 0.8f);

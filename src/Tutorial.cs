@@ -109,8 +109,9 @@ public class Tutorial : MonoBehaviour {
 
 			dispAlert = true;
 			// Restarts the fade cycle at fade-in, so a new alert shown mid-fade begins from its
-			// current alpha.
+			// current alpha; a fade-out still pending from the last alert is dropped.
 			fadeAlert = 1;
+			CancelInvoke("setFadeOut");
 			if(Tutorialbtn) {
 				Tutorialbtn.SetActive(true);
 			}
@@ -184,9 +185,10 @@ public class Tutorial : MonoBehaviour {
 			GameObject.Find("tanmatuWindow").GetComponent<tanmatu>().self();
 		} else {
 			// Mode 3 is driving the buggy; its mode goes back to 2 instead of resetting movemode.
+			// Map pin mode 2, kept by Tutorialshow, is kept here too.
 			if(move.movemode == 3) {
 				buggy.GetComponent<buggy>().mode = 2;
-			} else {
+			} else if(move.movemode != 2) {
 				move.movemode = 0;
 			}
 

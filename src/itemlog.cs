@@ -50,7 +50,6 @@ public class itemlog : MonoBehaviour
 										logimage[i].SetNativeSize ();
 										logimage[i].preserveAspect = true;
 										logimage[i].color=c2;
-										Inventory.weight += d.weight;
 										// Only scene objects whose names contain "item" are marked
 										// as collected in PlayerPrefs, so they stay gone.
 										if(ListG[0]!=null && ListG[0].name.IndexOf("item") >= 0 ) {
@@ -144,7 +143,6 @@ public class itemlog : MonoBehaviour
 											logimage[i].SetNativeSize ();
 											logimage[i].preserveAspect = true;
 											logimage[i].color=c2;
-											Inventory.weight += d.weight;
 											if(ListG[0]!=null && ListG[0].name.IndexOf("item") >= 0 ) {
 												PlayerPrefs.SetInt ("getflag_"+ListG[0].name, 1);
 												PlayerPrefs.Save ();

@@ -80,9 +80,9 @@ public class mappop : MonoBehaviour {
             }
         }
 
-        // The counter label leaves out pin4 entries and is not refreshed when there are no pins.
+        // The counter label leaves out pin4 entries, and shows "Pin 00" with none.
         // Values under 10 are zero-padded, so 3 shows "Pin 03/ 10".
-        if (pin.Count > 0) {
+        {
             string t1str = string.Empty;
             int t1pinnum = pin.Count;
             foreach (GameObject p in pin) {

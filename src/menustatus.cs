@@ -85,7 +85,7 @@ public class menustatus : MonoBehaviour {
         {
             languageObjects[0].text = "Playing time";
             languageObjects[1].text = "Death Count";
-            deadcountText.text = mainstatus.Deadcount.ToString() + "回";
+            deadcountText.text = mainstatus.Deadcount.ToString();
             languageObjects[2].text = "MAP\ncompletion rate";
         }
 

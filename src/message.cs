@@ -378,7 +378,7 @@ public class Message : MonoBehaviour
 				}
 			}
 			textObject.GetComponent<Text>().text = text.Substring(0, i);
-			if (i == text.Length-1)
+			if (i == text.Length)
 			{
 				endObject.SetActive(true);
 				messageAnimating = false;

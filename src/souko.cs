@@ -364,6 +364,8 @@ public class souko : MonoBehaviour
         {
             return;
         }
+        // A typed amount above MAX moves MAX, as the MAX button would.
+        if (int.Parse(inp.text) > MAX) inp.text = MAX.ToString();
         setSE.SE(12);
 
         List<itemdata> itms = itemlist.item;
@@ -405,8 +407,6 @@ public class souko : MonoBehaviour
                 if (data.id == itms[i].id)
                 {
                     itemdata itm = itms[i];
-                    // The typed amount is not rechecked against MAX here, so a value typed
-                    // straight into the field moves as written.
                     itm.Sstock -= int.Parse(inp.text);
                     itm.Istock += int.Parse(inp.text);
                     // The changed copy is written back into the list before saving, so the save

@@ -417,9 +417,9 @@ public class tanmatu : MonoBehaviour
             btn2.SetActive(true);
         }
 
-        // Acts only at the two rest heights. A press while the panel is animating changes the text
-        // but does not start or reverse the animation.
-        if (size.y == 0)
+        // A press while the panel is shut or closing opens it; fully open, it closes it. A press
+        // while the panel is opening changes the text only.
+        if (flag == false)
         {
             flag = true;
             _gameoverflag = false;
@@ -539,9 +539,9 @@ public class tanmatu : MonoBehaviour
             move.movemode = 1;
         }
         selfc = .0f;
-        if (selfsize.y == 0f)
+        if (selfflag == false)
         {
-            // Init runs only on a real open, before the panel starts growing.
+            // Init runs only on an open, shut or closing, before the panel starts growing.
             selfobj3.GetComponent<tanmatuSelf>().Init();
             selfflag = true;
             _gameoverflag = false;
@@ -756,7 +756,7 @@ public class tanmatu : MonoBehaviour
                 bagbtn.SetActive(true);
                 chestbtn.SetActive(true);
                 // One button stretched to 459 replaces the pair. 203 is the width each button has
-                // when both are shown. The send handlers set the widths back.
+                // when both are shown, set again here as the send handlers do.
                 if (isGear)
                 {
                     bagbtn.GetComponent<RectTransform>().sizeDelta = new Vector2(459, bagbtn.GetComponent<RectTransform>().sizeDelta.y);
@@ -770,6 +770,7 @@ public class tanmatu : MonoBehaviour
                 else
                 {
                     chestbtn.GetComponent<RectTransform>().sizeDelta = new Vector2(203, chestbtn.GetComponent<RectTransform>().sizeDelta.y);
+                    bagbtn.GetComponent<RectTransform>().sizeDelta = new Vector2(203, bagbtn.GetComponent<RectTransform>().sizeDelta.y);
                     bagbtn.SetActive(true);
                 }
             }

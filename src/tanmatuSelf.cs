@@ -47,41 +47,32 @@ public class tanmatuSelf : MonoBehaviour
         List<int> checkList = SaveData.GetList<int>(KeyHelper.getKey(KEY.goalclearedlist), new List<int>());
         foreach (goaldata _goaldata in tanmatu.goalList)
         {
-            // Only rewardkindnum 1 takes the 202 height here, so kind 0 rows are sized at 254 in
-            // this pass even though goalInit gives them 202.
-            if (_goaldata.rewardkindnum == 1)
+            // Kind 2 rows take 254, the others 202, as in goalInit.
+            if (_goaldata.rewardkindnum != 2)
             {
-                // The content grows once per entry in the cleared list for every goal, not once
-                // per goal. With 3 goals and 2 cleared ids, 6 increments are added. With an empty
-                // cleared list, nothing is added.
-                foreach (int _int in checkList)
+                // The content grows once per goal, by the button as well when the goal is cleared.
+                if (checkList.Contains(_goaldata.id))
                 {
-                    if (_int == _goaldata.id)
-                    {
-                        goalContent.sizeDelta = new Vector2(0, goalContent.sizeDelta.y + goalSize + spacing + btnSize);
+                    goalContent.sizeDelta = new Vector2(0, goalContent.sizeDelta.y + goalSize + spacing + btnSize);
 
-                    }
-                    else
-                    {
-                        goalContent.sizeDelta = new Vector2(0, goalContent.sizeDelta.y + goalSize + spacing);
+                }
+                else
+                {
+                    goalContent.sizeDelta = new Vector2(0, goalContent.sizeDelta.y + goalSize + spacing);
 
-                    }
                 }
             }
             else
             {
-                foreach (int _int in checkList)
+                if (checkList.Contains(_goaldata.id))
                 {
-                    if (_int == _goaldata.id)
-                    {
-                        goalContent.sizeDelta = new Vector2(0, goalContent.sizeDelta.y + goalSizeReward2 + spacing + btnSize);
+                    goalContent.sizeDelta = new Vector2(0, goalContent.sizeDelta.y + goalSizeReward2 + spacing + btnSize);
 
-                    }
-                    else
-                    {
-                        goalContent.sizeDelta = new Vector2(0, goalContent.sizeDelta.y + goalSizeReward2 + spacing);
+                }
+                else
+                {
+                    goalContent.sizeDelta = new Vector2(0, goalContent.sizeDelta.y + goalSizeReward2 + spacing);
 
-                    }
                 }
             }
         }
@@ -175,8 +166,8 @@ public class tanmatuSelf : MonoBehaviour
 
             float spacing = kirokuContent.GetComponent<VerticalLayoutGroup>().spacing;
             const float kirokuSize = 82.4f;
-            // Content height assumes every row is exactly kirokuSize. Rows that grow below for
-            // long text are not added here.
+            // Content height starts at kirokuSize a row; rows that grow below for long text add
+            // their growth.
             kirokuContent.sizeDelta = new Vector2(0, (kirokuSize + spacing) * checkList.Count);
             for (int i = 0; i != checkList.Count; i++)
             {
@@ -218,6 +209,7 @@ public class tanmatuSelf : MonoBehaviour
                 // The frame image is resized to match the row so its background covers the grown
                 // text.
                 temobj.transform.Find("waku").GetComponent<Image>().rectTransform.sizeDelta = temobj.GetComponent<RectTransform>().sizeDelta;
+                kirokuContent.sizeDelta += new Vector2(0, temobj.GetComponent<RectTransform>().sizeDelta.y - kirokuSize);
 
                 // Passing false keeps the prefab's local layout instead of preserving world
                 // position.

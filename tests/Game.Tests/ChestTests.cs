@@ -39,6 +39,7 @@ public class ChestTests : GameTest
         Host.Frame(); // taps come in frames of their own
         s.all();
         Assert.Equal(("item11", "1", "Add to CHEST"), (s.t1.text, s.inp.text, s.t4.text));
+        s.inp.text = "4"; // typed past the bag's stock: the one there moves
         s.SOUKO();
         Host.Frame();
         Assert.Null(Forcus());
@@ -81,6 +82,7 @@ public class ChestTests : GameTest
         s.all();
         s.plus();
         Assert.Equal(("1", tooHeavy), (s.inp.text, Alert(s)));
+        s.inp.text = "3"; // typed past what the bag can take: one moves
         s.SOUKO();
         Assert.Equal(new[] { (3, 8), (2, 2), (0, 5) }, itemlist.item.Select(i => (i.Istock, i.Sstock)));
         Assert.Equal(s.S2, s.fill.GetComponent<Image>().sprite); // 9 of 10: over 80%

@@ -118,10 +118,10 @@ public class ItemTests : GameTest
         Inventory.itemupdate(itemlist.item[8], 2, new[] { 2 });
         Host.Frame();
         Assert.Equal(new[] { "3", "3" }, new[] { ItemScene.Count(s.main[0]), ItemScene.Count(s.main[1]) });
-        Assert.Equal((3, 3), (ItemScene.Saved(7).Istock, ItemScene.Saved(8).Istock));
+        Assert.Equal((3, 3, 6), (ItemScene.Saved(7).Istock, ItemScene.Saved(8).Istock, Inventory.weight));
         Inventory.itemupdate(itemlist.item[7], 1, new[] { 1 });
         Host.Frame();
-        Assert.Equal(("3", ""), (ItemScene.Count(s.main[0]), ItemScene.Count(s.main[1])));
+        Assert.Equal(("3", "", 3), (ItemScene.Count(s.main[0]), ItemScene.Count(s.main[1]), Inventory.weight));
         Assert.Equal(0, ItemScene.Saved(7).Istock);
         Assert.Empty(Host.Errors);
     }

@@ -80,7 +80,7 @@ public class PickupTests : GameTest
         Ground("item_stone", 5, 0, 5f);
         character.transform.position = new Vector3(5f, 0, 0);
         Host.Frames(65);
-        Assert.Equal(("エナジーストーン小", 2), (log[1].text, itemlist.item[5].Istock));
+        Assert.Equal(("エナジーストーン小", 2, 13), (log[1].text, itemlist.item[5].Istock, Inventory.weight));
         mainstatus.MAXWeight = 13;
         Ground("item_stone2", 5, 0, 5f);
         Host.Frames(65);

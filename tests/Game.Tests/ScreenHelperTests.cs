@@ -35,6 +35,12 @@ public class ScreenHelperTests : GameTest
         ev.FadeIn(1);
         Assert.True(Host.RunUntil(ev.IsFadeFinish, 115));
         Assert.Equal(0f, ev.m_fade.color.a);
+        ev.FadeFinish();
+        ev.FadeOut(1); // a second byte ramp starts slow again
+        Host.Frames(18);
+        Assert.Equal(0f, ev.m_fade.color.a);
+        Assert.True(Host.RunUntil(ev.IsFadeFinish, 115));
+        Assert.Equal(1f, ev.m_fade.color.a);
 
         var spark = Host.MakeAsset(Obj("TouchEffect"));
         Obj("Touch").AddComponent<TouchEffect>().Prefab = spark;

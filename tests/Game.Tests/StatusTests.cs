@@ -12,7 +12,13 @@ public class StatusTests : GameTest
         Host.Frames(30);
         var ondoSlider = GameObject.Find("ondoSlider");
         Assert.Equal((3f, true), (ondoSlider.GetComponent<Slider>().value, ondoSlider.GetComponent<Animator>().GetBool("emergency")));
-        Assert.Equal("bgm2", GameObject.Find("MainSound").GetComponent<AudioSource>().clip.name);
+        var music = GameObject.Find("MainSound").GetComponent<AudioSource>();
+        Assert.Equal("bgm2", music.clip.name);
+        MainSoundScript.setMusic(99);
+        Host.Frame();
+        MainSoundScript.setMusic((int)BGM.DangerEast); // the area's track again after a stop
+        Host.Frame();
+        Assert.Equal(("bgm2", true), (music.clip?.name, music.isPlaying));
         int before = battery.Battery;
         Host.Seconds(5);
         Assert.Equal(before - 10, battery.Battery);
@@ -64,7 +70,7 @@ public class StatusTests : GameTest
         SystemScript.language = 1;
         m.gameObject.SetActive(true);
         Host.Frame();
-        Assert.Equal(("LV4", "LV1", "01:02:05", "2回", "10%"), (m.batteryLvText.text, m.lifeLvText.text, m.playtimeText.text, m.deadcountText.text, m.mapcompText.text));
+        Assert.Equal(("LV4", "LV1", "01:02:05", "2", "10%"), (m.batteryLvText.text, m.lifeLvText.text, m.playtimeText.text, m.deadcountText.text, m.mapcompText.text));
         Assert.Equal(3, m.batteryGage.Count(g => g.activeSelf));
     }
 }

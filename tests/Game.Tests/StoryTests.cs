@@ -20,8 +20,11 @@ public class StoryTests : StorySceneTest
         Host.Frames(9);
         Assert.Equal("調査員", s.text.text);
         StorySceneSetup.Tap(); // a tap while the line is typed does not skip it
+        Assert.True(Host.RunUntil(() => s.message.endObject.activeSelf, 2000));
+        var shown = s.text.text; // the line is whole once it is marked finished
         var lines = Story();
         Assert.Equal(2, lines.Count);
+        Assert.Equal(lines[0], shown);
         Assert.StartsWith("調査員３人の通信が途絶えてから数日経っている。", lines[0]);
         Assert.StartsWith("船外活動は慎重に。", lines[1]);
         Assert.False(s.text.gameObject.activeSelf);
@@ -40,6 +43,16 @@ public class StoryTests : StorySceneTest
         Assert.False(s.text.gameObject.activeSelf);
         Assert.Equal(0, move.movemode);
         Assert.Single(Ints(KEY.kirokulist));
+    }
+
+    [Fact]
+    public void TheFirstBodyStoryOnceSeenIsNotShownAgainOnEnteringAScene()
+    {
+        Enter("main_a3", 0, STORYKEY.openingAfter, STORYKEY.firstItai);
+        SaveData.SetList(KeyHelper.getKey(KEY.getlist), new List<string> { "shitai,main_a9" });
+        Host.Seconds(3);
+        Assert.False(s.text.gameObject.activeSelf);
+        Assert.Equal(0, move.movemode);
     }
 
     [Fact]

@@ -55,6 +55,7 @@ public class TerminalTests : StorySceneTest
         row = s.self.kirokuContent.GetChild(0);
         Assert.Equal("No.1", Label(row, "waku/No"));
         Assert.StartsWith("まさか。", Label(row, "waku/Text"));
+        Assert.Equal(((RectTransform)row).sizeDelta.y, s.self.kirokuContent.sizeDelta.y, 3); // the list holds the grown row
         s.tanmatu.selfClose();
         Host.Frames(60);
         Assert.False(s.tanmatu.selfobj3.activeSelf);
@@ -80,6 +81,43 @@ public class TerminalTests : StorySceneTest
         Assert.Equal(3, SaveData.GetList(KeyHelper.getKey(KEY.itemlist), new System.Collections.Generic.List<itemdata>())[13].Sstock);
         s.tanmatu.sendRewardToChestBtn();
         Assert.Equal(new[] { 21 }, Ints(KEY.rewardGetList));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void APanelTappedWhileClosingOpensAgainAndTheGoalListAndRewardButtonsFitWhatTheyShow()
+    {
+        Enter("main_a3", 1, STORYKEY.openingAfter, STORYKEY.firstItai);
+        (mainstatus.MAXInventory, mainstatus.MAXWeight) = (6, 60);
+        Host.Frame();
+        s.tanmatu.text(3);
+        Host.Frames(80);
+        s.tanmatu.close();
+        Host.Frames(10);
+        s.tanmatu.text(3); // while the panel closes
+        Host.Frames(80);
+        Assert.True(s.tanmatu.btn.activeSelf);
+        s.tanmatu.close();
+        Assert.Equal(0, move.movemode);
+
+        s.tanmatu.setGoalClearedList(21);
+        s.tanmatu.setGoalClearedList(22);
+        s.tanmatu.self();
+        Host.Frames(60);
+        s.tanmatu.selfClose();
+        Host.Frames(10);
+        s.tanmatu.self(); // while the panel closes
+        Host.Frames(60);
+        Assert.True(s.tanmatu.selfobj2.activeSelf);
+        Assert.Equal(100 + 21 * 202 + 3 * 254 + 2 * 52, s.self.goalContent.sizeDelta.y); // 254 for two rewards, 52 a reward button
+        s.self.goalBtn();
+        Host.Frame();
+        var bag = (RectTransform)s.rewardWindow.transform.Find("waku/sendBagBtn");
+        s.self.goalContent.GetChild(1).Find("getbtn").GetComponent<Button>().onClick.Invoke(); // goal 22 gives gear: the bag alone
+        Assert.Equal(459f, bag.sizeDelta.x);
+        s.tanmatu.rewardWindowClose();
+        s.self.goalContent.GetChild(0).Find("getbtn").GetComponent<Button>().onClick.Invoke(); // goal 21: bag or chest
+        Assert.Equal((true, 203f), (bag.gameObject.activeSelf, bag.sizeDelta.x));
         Assert.Empty(Host.Errors);
     }
 
