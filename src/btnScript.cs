@@ -161,7 +161,7 @@ public class btnScript : MonoBehaviour {
 
 				if(_character.GetComponent<move>().muki == "左") {
 					// The gauge is turned to match the facing direction.
-					_character.GetComponent<move>().slider1.transform.rotation = Quaternion.Euler(0,0.5f,0);
+					_character.GetComponent<move>().slider1.transform.rotation = Quaternion.Euler(0,180,0);
 				} else {
 					_character.GetComponent<move>().slider1.transform.rotation = Quaternion.Euler(0,0,0);
 				}
@@ -203,7 +203,7 @@ public class btnScript : MonoBehaviour {
 			}
 
 			if(_buggy.GetComponent<buggy>().muki == "左") {
-				_buggy.GetComponent<buggy>().slider1.transform.rotation = Quaternion.Euler(0,0.5f,0);
+				_buggy.GetComponent<buggy>().slider1.transform.rotation = Quaternion.Euler(0,180,0);
 			} else {
 				_buggy.GetComponent<buggy>().slider1.transform.rotation = Quaternion.Euler(0,0,0);
 			}

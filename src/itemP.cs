@@ -16,8 +16,8 @@ public class itemP : MonoBehaviour {
         {
             if(chara.GetComponent<move>().muki == "左")
             {
-                // A 0.5-degree turn around y leaves it almost unrotated.
-                this.transform.rotation = Quaternion.Euler(0.0f, 0.5f, 0.0f);
+                // Turned half around y, as the walker is.
+                this.transform.rotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
             }
             else
             {

@@ -11,6 +11,7 @@ public class koumyaku : MonoBehaviour {
 	int kind;
 	bool fadeflag = false;
 	private int sethori;
+	private int firsthori;
 	private GameObject _btnCanvas;
 	private GameObject _buggy;
 
@@ -35,6 +36,7 @@ public class koumyaku : MonoBehaviour {
 	void Start () {
 		_btnCanvas = transform.Find("btnCanvas").gameObject;
 		kind = _btnCanvas.GetComponent<btnScript>().kind;
+		firsthori = maxhori;
 	}
 
 	// Update is called once per frame
@@ -136,8 +138,10 @@ public class koumyaku : MonoBehaviour {
 				} else if (kind == 1) {
 					transform.Find("koumyakuImage").GetComponent<SpriteRenderer>().color=new Color(1f,1f,1f,0f);
 
-					// Saving a count of 0 makes the next respawn refill to maxhori; the stamp
-					// restarts the wait.
+					// Saving a count of 0 makes the next respawn refill to maxhori, set back to the
+					// full count; the stamp restarts the wait, and itemflag 1 waits for it.
+					itemflag = 1;
+					maxhori = firsthori;
 					PlayerPrefs.SetInt ("hori_" + gameObject.name, 0);
 					DateTime tim = DateTime.Now;
 					string	str = tim.Year + "/" + tim.Month + "/" + tim.Day + "/" + tim.Hour + "/" + tim.Minute + "/" + tim.Second;

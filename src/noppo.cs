@@ -56,7 +56,7 @@ public class noppo : MonoBehaviour
     {
         // Runs only while the walker is in mode 7 or the buggy is in mode 3; animflag must also be
         // set from outside.
-        if (move.movemode == 7 || buggyObj.GetComponent<buggy>().mode == 3)
+        if (move.movemode == 7 || buggyObj && buggyObj.GetComponent<buggy>().mode == 3)
         {
             if (character != null && animflag)
             {
@@ -67,7 +67,8 @@ public class noppo : MonoBehaviour
                     canvas.SetActive(false);
                     if (_obj == null)
                     {
-                        _obj = (GameObject)Instantiate(new GameObject(), character.transform.position, Quaternion.identity);
+                        _obj = new GameObject();
+                        _obj.transform.position = character.transform.position;
                     }
                     // AddComponent runs on every pass through step 0, even when _obj already
                     // exists.

@@ -70,8 +70,8 @@ public class weaponbtn : MonoBehaviour
     }
 
     /// <summary>
-    /// Does nothing if the gun is not owned, but unlike weapon3 it still plays or consumes the
-    /// sound flag.
+    /// Does nothing if the gun is not owned, but unlike weapon3 it still plays the sound; both
+    /// consume the sound flag.
     /// </summary>
     public void weapon1(){
         if (firstSEflag){
@@ -124,6 +124,7 @@ public class weaponbtn : MonoBehaviour
                 SaveData.Save();
             }
         }
+        firstSEflag = false;
     }
 
     /// <summary>

@@ -38,6 +38,16 @@ public class NoppoTests : GameTest
 	}
 
 	[Fact]
+	public void NoppoWaitsQuietlyInAnAreaWithoutTheBuggy()
+	{
+		var w = BuggyWorld.Build();
+		w.buggyGo.SetActive(false);
+		Noppo(17);
+		Host.Frames(5);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void NoppoTakesTheBodyFromTheBuggy()
 	{
 		var w = BuggyWorld.Build();

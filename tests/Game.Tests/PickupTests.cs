@@ -20,7 +20,8 @@ public class PickupTests : GameTest
         var m = character.AddComponent<move>();
         m.enabled = false;
         m.muki = "右";
-        m.slider1 = Obj("gauge", character, false);
+        m.slider1 = Obj("itemslider", character, false);
+        m.slider1.AddComponent<itemP>().chara = character;
         m.slider2 = m.slider1.AddComponent<Slider>();
         var l = Obj("itemlog").AddComponent<itemlog>();
         l.logbase = Enumerable.Range(0, 5).Select(i => Obj("log" + i)).ToArray();
@@ -47,7 +48,10 @@ public class PickupTests : GameTest
         var ore = Ground("item_ore", 7);
         Host.Frames(30);
         Assert.True(character.GetComponent<move>().slider1.activeSelf);
-        Host.Frames(40);
+        character.GetComponent<move>().muki = "左"; // the gauge turns with the walker
+        Host.Frame();
+        Assert.Equal(1f, Mathf.Abs(character.GetComponent<move>().slider1.transform.rotation.y));
+        Host.Frames(39);
         Assert.True(ore == null);
         Assert.False(character.GetComponent<move>().slider1.activeSelf);
         Assert.Equal("Ore", log[0].text);
@@ -132,6 +136,14 @@ public class PickupTests : GameTest
         Assert.Equal(("Collect", "Dead bodies", 1), (collect.btnText.text, log[2].text, itemlist.item[10].Istock));
         Assert.True(body == null);
         Assert.Contains("shitai,title", SaveData.GetList(KeyHelper.getKey(KEY.getlist), new System.Collections.Generic.List<string>()));
+        var t = DateTime.Now.AddMinutes(-6); // past the vein's wait: it is back, full
+        PlayerPrefs.SetString("item_koumyaku_a", t.Year + "/" + t.Month + "/" + t.Day + "/" + t.Hour + "/" + t.Minute + "/" + t.Second);
+        Host.Frame();
+        Assert.True(dig.gameObject.activeSelf);
+        for (int i = 0; i < 120; i++) { dig.pickelBtnDown(); Host.Frame(); }
+        dig.pickelBtnUp();
+        Host.Frame();
+        Assert.Equal(4, itemlist.item[7].Istock);
         Assert.Empty(Host.Errors);
     }
 
