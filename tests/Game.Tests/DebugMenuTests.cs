@@ -47,7 +47,7 @@ public class DebugMenuTests : GameTest
 
     static int Option(Dropdown d, string text) => d.options.FindIndex(o => o.text == text);
 
-    // J7: open, add items, set levels, mark map sections, then teleport.
+    // Open, add items, set levels, mark map sections, then teleport.
     [Fact]
     public void DebugMenuAddsItemsSetsLevelsMarksTheMapAndTeleports()
     {

@@ -13,7 +13,7 @@ public class EndingTests : GameTest
         return go;
     }
 
-    // J6: each ending plays its timeline to the title, records the ending, carries stock over and the title then asks to carry over.
+    // Each ending plays its timeline to the title, records the ending, carries stock over and the title then asks to carry over.
     [Theory]
     [InlineData(1, 58f)]
     [InlineData(2, 44f)]

@@ -53,7 +53,7 @@ public class GameOverTests : GameTest
         return over;
     }
 
-    // J5: HP at 0 opens game over; continue (no ad on this machine) resumes at half life and battery, one continue used.
+    // HP at 0 opens game over; continue (no ad on this machine) resumes at half life and battery, one continue used.
     [Fact]
     public void DeathOpensGameOverAndContinueResumesAtHalf()
     {

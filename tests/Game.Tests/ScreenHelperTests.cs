@@ -4,7 +4,7 @@ using Xunit;
 
 public class ScreenHelperTests : GameTest
 {
-    // J8: the fades cover and uncover the screen and call back once; tap effects, blinking, alpha and self-hiding run per frame.
+    // The fades cover and uncover the screen and call back once; tap effects, blinking, alpha and self-hiding run per frame.
     [Fact]
     public void FadesAndScreenEffectsRunThroughFrames()
     {

@@ -33,7 +33,7 @@ public static class ShipScenes
     public class Main2 { public ship ship; public ShipButtons buttons; public GameObject chara; public HP hp; public battery battery; }
 
     /// <summary>The ship in "main2" at x 30: the character, HP and battery, the buttons' canvas, buggy, back, front.
-    /// Walking is J22's: the character's move only starts (places it) when walk is set, else the host places it.</summary>
+    /// Walking is tested on its own: the character's move only starts (places it) when walk is set, else the host places it.</summary>
     public static Main2 BuildMain2(Vector3 charaPos, bool walk = false)
     {
         var s = new Main2();
@@ -70,7 +70,7 @@ public static class ShipScenes
         s.ship.shipBtnsTitle = new[] { Label("t0", shipbtn), Label("t1", shipbtn), Label("t2", shipbtn) };
         var mc = Obj("MessageCanvas");
         mc.AddComponent<MessageList>();
-        mc.AddComponent<SetStory>().enabled = false; // the story itself is J9's
+        mc.AddComponent<SetStory>().enabled = false; // the story is tested on its own
         return s;
     }
 
@@ -95,7 +95,7 @@ public static class ShipScenes
         s ??= new Set();
         TitleSceneSetup.Common();
         var tw = Obj("tanmatuWindow").AddComponent<tanmatu>();
-        tw.enabled = false; // the terminal (J12) stays closed
+        tw.enabled = false; // the terminal stays closed
         var goal = Obj("GoalCanvas").AddComponent<Goal>();
         goal.alert = Obj("alert", goal.gameObject);
         foreach (var n in new[] { "title", "hosoku", "Text" }) Label(n, goal.alert);

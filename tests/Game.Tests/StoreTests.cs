@@ -46,7 +46,7 @@ public class StoreTests : GameTest
 
     static string Text(GameObject go) => go.GetComponent<Text>().text;
 
-    // J4: every purchase callback shows the item bought, the bag grows +3 twice, and a reopened store shows all bought.
+    // Every purchase callback shows the item bought, the bag grows +3 twice, and a reopened store shows all bought.
     [Fact]
     public void PurchasesAreShownAndSavedAndTheBagGrowsTwice()
     {

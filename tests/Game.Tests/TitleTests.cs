@@ -25,7 +25,7 @@ public class TitleTests : GameTest
         SaveData.SetList(KeyHelper.getKey(KEY.clearEnding), new List<int> { kind });
     }
 
-    // J1: first launch picks the language from the system, saved volumes and clear stars are shown.
+    // First launch picks the language from the system, saved volumes and clear stars are shown.
     [Fact]
     public void FirstLaunchTakesTheSystemLanguageAndShowsSavedVolumesAndClearStars()
     {
@@ -52,7 +52,7 @@ public class TitleTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
-    // J2: after an ending, start asks whether to carry over, in the saved language.
+    // After an ending, start asks whether to carry over, in the saved language.
     [Theory]
     [InlineData(0, "データを引き継いでプレイしますか？", "引き継いでプレイ")]
     [InlineData(1, "Which style do you play?", "Yes, takes over")]
@@ -114,7 +114,7 @@ public class TitleTests : GameTest
         Assert.True(Host.RunUntil(() => Host.SceneName == "ending", 100));
     }
 
-    // J3: options: volumes saved on close, credits, language switch reloads the title in English.
+    // Options: volumes saved on close, credits, language switch reloads the title in English.
     [Fact]
     public void OptionsSaveVolumesAndSwitchLanguage()
     {
