@@ -21,7 +21,7 @@ public class StoreWindow : MonoBehaviour {
 	void OnEnable () {
 
 		//リストアボタン
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			restoreButton.transform.Find ("Text").GetComponent<Text> ().text = "課金情報復元";
 
 		} else {
@@ -39,7 +39,7 @@ public class StoreWindow : MonoBehaviour {
 		bool drone = SaveData.GetBool(KeyHelper.getKey(KEY.Store_Drone),false);
 
 		for(int i = 0;i != 4;i++){
-			if (SystemScript.language == 0) {
+			if (SystemScript.language == LANGUAGE.jp) {
 				boughtTexts[i].text = "購入済み";
 			} else {
 				boughtTexts [i].text = "Purchased";
@@ -51,7 +51,7 @@ public class StoreWindow : MonoBehaviour {
 			buyButtons [0].SetActive (false);
 			boughtButtons [0].SetActive (true);
 		}
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			titleTexts[0].text = "BAG枠+3";
 			expTexts[0].text = "BAGの容量が\n+3されます。";
 		} else {
@@ -65,7 +65,7 @@ public class StoreWindow : MonoBehaviour {
 			buyButtons [1].SetActive (false);
 			boughtButtons [1].SetActive (true);
 		}
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			titleTexts[1].text = "BAG枠+3";
 			expTexts[1].text = "BAGの容量が\n+3されます。";
 		} else {
@@ -79,7 +79,7 @@ public class StoreWindow : MonoBehaviour {
 			buyButtons [2].SetActive (false);
 			boughtButtons [2].SetActive (true);
 		}
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			titleTexts[2].text = "広告を消す";
 			expTexts[2].text = "アプリ内の広告が\n消えます。";
 		} else {
@@ -93,7 +93,7 @@ public class StoreWindow : MonoBehaviour {
 			buyButtons [3].SetActive (false);
 			boughtButtons [3].SetActive (true);
 		}
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			titleTexts[3].text = "ドローン";
 			expTexts[3].text = "アイテムを倉庫に\n送ります";
 		} else {
@@ -242,7 +242,7 @@ public class StoreWindow : MonoBehaviour {
 		Text okbtntext = errorDialog[2].GetComponent<Text> ();
 
 		if (no == 1) {
-			if (SystemScript.language == 0) {
+			if (SystemScript.language == LANGUAGE.jp) {
 				text.text = "インターネットの接続が確認できなかったため、購入できません。";
 				okbtntext.text = "はい";
 			} else {
@@ -250,7 +250,7 @@ public class StoreWindow : MonoBehaviour {
 				okbtntext.text = "OK";
 			}
 		} else if (no == 2) {
-			if (SystemScript.language == 0) {
+			if (SystemScript.language == LANGUAGE.jp) {
 				text.text = "インターネットの接続が確認できなかったため、復元できません。";
 				okbtntext.text = "はい";
 			} else {
@@ -258,7 +258,7 @@ public class StoreWindow : MonoBehaviour {
 				okbtntext.text = "OK";
 			}
 		} else if (no == 3) {
-			if (SystemScript.language == 0) {
+			if (SystemScript.language == LANGUAGE.jp) {
 				text.text = "購入がキャンセルされました。";
 				okbtntext.text = "はい";
 			} else {
