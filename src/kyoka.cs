@@ -79,7 +79,7 @@ public class kyoka : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Language 0 selects the Japanese labels; any other value falls through to English.
-		if( SystemScript.language == 0 )
+		if( SystemScript.language == LANGUAGE.jp )
 		{
 			soubiBtn.transform.Find("Text").GetComponent<Text>().text = "装備\n強化";
 			weponBtn.transform.Find("Text").GetComponent<Text>().text = "武器\n強化";
@@ -357,7 +357,7 @@ public class kyoka : MonoBehaviour {
 		}
 		else setSE.SE (4);
 
-		if( SystemScript.language == 0 )
+		if( SystemScript.language == LANGUAGE.jp )
 		{
 			languageObjects[11].text = "ナイフ";		// ステートウィンドウ
 			languageObjects[12].text = "ナイフの攻撃力がアップします";	// ステートウィンドウ
@@ -504,7 +504,7 @@ public class kyoka : MonoBehaviour {
 		if(!popupflag)	kyokabtntapflag = true;
 
 		CT.text = "BATTERY";
-		if( SystemScript.language == 0 )
+		if( SystemScript.language == LANGUAGE.jp )
 		{
 			t1.text = "主生命維持装置のバッテリーを増やします。"; }
 		else
@@ -646,7 +646,7 @@ public class kyoka : MonoBehaviour {
 		if(!popupflag)	kyokabtntapflag = true;
 
 		CT.text = "LIFE";
-		if( SystemScript.language == 0 )
+		if( SystemScript.language == LANGUAGE.jp )
 		{
 			t1.text = "主人公の生命力を増やします。"; 
 		}
@@ -977,7 +977,7 @@ public class kyoka : MonoBehaviour {
     void openPopupWepon()
     {
 
-		if( SystemScript.language == 0 )
+		if( SystemScript.language == LANGUAGE.jp )
 		{
 			kindText.text = "ナイフ";
 		}
