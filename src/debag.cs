@@ -931,13 +931,13 @@ public class debag : MonoBehaviour {
         if (_buggy.GetComponent<buggy>().mode != 3 && _buggy.GetComponent<buggy>().mode != 4)
         {
             DebugWindow.SetActive(true);
-            if (move.movemode == 3)
+            if (move.movemode == (int)MOVEMODE.跨ぎ)
             {
                 _buggy.GetComponent<buggy>().mode = 4;
             }
             else
             {
-                move.movemode = 1;
+                move.movemode = (int)MOVEMODE.画面遷移;
             }
             // The panel contents are rebuilt from the save on every open, so changes made in the
             // previous session are reflected.
@@ -949,13 +949,13 @@ public class debag : MonoBehaviour {
         DebugWindow.SetActive(false);
 
         // Reverses OpenBtn: buggy mode 4 goes back to 2, and movemode 1 goes back to 0.
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
             _buggy.GetComponent<buggy>().mode = 2;
         }
         else
         {
-            move.movemode = 0;
+            move.movemode = (int)MOVEMODE.通常;
         }
     }
     //-------アイテム-------------
@@ -1032,13 +1032,13 @@ public class debag : MonoBehaviour {
     {
         // Releases the movement lock before the scene is reloaded. The same pattern appears in
         // SceneSetRightBtn, SceneResetBtn and AllResetBtn.
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
             _buggy.GetComponent<buggy>().mode = 2;
         }
         else
         {
-            move.movemode = 0;
+            move.movemode = (int)MOVEMODE.通常;
         }
         string scenename = drop_scenelist.options[drop_scenelist.value].text;
         //デフォルトで再設定
@@ -1168,13 +1168,13 @@ public class debag : MonoBehaviour {
 
     public void SceneSetRightBtn()
     {
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
             _buggy.GetComponent<buggy>().mode = 2;
         }
         else
         {
-            move.movemode = 0;
+            move.movemode = (int)MOVEMODE.通常;
         }
         string scenename = drop_scenelist.options[drop_scenelist.value].text;
         //デフォルトで再設定
@@ -1282,13 +1282,13 @@ public class debag : MonoBehaviour {
     }
     public void SceneResetBtn()
     {
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
             _buggy.GetComponent<buggy>().mode = 2;
         }
         else
         {
-            move.movemode = 0;
+            move.movemode = (int)MOVEMODE.通常;
         }
         // Reloads the current scene by name, so it rebuilds from the saved state.
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
@@ -2116,7 +2116,7 @@ public class debag : MonoBehaviour {
         // The buggy position cannot be set while the player is in movemode 3. The scene name is
         // saved, and the position and facing keys are removed so the buggy takes that scene's
         // default spot after the reload.
-        if (move.movemode != 3)
+        if (move.movemode != (int)MOVEMODE.跨ぎ)
         {
             string scenename = drop_buggyscenelist.options[drop_buggyscenelist.value].text;
             SaveData.SetString(KeyHelper.getKey(KEY.initBuggyScene), scenename);
@@ -2128,13 +2128,13 @@ public class debag : MonoBehaviour {
     }
     public void AllResetBtn()
     {
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
             _buggy.GetComponent<buggy>().mode = 2;
         }
         else
         {
-            move.movemode = 0;
+            move.movemode = (int)MOVEMODE.通常;
         }
         //ワープポイント解放
         SaveData.Remove("warp_1");
@@ -2171,7 +2171,7 @@ public class debag : MonoBehaviour {
         HP.hp = -1;
         battery.Battery = -1;
         buggy.buggybattery = 0f;
-        move.movemode = 0;
+        move.movemode = (int)MOVEMODE.通常;
 
         //レーダー
         itemRadar.rader = false;
