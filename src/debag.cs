@@ -928,12 +928,12 @@ public class debag : MonoBehaviour {
         // The panel does not open while the buggy is in mode 3 or 4. When the player is in
         // movemode 3 the buggy is set to mode 4; otherwise movemode becomes 1. Both appear to hold
         // the player still while the panel is up, and CloseBtn undoes this.
-        if (_buggy.GetComponent<buggy>().mode != 3 && _buggy.GetComponent<buggy>().mode != 4)
+        if (_buggy.GetComponent<buggy>().mode != (int)BUGGYMODE.精算待ち && _buggy.GetComponent<buggy>().mode != (int)BUGGYMODE.居ない)
         {
             DebugWindow.SetActive(true);
             if (move.movemode == (int)MOVEMODE.跨ぎ)
             {
-                _buggy.GetComponent<buggy>().mode = 4;
+                _buggy.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
             }
             else
             {
