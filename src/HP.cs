@@ -36,9 +36,9 @@ public class HP : MonoBehaviour {
 		gameoverflag = false;
 		// Frame width is 30 per level; maxHP is that width in pixels, so level 6 gives 180 and hp
 		// uses the same units.
-		waku.GetComponent<RectTransform>().sizeDelta = new Vector2((int)30 * mainstatus.MAXHP, 36);
+		waku.GetComponent<RectTransform>().sizeDelta = new Vector2(30 * mainstatus.MAXHP, 36);
 		maxHP = (int)waku.GetComponent<RectTransform>().sizeDelta.x;
-		slider.GetComponent<RectTransform>().sizeDelta = new Vector2((int)maxHP - 8, 56);
+		slider.GetComponent<RectTransform>().sizeDelta = new Vector2(maxHP - 8, 56);
 
 		int initHp = SaveData.GetInt (KeyHelper.getKey (KEY.initHp), -1);
 		// Saved values of 0 or below (including the default -1) restore full HP, so a save taken

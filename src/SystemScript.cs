@@ -30,7 +30,7 @@ internal static class KeyHelper{
 		foreach (KEY key in Enum.GetValues(typeof(KEY)))
 		{
 			if(key != KEY.Store_Douga && key != KEY.Store_Bag1 && key != KEY.Store_Bag2 && key != KEY.Store_Drone && key != KEY.setLanguage && key != KEY.clearEnding && key != KEY.initMusicVolume && key != KEY.initSeVolume && key != KEY.firstCheckLanguage){
-				SaveData.Remove(((KEY)key).getKey());
+				SaveData.Remove(key.getKey());
 			}
 		}
 		SaveData.Save ();
@@ -48,7 +48,7 @@ internal static class KeyHelper{
                 key != KEY.endingKind && key != KEY.Store_Douga && key != KEY.Store_Bag1 && key != KEY.Store_Bag2 && key != KEY.Store_Drone 
                 && key != KEY.setLanguage && key != KEY.getlist && key != KEY.clearEnding && key != KEY.initMusicVolume && key != KEY.initSeVolume && key != KEY.firstCheckLanguage)
             {
-                SaveData.Remove(((KEY)key).getKey());
+                SaveData.Remove(key.getKey());
             }
         }
         SaveData.Save();

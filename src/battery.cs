@@ -23,10 +23,10 @@ public class battery : MonoBehaviour {
 		}
 		mainstatus.MAXbattery = initMaxBattery;
 
-		waku.GetComponent<RectTransform>().sizeDelta = new Vector2((int)30 * mainstatus.MAXbattery, 36);
+		waku.GetComponent<RectTransform>().sizeDelta = new Vector2(30 * mainstatus.MAXbattery, 36);
 		// maxbattery is a pixel width (30 per level), for example 180 at level 6.
 		maxbattery = (int)waku.GetComponent<RectTransform>().sizeDelta.x;
-		slider.GetComponent<RectTransform>().sizeDelta = new Vector2((int)maxbattery - 8, 56);
+		slider.GetComponent<RectTransform>().sizeDelta = new Vector2(maxbattery - 8, 56);
 		int initBattery = SaveData.GetInt (KeyHelper.getKey (KEY.initBattery), -1);
 		// Only a missing key (-1) restores full charge; a saved 0 stays empty, unlike HP.
 		if (initBattery < 0) {
