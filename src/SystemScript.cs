@@ -90,10 +90,10 @@ public class SystemScript : MonoBehaviour {
 		if(!SaveData.GetBool(KeyHelper.getKey(KEY.firstCheckLanguage),false)){
 			if (Application.systemLanguage.ToString () == "English") {
                 //英語
-                language = 1;
+                language = LANGUAGE.en;
 			} else {
 				//その他
-                language = 0;
+                language = LANGUAGE.jp;
 			}
             SaveData.SetInt(KeyHelper.getKey(KEY.setLanguage), language);
             SaveData.SetBool(KeyHelper.getKey(KEY.firstCheckLanguage), true);

@@ -24,38 +24,38 @@ public class TutorialList : MonoBehaviour {
 		string returnString = string.Empty;
 		Tutorial.tutorialnum = tutorialNumber;
 		if(tutorialNumber == 0) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				returnString = "資源・アイテムの取得";
 			} else {
 				returnString = "The acquisition of resources and items";
 			}
 		} else if (tutorialNumber == 1) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				returnString = "戦闘方法";
 			} else {
 				returnString = "Combat methods";
 			}
 		} else if (tutorialNumber == 4) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				returnString = "BATTERYとLIFE";
 			} else {
 				returnString = "BATTERY and LIFE";
 			}
 		} else if (tutorialNumber == 5) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				returnString = "マップの使用方法";
 			} else {
 				returnString = "How to use the map";
 			}
 		} else if (tutorialNumber == 7) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				returnString = "アイテムレーダーの使用方法";
 			} else {
 				returnString = "How to use the items radar";
 			}
 
 		} else if (tutorialNumber == 8) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				returnString = "ワープポイントの使用方法";
 			} else {
 				returnString = "How to use the teleport point";

@@ -16,7 +16,7 @@ public class itemlistpopsuteru : MonoBehaviour
 	public Text[] languageObjects;
 
 	void Start() {
-		if (SystemScript.language == 0) { // 日本語
+		if (SystemScript.language == LANGUAGE.jp) { // 日本語
 			languageObjects[0].text = "いくつ　捨てますか？";
 			languageObjects[1].text = "やめる";
 			languageObjects[2].text = "すてる";
