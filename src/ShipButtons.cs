@@ -51,7 +51,7 @@ public class ShipButtons : MonoBehaviour {
 			_buggymode = _buggy.GetComponent<buggy> ().mode;
 		}
 
-		if (move.movemode != 1 && _buggymode != 4) {
+		if (move.movemode != (int)MOVEMODE.画面遷移 && _buggymode != (int)BUGGYMODE.居ない) {
 			btntouchflag = false;
 
 			characterset.mode = mode;

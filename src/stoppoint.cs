@@ -20,7 +20,7 @@ public class stoppoint : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
             // Looks up points by tag each frame. If more than one point matches a side, the last
             // one found is used.
