@@ -38,8 +38,7 @@ public class IntroductionLayer : MonoBehaviour
 
 	void CreateUI()
 	{
-		IntroductionUI obj = m_introductionUI.GetComponent<IntroductionUI>();
-		obj.SetParameter( m_scanner.GetIntroduction() );
+		m_introductionUI.GetComponent<IntroductionUI>().SetParameter( m_scanner.GetIntroduction() );
 	}
 
 

@@ -39,8 +39,7 @@ public class attack : MonoBehaviour {
 			// Each throw uses one stone (id 17); with none left nothing is thrown.
 			foreach (itemdata itemdata in itemlist.item) {
 				if (itemdata.id == 17 && itemdata.Istock > 0) {
-					int[] temp = { 1 };
-					Inventory.itemupdate (itemdata, 2, temp);
+					Inventory.itemupdate (itemdata, 2, new int[] { 1 });
 					enemy.GetComponent<enemyAI> ().enemyHP -= 1;
 					break;
 				}

@@ -30,8 +30,7 @@ public class setSE : MonoBehaviour {
 			}else if(no == 18){
 				// Int Range excludes its upper bound, so the index is 0 to 2; audioClip_pickel
 				// needs three clips.
-				int a = Random.Range(0,3);		//ピッケルSEをランダムで
-				audioSource.PlayOneShot(audioClip_pickel[a]);
+				audioSource.PlayOneShot(audioClip_pickel[Random.Range(0,3)]);		//ピッケルSEをランダムで
 			} else if (no == 23) {			//1回だけ
 				// Skipped if any sound is already playing.
 				if (!audioSource.isPlaying) {
