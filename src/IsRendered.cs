@@ -44,18 +44,18 @@ public class IsRendered : MonoBehaviour {
                 if (!SaveData.GetBool(StoryKeyHelper.getKey(STORYKEY.firstLookiBM), false))
                 {
                     // Message list 15 replaces 14 when item 20 is held.
-                    bool flag = false;
+                    bool hasItem = false;
                     foreach (itemdata item in itemlist.item)
                     {
                         if (item.id == 20 && item.Istock > 0)
                         {
-                            flag = true;
+                            hasItem = true;
                             break;
                         }
                     }
                     GameObject messagecanvas = GameObject.Find("MessageCanvas");
                     string[] msg = messagecanvas.GetComponent<MessageList>().getMessageList(14);
-                    if (flag)
+                    if (hasItem)
                     {
                         msg = messagecanvas.GetComponent<MessageList>().getMessageList(15);
                     }
@@ -67,18 +67,18 @@ public class IsRendered : MonoBehaviour {
                 if (!SaveData.GetBool(StoryKeyHelper.getKey(STORYKEY.firstNoppoDamage), false))
                 {
                     // Message list 17 replaces 16 when item 19 is held.
-                    bool flag = false;
+                    bool hasItem = false;
                     foreach (itemdata item in itemlist.item)
                     {
                         if (item.id == 19 && item.Istock > 0)
                         {
-                            flag = true;
+                            hasItem = true;
                             break;
                         }
                     }
                     GameObject messagecanvas = GameObject.Find("MessageCanvas");
                     string[] msg = messagecanvas.GetComponent<MessageList>().getMessageList(16);
-                    if (flag)
+                    if (hasItem)
                     {
                         msg = messagecanvas.GetComponent<MessageList>().getMessageList(17);
                     }

@@ -14,10 +14,10 @@ public class checkItem : MonoBehaviour
         _list = SaveData.GetList<string>(KeyHelper.getKey(KEY.getlist),new List<string>());
         foreach(string str in _list)
         {
-            string[] temp = str.Split(',');
-            if (temp[0] == this.name)
+            string[] parts = str.Split(',');
+            if (parts[0] == this.name)
             {
-                if (temp[1] == SceneManager.GetActiveScene().name)
+                if (parts[1] == SceneManager.GetActiveScene().name)
                 {
                     Destroy(this.gameObject);
                     break;

@@ -33,8 +33,8 @@ public class enemypoint : MonoBehaviour {
         {
             string[] timeString = time.Split('/');
             DateTime now = DateTime.Now;
-            DateTime tmp = new DateTime(int.Parse(timeString[0]), int.Parse(timeString[1]), int.Parse(timeString[2]), int.Parse(timeString[3]), int.Parse(timeString[4]), int.Parse(timeString[5]));
-            TimeSpan ts = now - tmp;
+            DateTime deathTime = new DateTime(int.Parse(timeString[0]), int.Parse(timeString[1]), int.Parse(timeString[2]), int.Parse(timeString[3]), int.Parse(timeString[4]), int.Parse(timeString[5]));
+            TimeSpan ts = now - deathTime;
 
             // enemyflag 1 means waiting out the respawn time, 0 means ready to spawn, 2 means
             // spawned; only the waiting state moves to ready here.

@@ -29,41 +29,41 @@ public class titlelogo : MonoBehaviour
         // Moves toward ±height around initPos. Past the halfway point it uses the slower sespeed,
         // so it eases before turning. With the defaults, it moves at 0.01 per frame until 0.25
         // below, then at 0.005 until 0.5 below.
-        Vector2 vector2 = transform.position;
+        Vector2 pos = transform.position;
         switch (muki)
         {
             case 1:
-                if (vector2.y <= initPos.y - (height / 2))
+                if (pos.y <= initPos.y - (height / 2))
                 {
-                    vector2.y -= sespeed;
+                    pos.y -= sespeed;
                 }
                 else
                 {
-                    vector2.y -= speed;
+                    pos.y -= speed;
                 }
                 // Clamps to the limit before reversing so the drift never builds up.
-                if (vector2.y <= initPos.y - height)
+                if (pos.y <= initPos.y - height)
                 {
-                    vector2.y = initPos.y - height;
+                    pos.y = initPos.y - height;
                     muki = 2;
                 }
                 break;
             case 2:
-                if (vector2.y >= initPos.y + (height / 2))
+                if (pos.y >= initPos.y + (height / 2))
                 {
-                    vector2.y += sespeed;
+                    pos.y += sespeed;
                 }
                 else
                 {
-                    vector2.y += speed;
+                    pos.y += speed;
                 }
-                if (vector2.y >= initPos.y + height)
+                if (pos.y >= initPos.y + height)
                 {
-                    vector2.y = initPos.y + height;
+                    pos.y = initPos.y + height;
                     muki = 1;
                 }
                 break;
         }
-        transform.position = vector2;
+        transform.position = pos;
     }
 }
