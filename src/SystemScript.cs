@@ -30,7 +30,7 @@ internal static class KeyHelper{
 		foreach (KEY key in Enum.GetValues(typeof(KEY)))
 		{
 			if(key != KEY.Store_Douga && key != KEY.Store_Bag1 && key != KEY.Store_Bag2 && key != KEY.Store_Drone && key != KEY.setLanguage && key != KEY.clearEnding && key != KEY.initMusicVolume && key != KEY.initSeVolume && key != KEY.firstCheckLanguage){
-				SaveData.Remove(((KEY)key).getKey());
+				SaveData.Remove(key.getKey());
 			}
 		}
 		SaveData.Save ();
@@ -48,7 +48,7 @@ internal static class KeyHelper{
                 key != KEY.endingKind && key != KEY.Store_Douga && key != KEY.Store_Bag1 && key != KEY.Store_Bag2 && key != KEY.Store_Drone 
                 && key != KEY.setLanguage && key != KEY.getlist && key != KEY.clearEnding && key != KEY.initMusicVolume && key != KEY.initSeVolume && key != KEY.firstCheckLanguage)
             {
-                SaveData.Remove(((KEY)key).getKey());
+                SaveData.Remove(key.getKey());
             }
         }
         SaveData.Save();
@@ -90,10 +90,10 @@ public class SystemScript : MonoBehaviour {
 		if(!SaveData.GetBool(KeyHelper.getKey(KEY.firstCheckLanguage),false)){
 			if (Application.systemLanguage.ToString () == "English") {
                 //英語
-                language = 1;
+                language = LANGUAGE.en;
 			} else {
 				//その他
-                language = 0;
+                language = LANGUAGE.jp;
 			}
             SaveData.SetInt(KeyHelper.getKey(KEY.setLanguage), language);
             SaveData.SetBool(KeyHelper.getKey(KEY.firstCheckLanguage), true);
