@@ -87,7 +87,7 @@ public class Tutorial : MonoBehaviour {
 		// length.
 		setSE.SE(7);
 		alert_text.text = tex;
-		if(SystemScript.language == 0){
+		if(SystemScript.language == LANGUAGE.jp){
 			alert_text.fontSize = 19;
 		} else {
 			alert_text.fontSize = 17;
@@ -99,7 +99,7 @@ public class Tutorial : MonoBehaviour {
 		if(AlertText) {
 			AlertText.transform.Find("Text").GetComponent<Text>().text = tex;
 
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				AlertText.transform.Find("Text").GetComponent<Text>().fontSize = 48;
 				AlertText.transform.Find("Text (1)").GetComponent<Text>().text = "チュートリアル";
 			} else {
@@ -292,7 +292,7 @@ public class Tutorial : MonoBehaviour {
 		Image image = tuto[n].transform.Find("Image").GetComponent<Image>();
 
 		if(n == 0) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "資源・アイテムの取得";
 				secondText.text = "資源・アイテムの上で停止すると、プレイヤーの上部にゲージが表示します。\n\nゲージが溜まると、資源・アイテムを取得できます。";
 				tuto[n].transform.Find("Text (2)").GetComponent<Text>().text = "※ゲージを溜めている途中で、資源・アイテムから離れると、ゲージはリセットされます。";
@@ -302,7 +302,7 @@ public class Tutorial : MonoBehaviour {
 				tuto[n].transform.Find("Text (2)").GetComponent<Text>().text = "* If you were away from the resource item when be increasing the gauge, the gauge will be reset.";
 			}
 		} else if(n == 1) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "戦闘方法";
 				secondText.text = "画面左にあるウィンドウから、武器を選択します。\n\n宇宙生命体に近づくと、（宇宙生命体）上部にターゲットが表示し、自動で戦闘が始まります。\n\n宇宙生命体から一定距離離れると、戦闘は終了します。";
 				tuto[n].transform.Find("Text (2)").GetComponent<Text>().text = "※エネルギー銃を使用すると、 「BATTERY」を消費します。";
@@ -312,7 +312,7 @@ public class Tutorial : MonoBehaviour {
 				tuto[n].transform.Find("Text (2)").GetComponent<Text>().text = "* When you use the energy gun, gun will consumes the space suit BATTERY.";
 			}
 		} else if(n == 2) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "強化方法";
 				secondText.text = "「BATTERY」か「LIFE」を選択し、必要素材が足りている場合、強化ができます。";
 				image.sprite = Resources.Load<Sprite> ("UI/tutorialImage_03");
@@ -322,7 +322,7 @@ public class Tutorial : MonoBehaviour {
 				image.sprite = Resources.Load<Sprite> ("UI/tutorialImage_03_en");
 			}
 		} else if(n == 3) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "加工方法";
 				secondText.text = "（資源には、加工しないと使用できないものがあります。）\n\n上部のリストから、加工後のアイテムを選択します。\n\n下部・右で、作成したい数を選択し、必要素材が足りている場合、加工ができます。";
 				image.sprite = Resources.Load<Sprite> ("UI/tutorialImage_04");
@@ -332,7 +332,7 @@ public class Tutorial : MonoBehaviour {
 				image.sprite = Resources.Load<Sprite> ("UI/tutorialImage_04_en");
 			}
 		} else if(n == 4) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "BATTERYとLIFE";
 				secondText.text = "「BATTERY」は、探索中、徐々にゲージが減少していきます。\n\nゲージが０になると、（生命維持ができなくなり、）ゲームオーバーになります。\n\n「LIFE」は、宇宙生命体から攻撃を受けるとゲージが減少します。\n\nゲージが０になると、ゲームオーバーになります。";
 			} else {
@@ -340,7 +340,7 @@ public class Tutorial : MonoBehaviour {
 				secondText.text = "\"BATTERY\" will gradually decrease gauge during investigation.\n\nWhen the battery gauge is zero (since will not be able to sustain life) you will be game over soon.\n\n\"LIFE\" will reduce gauge when you have attacked from monster.\n\nWhen the life gauge decrease to zero, you will be game over at once.";
 			}
 		} else if(n == 5) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "マップの使用方法①";
 				secondText.text = "画面右上にあるミニマップをタップすると、全体マップを確認できます。\n\nマップには、探索済みの道が表示されます。";
 			} else {
@@ -348,7 +348,7 @@ public class Tutorial : MonoBehaviour {
 				secondText.text = "When you tap the mini-map in the upper right corner of the screen, can see the big map.\n\nMap will appear the already investigated road.";
 			}
 		} else if(n == 6) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "マップの使用方法②";
 				secondText.text = "全体マップ上で、長押しをすると、マップピン選択ウィンドウが表示します。\n\n危険な場所や、資源ポイントの印として使用できます。";
 				tuto[n].transform.Find("Text (2)").GetComponent<Text>().text = "※使用できるマップピンの数は、制限があります。";
@@ -358,7 +358,7 @@ public class Tutorial : MonoBehaviour {
 				tuto[n].transform.Find("Text (2)").GetComponent<Text>().text = "* The number of map pin that can be used, there is a limit.";
 			}
 		} else if(n == 7) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "アイテムレーダーの使用方法";
 				secondText.text = "ミニマップの下に、宇宙生命体からドロップするアイテムが表示します。";
 			} else {
@@ -366,7 +366,7 @@ public class Tutorial : MonoBehaviour {
 				secondText.text = "it's show the item to drop from monster under the mini-map.";
 			}
 		} else if(n == 8) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "ワープポイントの使用方法";
 				secondText.text = "ワープポイントの上で停止すると、プレイヤー上部にゲージが表示します。\n\nゲージが溜まると、ワープポイントが解放されます。既に解放している場合は、ワープ先の選択ウィンドウが表示します。";
 				tuto[n].transform.Find("Text (2)").GetComponent<Text>().text = "※ワープをするには、「BATTERY」を消費します。";
@@ -376,7 +376,7 @@ public class Tutorial : MonoBehaviour {
 				tuto[n].transform.Find("Text (2)").GetComponent<Text>().text = "* teleport requires the \"BATTERY\"";
 			}
 		} else if(n == 9) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "資源・アイテムについて";
 				secondText.text = "資源・アイテムには重量があります。\n重量に気を付けながら、資源を集めましょう。";
 				tuto[n].transform.Find("Text (2)").GetComponent<Text>().text = "※重量が最大になった場合、ITEMLISTの枠が空いている場合でも、資源・アイテムの取得はできません。";
@@ -386,7 +386,7 @@ public class Tutorial : MonoBehaviour {
 				tuto[n].transform.Find("Text (2)").GetComponent<Text>().text = "* If the bag weight is maximum,  you can't get the resources and items, even if ITEMLIST has empty frame.";
 			}
 		} else if(n == 10) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "強化方法（武器）";
 				secondText.text = "「武器強化」ボタンを選択し、必要素材が足りている場合、強化ができます。";
 				image.sprite = Resources.Load<Sprite> ("UI/tutorialImage_11");
@@ -396,7 +396,7 @@ public class Tutorial : MonoBehaviour {
 				image.sprite = Resources.Load<Sprite> ("UI/tutorialImage_11_en");
 			}
 		} else if(n == 11) {
-			if(SystemScript.language == 0) {
+			if(SystemScript.language == LANGUAGE.jp) {
 				mainText.text = "マップの使用方法③";
 				secondText.text = "全体マップ上で、2本指でスクロールすると、マップをスクロールすることができます。";
 			} else {

@@ -128,7 +128,7 @@ public class gameoverbtn : MonoBehaviour {
     {
         setSE.SE(0);
         Gameoverbtn.SetActive(false);
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
             Gameend_LanguageText[0].text = "拠点へもどりますか？\nアイテムリストの中身は\n全て失われます。";
             Gameend_LanguageText[1].text = "※ツールリストの石も全て失われます";
@@ -149,7 +149,7 @@ public class gameoverbtn : MonoBehaviour {
     {
         setSE.SE(0);
         Gameoverbtn.SetActive(false);
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
             Continue_LanguageText[0].text = "コンティニューしますか？\n\nあと" + SystemScript.continuecount + "回実行可能です";
             Continue_LanguageText[1].text = "BATTERY  50%  LIFE  50%  の状態で再開します。";

@@ -78,7 +78,7 @@ public class itemdrone : MonoBehaviour
 
 	public void Initialize ()
 	{
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			languageObjects [0].text = "倉庫に送るアイテムを選んでください";
 			languageObjects [1].text = "全てをDRONEに追加";
 			languageObjects [2].text = "倉庫に送る";
@@ -199,7 +199,7 @@ public class itemdrone : MonoBehaviour
 		itemThumbnail.GetComponent<Image> ().sprite = Resources.Load<Sprite> (d.gazou);
 		itemThumbnail.GetComponent<Image> ().SetNativeSize ();
 		itemName.text = d.name;
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			itemWeightNum.text = "重さ　" + d.weight.ToString ();
 		} else {
 			itemWeightNum.text = "Weight " + d.weight.ToString ();
@@ -209,7 +209,7 @@ public class itemdrone : MonoBehaviour
 		mode = 2;
 		MAX = d.Istock;
 
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			btnText.text = "DRONEに追加";
 		} else {
 			btnText.text = "Add to DRONE";
@@ -222,7 +222,7 @@ public class itemdrone : MonoBehaviour
 		itemThumbnail.GetComponent<Image> ().sprite = Resources.Load<Sprite> (d.gazou);
 		itemThumbnail.GetComponent<Image> ().SetNativeSize ();
 		itemName.text = d.name;
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			itemWeightNum.text = "重さ　" + d.weight.ToString ();
 		} else {
 			itemWeightNum.text = "Weight " + d.weight.ToString ();
@@ -245,7 +245,7 @@ public class itemdrone : MonoBehaviour
 
 		}
 
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			btnText.text = "BAGに戻す";
 		} else {
 			btnText.text = "Add to BAG";

@@ -205,7 +205,7 @@ public class map : MonoBehaviour {
 		hiku.SetActive(true);
 
 
-		if(SystemScript.language == 0){
+		if(SystemScript.language == LANGUAGE.jp){
 			warpPointText[0].text = "拠点";
 			warpPointText[1].text = "Aポイント";
 			warpPointText[2].text = "Bポイント";
@@ -231,7 +231,7 @@ public class map : MonoBehaviour {
 			string sceneName = SceneManager.GetActiveScene().name;
 
 			if(sceneName == "main2"){
-				if(SystemScript.language == 0){
+				if(SystemScript.language == LANGUAGE.jp){
 					warpPointText[0].text = "現在地";
 				}else{
 					warpPointText[0].text = "You are here";
@@ -254,7 +254,7 @@ public class map : MonoBehaviour {
 			}
 
 			if(sceneName == "main_a2"){
-				if(SystemScript.language == 0){
+				if(SystemScript.language == LANGUAGE.jp){
 					warpPointText[1].text = "現在地";
 				}else{
 					warpPointText[1].text = "You are here";
@@ -277,7 +277,7 @@ public class map : MonoBehaviour {
 			}
 
 			if(sceneName == "main_b2"){
-				if(SystemScript.language == 0){
+				if(SystemScript.language == LANGUAGE.jp){
 					warpPointText[2].text = "現在地";
 				}else{
 					warpPointText[2].text = "You are here";
@@ -300,7 +300,7 @@ public class map : MonoBehaviour {
 			}
 
 			if(sceneName == "main_d2"){
-				if(SystemScript.language == 0){
+				if(SystemScript.language == LANGUAGE.jp){
 					warpPointText[3].text = "現在地";
 				}else{
 					warpPointText[3].text = "You are here";

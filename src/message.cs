@@ -304,7 +304,7 @@ public class Message : MonoBehaviour
 							});
 						}
 					}else if(skey == STORYKEY.secondItai){//伊太が運ばれてきた後のイベント選択肢
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							setSelect("逃げる","調査を続ける");
 						}else{
 							setSelect("Escape","Continue");
@@ -312,7 +312,7 @@ public class Message : MonoBehaviour
 
 						selectWindow.SetActive (true);
 					}else if(skey == STORYKEY.mapComp){//地図完成イベント選択肢
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							setSelect("帰る", "帰らない");
 						}else{
 							setSelect("Return", "Remain");
@@ -370,7 +370,7 @@ public class Message : MonoBehaviour
 		messageAnimating = true;
 		for (int i = 0; i <= text.Length; ++i)
 		{
-			if(SystemScript.language == 0){//日本語は全文字で効果音
+			if(SystemScript.language == LANGUAGE.jp){//日本語は全文字で効果音
 				setSE.SE (28);
 			}else{//英語は２文字ごとに効果音
 				if (i%2==0) {
@@ -383,7 +383,7 @@ public class Message : MonoBehaviour
 				endObject.SetActive(true);
 				messageAnimating = false;
 			}
-			if(SystemScript.language == 0){//日本語は遅く表示
+			if(SystemScript.language == LANGUAGE.jp){//日本語は遅く表示
 				yield return new WaitForSeconds(0.05f);
 			}else{
 				yield return new WaitForSeconds(0.02f);

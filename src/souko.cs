@@ -65,7 +65,7 @@ public class souko : MonoBehaviour
     {
         // Index 3 of languageObjects is never assigned here, so the array must have at least seven
         // entries.
-        if (SystemScript.language == 0)//言語が日本語だったら
+        if (SystemScript.language == LANGUAGE.jp)//言語が日本語だったら
         {
             languageObjects[0].text = "倉庫";
             languageObjects[1].text = "全てを\nCHESTに追加";
@@ -229,7 +229,7 @@ public class souko : MonoBehaviour
                 }
             }
 
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t4.text = "BAGに追加";
             }
@@ -245,7 +245,7 @@ public class souko : MonoBehaviour
             // Moving back to the chest is limited only by bag stock, with no weight check.
             MAX = d.Istock;
 
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t4.text = "倉庫に追加";
             }
@@ -268,7 +268,7 @@ public class souko : MonoBehaviour
         if (MAX == 0)
         {
 
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 alertWindow.transform.Find("Text").GetComponent<Text>().text = "これ以上移動するアイテムを増やせません";
             }
@@ -300,7 +300,7 @@ public class souko : MonoBehaviour
             else
             {
 
-                if (SystemScript.language == 0)
+                if (SystemScript.language == LANGUAGE.jp)
                 {
                     alertWindow.transform.Find("Text").GetComponent<Text>().text = "これ以上移動するアイテムを増やせません";
                 }
@@ -388,7 +388,7 @@ public class souko : MonoBehaviour
                     // The slot limit only applies when the item would open a new bag slot.
                     if (mainstatus.MAXInventory <= bag.Count && isSchestItem == false)
                     {
-                        if (SystemScript.language == 0)
+                        if (SystemScript.language == LANGUAGE.jp)
                         {
                             alertWindow.transform.Find("Text").GetComponent<Text>().text = "BAGのアイテム枠がいっぱいです";
 
