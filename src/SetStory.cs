@@ -236,13 +236,13 @@ public class SetStory : MonoBehaviour
         obiAni.SetTrigger("frameIn");
 
         GameObject buggyo = GameObject.Find("buggy");
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
             buggyo.GetComponent<buggy>().mode = 4;
         }
-        else if (move.movemode != 2)
+        else if (move.movemode != (int)MOVEMODE.停止)
         {
-            move.movemode = 1;
+            move.movemode = (int)MOVEMODE.画面遷移;
         }
 
 
@@ -304,13 +304,13 @@ public class SetStory : MonoBehaviour
         obiAni.SetTrigger("frameIn");
 
         GameObject buggyo = GameObject.Find("buggy");
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
             buggyo.GetComponent<buggy>().mode = 4;
         }
-        else if (move.movemode != 2)
+        else if (move.movemode != (int)MOVEMODE.停止)
         {
-            move.movemode = 1;
+            move.movemode = (int)MOVEMODE.画面遷移;
         }
 
         Invoke("setMessage", 0.3f);

@@ -186,10 +186,10 @@ public class Tutorial : MonoBehaviour {
 		} else {
 			// Mode 3 is driving the buggy; its mode goes back to 2 instead of resetting movemode.
 			// Map pin mode 2, kept by Tutorialshow, is kept here too.
-			if(move.movemode == 3) {
+			if(move.movemode == (int)MOVEMODE.跨ぎ) {
 				buggy.GetComponent<buggy>().mode = 2;
-			} else if(move.movemode != 2) {
-				move.movemode = 0;
+			} else if(move.movemode != (int)MOVEMODE.停止) {
+				move.movemode = (int)MOVEMODE.通常;
 			}
 
 			//チュートリアルアラートを表示
@@ -270,10 +270,10 @@ public class Tutorial : MonoBehaviour {
 		// modes alone. Map pin mode 2 is kept.
 		if(!window.activeSelf) {
 			window.SetActive(true);
-			if(move.movemode == 3) {
+			if(move.movemode == (int)MOVEMODE.跨ぎ) {
 				buggy.GetComponent<buggy>().mode = 4;
-			} else if(move.movemode != 2) {
-				move.movemode = 1;
+			} else if(move.movemode != (int)MOVEMODE.停止) {
+				move.movemode = (int)MOVEMODE.画面遷移;
 			}
 
 		}

@@ -64,7 +64,7 @@ public class cameramove : MonoBehaviour {
 	void Update () {
 		// Only movemodes 0 and 7 follow the hero. Any other mode except 3 leaves the camera and
 		// layers where they are.
-		if (move.movemode == 0 || move.movemode == 7) {
+		if (move.movemode == (int)MOVEMODE.通常 || move.movemode == 7) {
 			// The camera aims 0.2 right of the hero, whether facing "右" or not. In the else branch
 			// it aims 0.2 left, so facing changes the target by 0.4.
 			if (chara.GetComponent<move> ().muki == "右") {
@@ -133,7 +133,7 @@ public class cameramove : MonoBehaviour {
 
 		// Same following rules as above. Facing comes from the buggy, but the target x is still
 		// taken from chara.
-		if (move.movemode == 3) {
+		if (move.movemode == (int)MOVEMODE.跨ぎ) {
 			if (buggy.GetComponent<buggy> ().muki == "右") {
 				if (start.transform.position.x <= transform.position.x) {
 					if (transform.position.x > chara.transform.position.x + 0.2f) {

@@ -306,7 +306,7 @@ public class gameoverbtn : MonoBehaviour {
             }
         }
 
-        move.movemode = 0;
+        move.movemode = (int)MOVEMODE.通常;
 
         SaveData.SetInt(KeyHelper.getKey(KEY.initMode), move.movemode);
         SaveData.SetInt(KeyHelper.getKey(KEY.initHp), HP.hp);
@@ -320,7 +320,7 @@ public class gameoverbtn : MonoBehaviour {
     //Game End=====
     public void endok()
     {
-        move.movemode = 0;
+        move.movemode = (int)MOVEMODE.通常;
         HP.hp = HP.maxHP;
         battery.Battery = battery.maxbattery;
         Gameend.SetActive(false);

@@ -187,11 +187,11 @@ public class map : MonoBehaviour {
 	public void activeMap(){
 		setSE.SE(1);
 		//移動モード、ボタン配置VS
-		if(move.movemode == 3){
+		if(move.movemode == (int)MOVEMODE.跨ぎ){
 			buggy.GetComponent<buggy>().mode = 4;
-		}else if(move.movemode == 2 || move.movemode == 1){
+		}else if(move.movemode == (int)MOVEMODE.停止 || move.movemode == (int)MOVEMODE.画面遷移){
 		}else{
-			move.movemode=1;
+			move.movemode=(int)MOVEMODE.画面遷移;
 		}
 		GameObject weapon1 = GameObject.Find ("weapontab");
 		weapon1.GetComponent<weapontab>().tabclose();
@@ -364,7 +364,7 @@ public class map : MonoBehaviour {
 
 					// Tapping the minimap opens the full map only when no tutorial or tanmatu
 					// window is up and the player is not in movemode 1 or buggy modes 3 and 4.
-					if(!tutorialwindow.activeSelf && !tanmatu.activeSelf && move.movemode != 1 && status != 3 && status != 4){
+					if(!tutorialwindow.activeSelf && !tanmatu.activeSelf && move.movemode != (int)MOVEMODE.画面遷移 && status != 3 && status != 4){
 						map.mapmode = 0;
 						activeMap();
 					}

@@ -248,10 +248,10 @@ public class Message : MonoBehaviour
 						{
 							//バグり対処
 							GameObject buggy = GameObject.Find("buggy");
-							if (move.movemode == 3){
+							if (move.movemode == (int)MOVEMODE.跨ぎ){
 								buggy.GetComponent<buggy>().mode = 2;
-							}else if(move.movemode != 2){
-								move.movemode = 0;
+							}else if(move.movemode != (int)MOVEMODE.停止){
+								move.movemode = (int)MOVEMODE.通常;
 							}
 
 							// Execute
@@ -290,13 +290,13 @@ public class Message : MonoBehaviour
 							SaveData.Save();
 
 							Fade fade = GameObject.Find("FadeCanvas").GetComponent<Fade>();
-							if (move.movemode == 3){
+							if (move.movemode == (int)MOVEMODE.跨ぎ){
 								GameObject buggy = GameObject.Find("buggy");
 								if(buggy){
 									buggy.GetComponent<buggy>().mode = 4;
 								}
 							}else{
-								move.movemode = 1;
+								move.movemode = (int)MOVEMODE.画面遷移;
 							}
 							fade.FadeIn(0.1f,() => {
 								//エンディングに飛ばす
