@@ -238,7 +238,7 @@ public class SetStory : MonoBehaviour
         GameObject buggyo = GameObject.Find("buggy");
         if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
-            buggyo.GetComponent<buggy>().mode = 4;
+            buggyo.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
         }
         else if (move.movemode != (int)MOVEMODE.停止)
         {
@@ -306,7 +306,7 @@ public class SetStory : MonoBehaviour
         GameObject buggyo = GameObject.Find("buggy");
         if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
-            buggyo.GetComponent<buggy>().mode = 4;
+            buggyo.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
         }
         else if (move.movemode != (int)MOVEMODE.停止)
         {

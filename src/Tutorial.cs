@@ -271,7 +271,7 @@ public class Tutorial : MonoBehaviour {
 		if(!window.activeSelf) {
 			window.SetActive(true);
 			if(move.movemode == (int)MOVEMODE.跨ぎ) {
-				buggy.GetComponent<buggy>().mode = 4;
+				buggy.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
 			} else if(move.movemode != (int)MOVEMODE.停止) {
 				move.movemode = (int)MOVEMODE.画面遷移;
 			}

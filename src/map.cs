@@ -188,7 +188,7 @@ public class map : MonoBehaviour {
 		setSE.SE(1);
 		//移動モード、ボタン配置VS
 		if(move.movemode == (int)MOVEMODE.跨ぎ){
-			buggy.GetComponent<buggy>().mode = 4;
+			buggy.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
 		}else if(move.movemode == (int)MOVEMODE.停止 || move.movemode == (int)MOVEMODE.画面遷移){
 		}else{
 			move.movemode=(int)MOVEMODE.画面遷移;
@@ -364,7 +364,7 @@ public class map : MonoBehaviour {
 
 					// Tapping the minimap opens the full map only when no tutorial or tanmatu
 					// window is up and the player is not in movemode 1 or buggy modes 3 and 4.
-					if(!tutorialwindow.activeSelf && !tanmatu.activeSelf && move.movemode != (int)MOVEMODE.画面遷移 && status != 3 && status != 4){
+					if(!tutorialwindow.activeSelf && !tanmatu.activeSelf && move.movemode != (int)MOVEMODE.画面遷移 && status != (int)BUGGYMODE.精算待ち && status != (int)BUGGYMODE.居ない){
 						map.mapmode = 0;
 						activeMap();
 					}

@@ -293,7 +293,7 @@ public class Message : MonoBehaviour
 							if (move.movemode == (int)MOVEMODE.跨ぎ){
 								GameObject buggy = GameObject.Find("buggy");
 								if(buggy){
-									buggy.GetComponent<buggy>().mode = 4;
+									buggy.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
 								}
 							}else{
 								move.movemode = (int)MOVEMODE.画面遷移;
