@@ -132,7 +132,7 @@ public class itemdrone : MonoBehaviour
 			if (list [i].Istock > 0) {
 				// Only category 0 items, the plain items, can be loaded; weapons and others are
 				// skipped.
-				if (list [i].cate == 0) {
+				if (list [i].cate == (int)CATE.stock) {
 					bag.Add (list [i]);
 					weight += list [i].Istock * list [i].weight;
 				}
@@ -141,7 +141,7 @@ public class itemdrone : MonoBehaviour
 
 		for (int i = 0; i < dronelist.Count; i++) {
 			if (dronelist [i].stock > 0) {
-				if (dronelist [i].cate == 0) {
+				if (dronelist [i].cate == (int)CATE.stock) {
 					drone.Add (dronelist [i]);
 				}
 			}
@@ -393,7 +393,7 @@ public class itemdrone : MonoBehaviour
 	{
 		setSE.SE (12);
 		for (int i = 0; i < list.Count; i++) {
-			if (list [i].cate == 0) {
+			if (list [i].cate == (int)CATE.stock) {
 				itemdata temp1 = list [i];
 				itemdronedata temp2 = dronelist [i];
 				temp2.stock += temp1.Istock;

@@ -114,7 +114,7 @@ public class souko : MonoBehaviour
         {
             if (itemlist.item[i].Istock > 0)
             {
-                if (itemlist.item[i].cate == 0)
+                if (itemlist.item[i].cate == (int)CATE.stock)
                 {
                     bag.Add(itemlist.item[i]);
                     // Weight counts bag items only, e.g. 3 in the bag at weight 4 adds 12.
@@ -123,7 +123,7 @@ public class souko : MonoBehaviour
             }
             if (itemlist.item[i].Sstock > 0)
             {
-                if (itemlist.item[i].cate == 0)
+                if (itemlist.item[i].cate == (int)CATE.stock)
                 {
                     chest.Add(itemlist.item[i]);
                 }
@@ -478,7 +478,7 @@ public class souko : MonoBehaviour
         // Only cate 0 items are returned, matching the items set() shows.
         for (int i = 0; i < itemlist.item.Count; i++)
         {
-            if (itemlist.item[i].cate == 0)
+            if (itemlist.item[i].cate == (int)CATE.stock)
             {
                 itemdata itm = itms[i];
                 itm.Sstock += itm.Istock;
