@@ -84,7 +84,7 @@ public class map : MonoBehaviour {
 		{
 			// Pins are rebuilt from parallel lists; mappinpos must have at least as many entries
 			// as mappinname.
-			GameObject objc = Instantiate (Resources.Load ("Prefab/" + mappinname [i]),(Vector2)mappinpos[i], Quaternion.identity) as GameObject;
+			GameObject objc = Instantiate (Resources.Load ("Prefab/" + mappinname [i]),mappinpos[i], Quaternion.identity) as GameObject;
 			objc.name = mappinname[i];
 			pinobj.Add (objc);
 		}
