@@ -279,8 +279,7 @@ public class SetStory : MonoBehaviour
     private bool checkStory(STORYKEY key)
     {
 
-        bool flag = SaveData.GetBool(StoryKeyHelper.getKey(key),false);
-        return flag;
+        return SaveData.GetBool(StoryKeyHelper.getKey(key),false);
 
     }
 

@@ -379,9 +379,7 @@ public class gameoverbtn : MonoBehaviour {
             {
                 if (itemdata.id != 10)
                 {
-                    int[] temp = new int[1];
-
-                    Inventory.itemupdate(itemdata, 1, temp);
+                    Inventory.itemupdate(itemdata, 1, new int[1]);
                 }
             }
         }

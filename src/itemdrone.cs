@@ -444,9 +444,8 @@ public class itemdrone : MonoBehaviour
 
 				list [i] = temp1;
 				dronelist [i] = temp2;
-				int[] c = new int[1]{ temp2.stock};
 
-				Inventory.itemupdate (temp1, 2,c);
+				Inventory.itemupdate (temp1, 2, new int[1]{ temp2.stock});
 			}
 
 			// Writes the copy back to the shared list and saves it, which commits every change

@@ -193,8 +193,7 @@ public class map : MonoBehaviour {
 		}else{
 			move.movemode=(int)MOVEMODE.画面遷移;
 		}
-		GameObject weapon1 = GameObject.Find ("weapontab");
-		weapon1.GetComponent<weapontab>().tabclose();
+		GameObject.Find ("weapontab").GetComponent<weapontab>().tabclose();
 
 		btn.SetActive(true);
 
