@@ -157,18 +157,18 @@ public class SetStory : MonoBehaviour
         if (!checkStory(STORYKEY.itaiGiveNoppo))
         {
             //記録媒体を持っていたら
-            bool flag = false;
+            bool hasKiroku = false;
             List<int> inlist = SaveData.GetList<int>(KeyHelper.getKey(KEY.kirokulist), new List<int>());
             foreach (int no in inlist)
             {
                 if(no == 20 || no == 21)
                 {
-                    flag = true;
+                    hasKiroku = true;
                     break;
                 }
             }
 
-            if (flag)
+            if (hasKiroku)
             {
                 //プレゼント贈与可能
                 bool nopposflag = false;
@@ -320,18 +320,18 @@ public class SetStory : MonoBehaviour
 
         List<int> nolist = SaveData.GetList<int>(KeyHelper.getKey(KEY.kirokulist), new List<int>());
 
-        bool flag = true;
+        bool notRecorded = true;
 
         foreach (int no in nolist)
         {
             if (no == messageNumber)
             {
-                flag = false;
+                notRecorded = false;
                 break;
             }
         }
 
-        if (flag)
+        if (notRecorded)
         {
             //現在時刻から2091/2/24までを求める
             List<string> timelist = SaveData.GetList<string>(KeyHelper.getKey(KEY.kirokuTimeList), new List<string>());

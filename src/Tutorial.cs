@@ -123,8 +123,8 @@ public class Tutorial : MonoBehaviour {
 	/// none seen.
 	/// </summary>
 	public bool checkVisible(int checknum) {
-		List<int> hoge = SaveData.GetList<int>(KeyHelper.getKey(KEY.tutorialVisible), new List<int>());
-		foreach(int check in hoge) {
+		List<int> seenPages = SaveData.GetList<int>(KeyHelper.getKey(KEY.tutorialVisible), new List<int>());
+		foreach(int check in seenPages) {
 			if(check == checknum) {
 				return true;
 			}
@@ -249,9 +249,9 @@ public class Tutorial : MonoBehaviour {
 
 		// Marks page n as seen only once, so the saved list holds no duplicates.
 		if(checkVisible(n) == false) {
-			List<int> hoge = SaveData.GetList<int>(KeyHelper.getKey(KEY.tutorialVisible), new List<int>());
-			hoge.Add(n);
-			SaveData.SetList<int>(KeyHelper.getKey(KEY.tutorialVisible), hoge);
+			List<int> seenPages = SaveData.GetList<int>(KeyHelper.getKey(KEY.tutorialVisible), new List<int>());
+			seenPages.Add(n);
+			SaveData.SetList<int>(KeyHelper.getKey(KEY.tutorialVisible), seenPages);
 			SaveData.Save();
 		}
 

@@ -253,7 +253,7 @@ public class gameoverbtn : MonoBehaviour {
         GameObject[] stoppoints = GameObject.FindGameObjectsWithTag("stoppoint");
         GameObject stoppointLeft = null;
         GameObject stoppointRight = null;
-        bool flag = false;
+        bool betweenStoppoints = false;
         // Only stop points numbered 2 matter; "左" marks the left one and any other value counts as
         // the right one.
         foreach (GameObject go in stoppoints)
@@ -281,12 +281,12 @@ public class gameoverbtn : MonoBehaviour {
             {
                 if (stoppointRight.transform.position.x <= character.transform.position.x)
                 {
-                    flag = true;
+                    betweenStoppoints = true;
                 }
             }
         }
 
-        if (flag)
+        if (betweenStoppoints)
         {
             if (SceneManager.GetActiveScene().name == "main_c2")
             {

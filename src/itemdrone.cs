@@ -334,26 +334,26 @@ public class itemdrone : MonoBehaviour
 					return;
 				}
 				if (dronedata.id == list [i].id) {
-					itemdata temp1 = list [i];
-					itemdronedata temp2 = tempDrone [i];
+					itemdata item = list [i];
+					itemdronedata droneItem = tempDrone [i];
 
-					temp2.stock -= int.Parse (itemNum.text);
-					temp1.Istock += int.Parse (itemNum.text);
+					droneItem.stock -= int.Parse (itemNum.text);
+					item.Istock += int.Parse (itemNum.text);
 
-					list [i] = temp1;
-					tempDrone [i] = temp2;
+					list [i] = item;
+					tempDrone [i] = droneItem;
 					dronelist = tempDrone;
 
 					// When the stack is used up, the focus highlight is destroyed, because no
 					// button is left for that item to point at.
-					if (temp2.stock <= 0) {
+					if (droneItem.stock <= 0) {
 						if (GameObject.Find ("souko_0003_itemForcus(Clone)")) {
 							Destroy (GameObject.Find ("souko_0003_itemForcus(Clone)"));
 						}
 						set ();
 					} else {
 						set ();
-						detailDrone (temp2);
+						detailDrone (droneItem);
 					}
 					
 					break;
@@ -362,23 +362,23 @@ public class itemdrone : MonoBehaviour
 		} else if (mode==2){
 			for (int i = 0; i < list.Count; i++) {
 				if (data.id == list [i].id) {
-					itemdata temp1 = list [i];
-					itemdronedata temp2 = tempDrone [i];
+					itemdata item = list [i];
+					itemdronedata droneItem = tempDrone [i];
 
-					temp2.stock += int.Parse (itemNum.text);
-					temp1.Istock -= int.Parse (itemNum.text);
+					droneItem.stock += int.Parse (itemNum.text);
+					item.Istock -= int.Parse (itemNum.text);
 
-					list [i] = temp1;
-					dronelist [i] = temp2;
+					list [i] = item;
+					dronelist [i] = droneItem;
 
-					if (temp1.Istock <= 0) {
+					if (item.Istock <= 0) {
 						if (GameObject.Find ("souko_0003_itemForcus(Clone)")) {
 							Destroy (GameObject.Find ("souko_0003_itemForcus(Clone)"));
 						}
 						set ();
 					} else {
 						set ();
-						detailBag (temp1);
+						detailBag (item);
 					}
 
 					break;
@@ -394,12 +394,12 @@ public class itemdrone : MonoBehaviour
 		setSE.SE (12);
 		for (int i = 0; i < list.Count; i++) {
 			if (list [i].cate == (int)CATE.stock) {
-				itemdata temp1 = list [i];
-				itemdronedata temp2 = dronelist [i];
-				temp2.stock += temp1.Istock;
-				temp1.Istock = 0;
-				list [i] = temp1;
-				dronelist [i] = temp2;
+				itemdata item = list [i];
+				itemdronedata droneItem = dronelist [i];
+				droneItem.stock += item.Istock;
+				item.Istock = 0;
+				list [i] = item;
+				dronelist [i] = droneItem;
 			}
 		}
 
@@ -436,16 +436,16 @@ public class itemdrone : MonoBehaviour
 		}
 		if (send) {
 			for (int i = 0; i < list.Count; i++) {
-				itemdata temp1 = list [i];
-				itemdronedata temp2 = dronelist [i];
+				itemdata item = list [i];
+				itemdronedata droneItem = dronelist [i];
 				// Adds drone stock to storage (Sstock). Istock was already reduced when items were
 				// loaded, so the bag does not need to change here.
-				temp1.Sstock += temp2.stock;
+				item.Sstock += droneItem.stock;
 
-				list [i] = temp1;
-				dronelist [i] = temp2;
+				list [i] = item;
+				dronelist [i] = droneItem;
 
-				Inventory.itemupdate (temp1, 2, new int[1]{ temp2.stock});
+				Inventory.itemupdate (item, 2, new int[1]{ droneItem.stock});
 			}
 
 			// Writes the copy back to the shared list and saves it, which commits every change

@@ -167,20 +167,20 @@ public class map : MonoBehaviour {
 	}
 
 	public static int mapcompletion(){
-		int sel2 = 0;
+		int explored = 0;
 
 		for (int y = 0; y < texture.height; y++) {
 			for (int x = 0; x < texture.width; x++) {
 				if(sel[x,y]==1){
-					sel2++;
+					explored++;
 				}
 			}
 		}
 
 		// Percentage of 219 explorable cells, rounded down: 110 cells give 50. More than 219 cells
 		// go past 100.
-		mainstatus.mapcomp = sel2*100/219;
-		return sel2*100/219;
+		mainstatus.mapcomp = explored*100/219;
+		return explored*100/219;
 	}
 
 

@@ -372,21 +372,21 @@ public class souko : MonoBehaviour
         if (mode == 1)
         {
             // True when the item already sits in the bag, so it takes no new slot.
-            bool isSchestItem = false;
+            bool inBag = false;
             for (int i = 0; i < bag.Count; ++i)
             {
                 if (bag[i].id == data.id)
                 {
-                    isSchestItem = true;
+                    inBag = true;
                 }
             }
 
             for (int i = 0; i < itms.Count; ++i)
             {
-                if (!isSchestItem)
+                if (!inBag)
                 {
                     // The slot limit only applies when the item would open a new bag slot.
-                    if (mainstatus.MAXInventory <= bag.Count && isSchestItem == false)
+                    if (mainstatus.MAXInventory <= bag.Count && inBag == false)
                     {
                         if (SystemScript.language == LANGUAGE.jp)
                         {
