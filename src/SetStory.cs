@@ -157,18 +157,18 @@ public class SetStory : MonoBehaviour
         if (!checkStory(STORYKEY.itaiGiveNoppo))
         {
             //記録媒体を持っていたら
-            bool flag = false;
+            bool hasKiroku = false;
             List<int> inlist = SaveData.GetList<int>(KeyHelper.getKey(KEY.kirokulist), new List<int>());
             foreach (int no in inlist)
             {
                 if(no == 20 || no == 21)
                 {
-                    flag = true;
+                    hasKiroku = true;
                     break;
                 }
             }
 
-            if (flag)
+            if (hasKiroku)
             {
                 //プレゼント贈与可能
                 bool nopposflag = false;
@@ -236,13 +236,13 @@ public class SetStory : MonoBehaviour
         obiAni.SetTrigger("frameIn");
 
         GameObject buggyo = GameObject.Find("buggy");
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
-            buggyo.GetComponent<buggy>().mode = 4;
+            buggyo.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
         }
-        else if (move.movemode != 2)
+        else if (move.movemode != (int)MOVEMODE.停止)
         {
-            move.movemode = 1;
+            move.movemode = (int)MOVEMODE.画面遷移;
         }
 
 
@@ -279,8 +279,7 @@ public class SetStory : MonoBehaviour
     private bool checkStory(STORYKEY key)
     {
 
-        bool flag = SaveData.GetBool(StoryKeyHelper.getKey(key),false);
-        return flag;
+        return SaveData.GetBool(StoryKeyHelper.getKey(key),false);
 
     }
 
@@ -304,13 +303,13 @@ public class SetStory : MonoBehaviour
         obiAni.SetTrigger("frameIn");
 
         GameObject buggyo = GameObject.Find("buggy");
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
-            buggyo.GetComponent<buggy>().mode = 4;
+            buggyo.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
         }
-        else if (move.movemode != 2)
+        else if (move.movemode != (int)MOVEMODE.停止)
         {
-            move.movemode = 1;
+            move.movemode = (int)MOVEMODE.画面遷移;
         }
 
         Invoke("setMessage", 0.3f);
@@ -321,18 +320,18 @@ public class SetStory : MonoBehaviour
 
         List<int> nolist = SaveData.GetList<int>(KeyHelper.getKey(KEY.kirokulist), new List<int>());
 
-        bool flag = true;
+        bool notRecorded = true;
 
         foreach (int no in nolist)
         {
             if (no == messageNumber)
             {
-                flag = false;
+                notRecorded = false;
                 break;
             }
         }
 
-        if (flag)
+        if (notRecorded)
         {
             //現在時刻から2091/2/24までを求める
             List<string> timelist = SaveData.GetList<string>(KeyHelper.getKey(KEY.kirokuTimeList), new List<string>());

@@ -128,7 +128,7 @@ public class gameoverbtn : MonoBehaviour {
     {
         setSE.SE(0);
         Gameoverbtn.SetActive(false);
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
             Gameend_LanguageText[0].text = "拠点へもどりますか？\nアイテムリストの中身は\n全て失われます。";
             Gameend_LanguageText[1].text = "※ツールリストの石も全て失われます";
@@ -149,7 +149,7 @@ public class gameoverbtn : MonoBehaviour {
     {
         setSE.SE(0);
         Gameoverbtn.SetActive(false);
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
             Continue_LanguageText[0].text = "コンティニューしますか？\n\nあと" + SystemScript.continuecount + "回実行可能です";
             Continue_LanguageText[1].text = "BATTERY  50%  LIFE  50%  の状態で再開します。";
@@ -253,7 +253,7 @@ public class gameoverbtn : MonoBehaviour {
         GameObject[] stoppoints = GameObject.FindGameObjectsWithTag("stoppoint");
         GameObject stoppointLeft = null;
         GameObject stoppointRight = null;
-        bool flag = false;
+        bool betweenStoppoints = false;
         // Only stop points numbered 2 matter; "左" marks the left one and any other value counts as
         // the right one.
         foreach (GameObject go in stoppoints)
@@ -281,12 +281,12 @@ public class gameoverbtn : MonoBehaviour {
             {
                 if (stoppointRight.transform.position.x <= character.transform.position.x)
                 {
-                    flag = true;
+                    betweenStoppoints = true;
                 }
             }
         }
 
-        if (flag)
+        if (betweenStoppoints)
         {
             if (SceneManager.GetActiveScene().name == "main_c2")
             {
@@ -306,7 +306,7 @@ public class gameoverbtn : MonoBehaviour {
             }
         }
 
-        move.movemode = 0;
+        move.movemode = (int)MOVEMODE.通常;
 
         SaveData.SetInt(KeyHelper.getKey(KEY.initMode), move.movemode);
         SaveData.SetInt(KeyHelper.getKey(KEY.initHp), HP.hp);
@@ -320,7 +320,7 @@ public class gameoverbtn : MonoBehaviour {
     //Game End=====
     public void endok()
     {
-        move.movemode = 0;
+        move.movemode = (int)MOVEMODE.通常;
         HP.hp = HP.maxHP;
         battery.Battery = battery.maxbattery;
         Gameend.SetActive(false);
@@ -379,9 +379,7 @@ public class gameoverbtn : MonoBehaviour {
             {
                 if (itemdata.id != 10)
                 {
-                    int[] temp = new int[1];
-
-                    Inventory.itemupdate(itemdata, 1, temp);
+                    Inventory.itemupdate(itemdata, 1, new int[1]);
                 }
             }
         }

@@ -78,7 +78,7 @@ public class itemdrone : MonoBehaviour
 
 	public void Initialize ()
 	{
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			languageObjects [0].text = "倉庫に送るアイテムを選んでください";
 			languageObjects [1].text = "全てをDRONEに追加";
 			languageObjects [2].text = "倉庫に送る";
@@ -132,7 +132,7 @@ public class itemdrone : MonoBehaviour
 			if (list [i].Istock > 0) {
 				// Only category 0 items, the plain items, can be loaded; weapons and others are
 				// skipped.
-				if (list [i].cate == 0) {
+				if (list [i].cate == (int)CATE.stock) {
 					bag.Add (list [i]);
 					weight += list [i].Istock * list [i].weight;
 				}
@@ -141,7 +141,7 @@ public class itemdrone : MonoBehaviour
 
 		for (int i = 0; i < dronelist.Count; i++) {
 			if (dronelist [i].stock > 0) {
-				if (dronelist [i].cate == 0) {
+				if (dronelist [i].cate == (int)CATE.stock) {
 					drone.Add (dronelist [i]);
 				}
 			}
@@ -199,7 +199,7 @@ public class itemdrone : MonoBehaviour
 		itemThumbnail.GetComponent<Image> ().sprite = Resources.Load<Sprite> (d.gazou);
 		itemThumbnail.GetComponent<Image> ().SetNativeSize ();
 		itemName.text = d.name;
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			itemWeightNum.text = "重さ　" + d.weight.ToString ();
 		} else {
 			itemWeightNum.text = "Weight " + d.weight.ToString ();
@@ -209,7 +209,7 @@ public class itemdrone : MonoBehaviour
 		mode = 2;
 		MAX = d.Istock;
 
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			btnText.text = "DRONEに追加";
 		} else {
 			btnText.text = "Add to DRONE";
@@ -222,7 +222,7 @@ public class itemdrone : MonoBehaviour
 		itemThumbnail.GetComponent<Image> ().sprite = Resources.Load<Sprite> (d.gazou);
 		itemThumbnail.GetComponent<Image> ().SetNativeSize ();
 		itemName.text = d.name;
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			itemWeightNum.text = "重さ　" + d.weight.ToString ();
 		} else {
 			itemWeightNum.text = "Weight " + d.weight.ToString ();
@@ -245,7 +245,7 @@ public class itemdrone : MonoBehaviour
 
 		}
 
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			btnText.text = "BAGに戻す";
 		} else {
 			btnText.text = "Add to BAG";
@@ -334,26 +334,26 @@ public class itemdrone : MonoBehaviour
 					return;
 				}
 				if (dronedata.id == list [i].id) {
-					itemdata temp1 = list [i];
-					itemdronedata temp2 = tempDrone [i];
+					itemdata item = list [i];
+					itemdronedata droneItem = tempDrone [i];
 
-					temp2.stock -= int.Parse (itemNum.text);
-					temp1.Istock += int.Parse (itemNum.text);
+					droneItem.stock -= int.Parse (itemNum.text);
+					item.Istock += int.Parse (itemNum.text);
 
-					list [i] = temp1;
-					tempDrone [i] = temp2;
+					list [i] = item;
+					tempDrone [i] = droneItem;
 					dronelist = tempDrone;
 
 					// When the stack is used up, the focus highlight is destroyed, because no
 					// button is left for that item to point at.
-					if (temp2.stock <= 0) {
+					if (droneItem.stock <= 0) {
 						if (GameObject.Find ("souko_0003_itemForcus(Clone)")) {
 							Destroy (GameObject.Find ("souko_0003_itemForcus(Clone)"));
 						}
 						set ();
 					} else {
 						set ();
-						detailDrone (temp2);
+						detailDrone (droneItem);
 					}
 					
 					break;
@@ -362,23 +362,23 @@ public class itemdrone : MonoBehaviour
 		} else if (mode==2){
 			for (int i = 0; i < list.Count; i++) {
 				if (data.id == list [i].id) {
-					itemdata temp1 = list [i];
-					itemdronedata temp2 = tempDrone [i];
+					itemdata item = list [i];
+					itemdronedata droneItem = tempDrone [i];
 
-					temp2.stock += int.Parse (itemNum.text);
-					temp1.Istock -= int.Parse (itemNum.text);
+					droneItem.stock += int.Parse (itemNum.text);
+					item.Istock -= int.Parse (itemNum.text);
 
-					list [i] = temp1;
-					dronelist [i] = temp2;
+					list [i] = item;
+					dronelist [i] = droneItem;
 
-					if (temp1.Istock <= 0) {
+					if (item.Istock <= 0) {
 						if (GameObject.Find ("souko_0003_itemForcus(Clone)")) {
 							Destroy (GameObject.Find ("souko_0003_itemForcus(Clone)"));
 						}
 						set ();
 					} else {
 						set ();
-						detailBag (temp1);
+						detailBag (item);
 					}
 
 					break;
@@ -393,13 +393,13 @@ public class itemdrone : MonoBehaviour
 	{
 		setSE.SE (12);
 		for (int i = 0; i < list.Count; i++) {
-			if (list [i].cate == 0) {
-				itemdata temp1 = list [i];
-				itemdronedata temp2 = dronelist [i];
-				temp2.stock += temp1.Istock;
-				temp1.Istock = 0;
-				list [i] = temp1;
-				dronelist [i] = temp2;
+			if (list [i].cate == (int)CATE.stock) {
+				itemdata item = list [i];
+				itemdronedata droneItem = dronelist [i];
+				droneItem.stock += item.Istock;
+				item.Istock = 0;
+				list [i] = item;
+				dronelist [i] = droneItem;
 			}
 		}
 
@@ -436,17 +436,16 @@ public class itemdrone : MonoBehaviour
 		}
 		if (send) {
 			for (int i = 0; i < list.Count; i++) {
-				itemdata temp1 = list [i];
-				itemdronedata temp2 = dronelist [i];
+				itemdata item = list [i];
+				itemdronedata droneItem = dronelist [i];
 				// Adds drone stock to storage (Sstock). Istock was already reduced when items were
 				// loaded, so the bag does not need to change here.
-				temp1.Sstock += temp2.stock;
+				item.Sstock += droneItem.stock;
 
-				list [i] = temp1;
-				dronelist [i] = temp2;
-				int[] c = new int[1]{ temp2.stock};
+				list [i] = item;
+				dronelist [i] = droneItem;
 
-				Inventory.itemupdate (temp1, 2,c);
+				Inventory.itemupdate (item, 2, new int[1]{ droneItem.stock});
 			}
 
 			// Writes the copy back to the shared list and saves it, which commits every change

@@ -84,7 +84,7 @@ public class map : MonoBehaviour {
 		{
 			// Pins are rebuilt from parallel lists; mappinpos must have at least as many entries
 			// as mappinname.
-			GameObject objc = Instantiate (Resources.Load ("Prefab/" + mappinname [i]),(Vector2)mappinpos[i], Quaternion.identity) as GameObject;
+			GameObject objc = Instantiate (Resources.Load ("Prefab/" + mappinname [i]),mappinpos[i], Quaternion.identity) as GameObject;
 			objc.name = mappinname[i];
 			pinobj.Add (objc);
 		}
@@ -167,34 +167,33 @@ public class map : MonoBehaviour {
 	}
 
 	public static int mapcompletion(){
-		int sel2 = 0;
+		int explored = 0;
 
 		for (int y = 0; y < texture.height; y++) {
 			for (int x = 0; x < texture.width; x++) {
 				if(sel[x,y]==1){
-					sel2++;
+					explored++;
 				}
 			}
 		}
 
 		// Percentage of 219 explorable cells, rounded down: 110 cells give 50. More than 219 cells
 		// go past 100.
-		mainstatus.mapcomp = sel2*100/219;
-		return sel2*100/219;
+		mainstatus.mapcomp = explored*100/219;
+		return explored*100/219;
 	}
 
 
 	public void activeMap(){
 		setSE.SE(1);
 		//移動モード、ボタン配置VS
-		if(move.movemode == 3){
-			buggy.GetComponent<buggy>().mode = 4;
-		}else if(move.movemode == 2 || move.movemode == 1){
+		if(move.movemode == (int)MOVEMODE.跨ぎ){
+			buggy.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
+		}else if(move.movemode == (int)MOVEMODE.停止 || move.movemode == (int)MOVEMODE.画面遷移){
 		}else{
-			move.movemode=1;
+			move.movemode=(int)MOVEMODE.画面遷移;
 		}
-		GameObject weapon1 = GameObject.Find ("weapontab");
-		weapon1.GetComponent<weapontab>().tabclose();
+		GameObject.Find ("weapontab").GetComponent<weapontab>().tabclose();
 
 		btn.SetActive(true);
 
@@ -205,7 +204,7 @@ public class map : MonoBehaviour {
 		hiku.SetActive(true);
 
 
-		if(SystemScript.language == 0){
+		if(SystemScript.language == LANGUAGE.jp){
 			warpPointText[0].text = "拠点";
 			warpPointText[1].text = "Aポイント";
 			warpPointText[2].text = "Bポイント";
@@ -231,7 +230,7 @@ public class map : MonoBehaviour {
 			string sceneName = SceneManager.GetActiveScene().name;
 
 			if(sceneName == "main2"){
-				if(SystemScript.language == 0){
+				if(SystemScript.language == LANGUAGE.jp){
 					warpPointText[0].text = "現在地";
 				}else{
 					warpPointText[0].text = "You are here";
@@ -254,7 +253,7 @@ public class map : MonoBehaviour {
 			}
 
 			if(sceneName == "main_a2"){
-				if(SystemScript.language == 0){
+				if(SystemScript.language == LANGUAGE.jp){
 					warpPointText[1].text = "現在地";
 				}else{
 					warpPointText[1].text = "You are here";
@@ -277,7 +276,7 @@ public class map : MonoBehaviour {
 			}
 
 			if(sceneName == "main_b2"){
-				if(SystemScript.language == 0){
+				if(SystemScript.language == LANGUAGE.jp){
 					warpPointText[2].text = "現在地";
 				}else{
 					warpPointText[2].text = "You are here";
@@ -300,7 +299,7 @@ public class map : MonoBehaviour {
 			}
 
 			if(sceneName == "main_d2"){
-				if(SystemScript.language == 0){
+				if(SystemScript.language == LANGUAGE.jp){
 					warpPointText[3].text = "現在地";
 				}else{
 					warpPointText[3].text = "You are here";
@@ -364,7 +363,7 @@ public class map : MonoBehaviour {
 
 					// Tapping the minimap opens the full map only when no tutorial or tanmatu
 					// window is up and the player is not in movemode 1 or buggy modes 3 and 4.
-					if(!tutorialwindow.activeSelf && !tanmatu.activeSelf && move.movemode != 1 && status != 3 && status != 4){
+					if(!tutorialwindow.activeSelf && !tanmatu.activeSelf && move.movemode != (int)MOVEMODE.画面遷移 && status != (int)BUGGYMODE.精算待ち && status != (int)BUGGYMODE.居ない){
 						map.mapmode = 0;
 						activeMap();
 					}

@@ -248,10 +248,10 @@ public class Message : MonoBehaviour
 						{
 							//バグり対処
 							GameObject buggy = GameObject.Find("buggy");
-							if (move.movemode == 3){
+							if (move.movemode == (int)MOVEMODE.跨ぎ){
 								buggy.GetComponent<buggy>().mode = 2;
-							}else if(move.movemode != 2){
-								move.movemode = 0;
+							}else if(move.movemode != (int)MOVEMODE.停止){
+								move.movemode = (int)MOVEMODE.通常;
 							}
 
 							// Execute
@@ -290,13 +290,13 @@ public class Message : MonoBehaviour
 							SaveData.Save();
 
 							Fade fade = GameObject.Find("FadeCanvas").GetComponent<Fade>();
-							if (move.movemode == 3){
+							if (move.movemode == (int)MOVEMODE.跨ぎ){
 								GameObject buggy = GameObject.Find("buggy");
 								if(buggy){
-									buggy.GetComponent<buggy>().mode = 4;
+									buggy.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
 								}
 							}else{
-								move.movemode = 1;
+								move.movemode = (int)MOVEMODE.画面遷移;
 							}
 							fade.FadeIn(0.1f,() => {
 								//エンディングに飛ばす
@@ -304,7 +304,7 @@ public class Message : MonoBehaviour
 							});
 						}
 					}else if(skey == STORYKEY.secondItai){//伊太が運ばれてきた後のイベント選択肢
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							setSelect("逃げる","調査を続ける");
 						}else{
 							setSelect("Escape","Continue");
@@ -312,7 +312,7 @@ public class Message : MonoBehaviour
 
 						selectWindow.SetActive (true);
 					}else if(skey == STORYKEY.mapComp){//地図完成イベント選択肢
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							setSelect("帰る", "帰らない");
 						}else{
 							setSelect("Return", "Remain");
@@ -370,7 +370,7 @@ public class Message : MonoBehaviour
 		messageAnimating = true;
 		for (int i = 0; i <= text.Length; ++i)
 		{
-			if(SystemScript.language == 0){//日本語は全文字で効果音
+			if(SystemScript.language == LANGUAGE.jp){//日本語は全文字で効果音
 				setSE.SE (28);
 			}else{//英語は２文字ごとに効果音
 				if (i%2==0) {
@@ -383,7 +383,7 @@ public class Message : MonoBehaviour
 				endObject.SetActive(true);
 				messageAnimating = false;
 			}
-			if(SystemScript.language == 0){//日本語は遅く表示
+			if(SystemScript.language == LANGUAGE.jp){//日本語は遅く表示
 				yield return new WaitForSeconds(0.05f);
 			}else{
 				yield return new WaitForSeconds(0.02f);

@@ -65,7 +65,7 @@ public class souko : MonoBehaviour
     {
         // Index 3 of languageObjects is never assigned here, so the array must have at least seven
         // entries.
-        if (SystemScript.language == 0)//言語が日本語だったら
+        if (SystemScript.language == LANGUAGE.jp)//言語が日本語だったら
         {
             languageObjects[0].text = "倉庫";
             languageObjects[1].text = "全てを\nCHESTに追加";
@@ -114,7 +114,7 @@ public class souko : MonoBehaviour
         {
             if (itemlist.item[i].Istock > 0)
             {
-                if (itemlist.item[i].cate == 0)
+                if (itemlist.item[i].cate == (int)CATE.stock)
                 {
                     bag.Add(itemlist.item[i]);
                     // Weight counts bag items only, e.g. 3 in the bag at weight 4 adds 12.
@@ -123,7 +123,7 @@ public class souko : MonoBehaviour
             }
             if (itemlist.item[i].Sstock > 0)
             {
-                if (itemlist.item[i].cate == 0)
+                if (itemlist.item[i].cate == (int)CATE.stock)
                 {
                     chest.Add(itemlist.item[i]);
                 }
@@ -229,7 +229,7 @@ public class souko : MonoBehaviour
                 }
             }
 
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t4.text = "BAGに追加";
             }
@@ -245,7 +245,7 @@ public class souko : MonoBehaviour
             // Moving back to the chest is limited only by bag stock, with no weight check.
             MAX = d.Istock;
 
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t4.text = "倉庫に追加";
             }
@@ -268,7 +268,7 @@ public class souko : MonoBehaviour
         if (MAX == 0)
         {
 
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 alertWindow.transform.Find("Text").GetComponent<Text>().text = "これ以上移動するアイテムを増やせません";
             }
@@ -300,7 +300,7 @@ public class souko : MonoBehaviour
             else
             {
 
-                if (SystemScript.language == 0)
+                if (SystemScript.language == LANGUAGE.jp)
                 {
                     alertWindow.transform.Find("Text").GetComponent<Text>().text = "これ以上移動するアイテムを増やせません";
                 }
@@ -372,23 +372,23 @@ public class souko : MonoBehaviour
         if (mode == 1)
         {
             // True when the item already sits in the bag, so it takes no new slot.
-            bool isSchestItem = false;
+            bool inBag = false;
             for (int i = 0; i < bag.Count; ++i)
             {
                 if (bag[i].id == data.id)
                 {
-                    isSchestItem = true;
+                    inBag = true;
                 }
             }
 
             for (int i = 0; i < itms.Count; ++i)
             {
-                if (!isSchestItem)
+                if (!inBag)
                 {
                     // The slot limit only applies when the item would open a new bag slot.
-                    if (mainstatus.MAXInventory <= bag.Count && isSchestItem == false)
+                    if (mainstatus.MAXInventory <= bag.Count && inBag == false)
                     {
-                        if (SystemScript.language == 0)
+                        if (SystemScript.language == LANGUAGE.jp)
                         {
                             alertWindow.transform.Find("Text").GetComponent<Text>().text = "BAGのアイテム枠がいっぱいです";
 
@@ -478,7 +478,7 @@ public class souko : MonoBehaviour
         // Only cate 0 items are returned, matching the items set() shows.
         for (int i = 0; i < itemlist.item.Count; i++)
         {
-            if (itemlist.item[i].cate == 0)
+            if (itemlist.item[i].cate == (int)CATE.stock)
             {
                 itemdata itm = itms[i];
                 itm.Sstock += itm.Istock;
