@@ -28,7 +28,7 @@ public class Goal : MonoBehaviour
     void Start()
     {
         // Language 0 shows the Japanese text; any other value shows English.
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
             alert.transform.Find("Text").GetComponent<Text>().text = "目標クリア！";
         }

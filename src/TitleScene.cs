@@ -77,7 +77,7 @@ public class TitleScene : MonoBehaviour {
 
                     btntouchflag = true;
 
-					if (SystemScript.language == 0) {
+					if (SystemScript.language == LANGUAGE.jp) {
 						languageObjects[0].text = "データを引き継いでプレイしますか？";
 						languageObjects[1].text = "「引き継いでプレイ」を選択すると、\nステータス・アイテムを引き継いだまま\n最初からプレイができます。";
 						languageObjects [2].text = "引き継がないでプレイ";

@@ -15,7 +15,7 @@ public class itemlistpopuseselect : MonoBehaviour
 	public Text[] languageObjects;
 
 	void Start() {
-		if (SystemScript.language == 0) { // 日本語
+		if (SystemScript.language == LANGUAGE.jp) { // 日本語
 			languageObjects[0].text = "どちらに　使用しますか？";
 			languageObjects[1].text = "自身のバッテリー";
 			languageObjects[2].text = "バギーのバッテリー";
@@ -61,7 +61,7 @@ public class itemlistpopuseselect : MonoBehaviour
 	/// </summary>
 	public void useMe(){
 		if (battery.Battery >= battery.maxbattery) {
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				alertWindow.transform.Find("Text").GetComponent<Text>().text = "バッテリーは満タンです。";
 				alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 			}else{
@@ -95,7 +95,7 @@ public class itemlistpopuseselect : MonoBehaviour
 	public void useBuggy(){
 		// Buggy charge is a fraction where 1 means full; kouka 1, 2 and other give 1, 0.8 and 0.6.
 		if (buggy.buggybattery >= 1f) {
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				alertWindow.transform.Find("Text").GetComponent<Text>().text = "バギーの充電は満タンです。";
 				alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 			}else{

@@ -27,7 +27,7 @@ public class kakou : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			nosozai.text = "素材が足りません";
 		} else {
 			nosozai.text = "Material shortage";

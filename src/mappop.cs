@@ -30,7 +30,7 @@ public class mappop : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        if(SystemScript.language == 0) {
+        if(SystemScript.language == LANGUAGE.jp) {
             t2.GetComponent<Text>().text = "ピンの上限を超えています";
         } else {
             t2.GetComponent<Text>().text = "It exceeds the upper limit of the pin";

@@ -74,7 +74,7 @@ public class menustatus : MonoBehaviour {
         }
 
         //言語
-        if(SystemScript.language == 0)
+        if(SystemScript.language == LANGUAGE.jp)
         {
             languageObjects[0].text = "プレイ時間";
             languageObjects[1].text = "死んだ回数";
