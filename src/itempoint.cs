@@ -113,7 +113,7 @@ public class itempoint : MonoBehaviour {
 						namami.getitem[i].probability = getitem[i].probability;
 					}
 				}
-				itObj = (GameObject)Instantiate(itemObj, transform.position, Quaternion.identity);
+				itObj = Instantiate(itemObj, transform.position, Quaternion.identity);
 				if(SceneManager.GetActiveScene().name == "main_b7" && itemObj.name == "blue_koumyaku_s"){
 					GameObject front = GameObject.Find ("front");
 					itObj.transform.SetParent(front.transform);

@@ -40,7 +40,7 @@ public class warpCanvas : MonoBehaviour
     // 初期化処理
     void Start()
     {
-        if (SystemScript.language == (int) LANGUAGE.jp)
+        if (SystemScript.language == LANGUAGE.jp)
             errorText.GetComponent<Text>().text = "バッテリーが足りません";
         else
             errorText.GetComponent<Text>().text = "short of the battery to do";
@@ -57,27 +57,27 @@ public class warpCanvas : MonoBehaviour
         mapWindow.GetComponent<mapui>().close3();
         // Any other scene name leaves whatever text was shown last.
         if (warpScene == "main2"){//拠点
-            if (SystemScript.language == (int) LANGUAGE.jp)
+            if (SystemScript.language == LANGUAGE.jp)
                 warpText.text = "拠点 へ ワープしますか？";
             else
                 warpText.text = "Do you teleport to \"Spaceship\" ?";
         }else if (warpScene == "main_a2"){//エリアA
-            if (SystemScript.language == (int) LANGUAGE.jp)
+            if (SystemScript.language == LANGUAGE.jp)
                 warpText.text = "Aポイント へ ワープしますか？";
             else
                 warpText.text = "Do you teleport to \"Point A\" ?";
         }else if (warpScene == "main_b2"){//エリアB
-            if (SystemScript.language == (int) LANGUAGE.jp)
+            if (SystemScript.language == LANGUAGE.jp)
                 warpText.text = "Bポイント へ ワープしますか？";
             else
                 warpText.text = "Do you teleport to \"Point B\" ?";            
         }else if (warpScene == "main_d2"){//エリアC
-            if (SystemScript.language == (int) LANGUAGE.jp)
+            if (SystemScript.language == LANGUAGE.jp)
                 warpText.text = "Cポイント へ ワープしますか？";
             else
                 warpText.text = "Do you teleport to \"Point C\" ?";
         }
-        if (SystemScript.language == (int) LANGUAGE.jp){
+        if (SystemScript.language == LANGUAGE.jp){
             yesbtn.transform.Find("Text").GetComponent<Text>().text = "はい";
             nobtn.transform.Find("Text").GetComponent<Text>().text = "いいえ";
         }else{
@@ -120,7 +120,7 @@ public class warpCanvas : MonoBehaviour
             battery_after.SetActive(false);
             errorText.SetActive(true);
             nobtn.SetActive(false);
-            if (SystemScript.language == (int) LANGUAGE.en)
+            if (SystemScript.language == LANGUAGE.en)
                 yesbtn.transform.Find("Text").GetComponent<Text>().text = "OK";
             arrowObj.SetActive(false);
             // The lone OK button is centred on the dialog.
