@@ -49,7 +49,7 @@ public class enemyAI : MonoBehaviour {
 			return;
 		}
 		// Only while walking or driving the buggy, not during stories, menus or death.
-		if (move.movemode != 0 && !(move.movemode == 3 && buggyObj.GetComponent<buggy> ().mode == 2)) {
+		if (move.movemode != (int)MOVEMODE.通常 && !(move.movemode == (int)MOVEMODE.跨ぎ && buggyObj.GetComponent<buggy> ().mode == 2)) {
 			return;
 		}
 
@@ -57,8 +57,8 @@ public class enemyAI : MonoBehaviour {
 		if (GetComponent<noppo> () && noppo.haveflag) {
 			// charamode tells noppo whom to hand control back to when it is done.
 			noppo.charamode = move.movemode;
-			if (move.movemode == 3) {
-				buggyObj.GetComponent<buggy> ().mode = 3;
+			if (move.movemode == (int)MOVEMODE.跨ぎ) {
+				buggyObj.GetComponent<buggy> ().mode = (int)BUGGYMODE.精算待ち;
 			} else {
 				move.movemode = 7;
 			}

@@ -26,7 +26,7 @@ public class item : MonoBehaviour {
 
         if (this.getmode == 1)
         {
-            if (move.movemode == 0)
+            if (move.movemode == (int)MOVEMODE.通常)
             {
                 this.p++;
                 // Using the pickaxe resets progress, so collecting has to start over.
@@ -40,12 +40,12 @@ public class item : MonoBehaviour {
                     item.itemp = this.p;
                 }
             }
-            else if (move.movemode == 3)
+            else if (move.movemode == (int)MOVEMODE.跨ぎ)
             {
                 if (buggyObj != null)
                 {
                     // In buggy mode, progress pauses while the buggy is in mode 3 or 4.
-                    if (buggyObj.GetComponent<buggy>().mode != 3 && buggyObj.GetComponent<buggy>().mode != 4)
+                    if (buggyObj.GetComponent<buggy>().mode != (int)BUGGYMODE.精算待ち && buggyObj.GetComponent<buggy>().mode != (int)BUGGYMODE.居ない)
                     {
                         this.p++;
                         if (btnScript.isPickel)
@@ -162,7 +162,7 @@ public class item : MonoBehaviour {
     void OnTriggerStay2D(Collider2D collision)
     {
         // The non-short-circuit & still reads movemode, and the result matches &&.
-        if (collision.gameObject.name == "character" & move.movemode == 0)
+        if (collision.gameObject.name == "character" & move.movemode == (int)MOVEMODE.通常)
         {
             this.getmode = 1;
             character = collision.gameObject;
@@ -171,7 +171,7 @@ public class item : MonoBehaviour {
                 character.GetComponent<move>().slider1.SetActive(true);
             }
         }
-        else if (move.movemode == 3)//バギーチェン
+        else if (move.movemode == (int)MOVEMODE.跨ぎ)//バギーチェン
         {
             if (collision.gameObject.name == "buggy")
             {

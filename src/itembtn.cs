@@ -63,10 +63,10 @@ public class itembtn : MonoBehaviour
 			itemmenu5.SetActive (false);
 		}
 		itemwin.SetActive (false);
-		if (move.movemode == 3) {
+		if (move.movemode == (int)MOVEMODE.跨ぎ) {
 			buggy.GetComponent<buggy> ().mode = 2;
 		} else {
-			move.movemode = 0;
+			move.movemode = (int)MOVEMODE.通常;
 		}
 		// Puts the menu button back at the start of its sibling list, undoing the index that
 		// itemlistshow gave it.
@@ -93,15 +93,15 @@ public class itembtn : MonoBehaviour
 			setSE.SE (12);
 			// The window opens only from free movement (movemode 0), or from the buggy when its
 			// mode is neither 3 nor 4; in any other state the press does nothing.
-			if ((move.movemode == 3 && buggy.GetComponent<buggy> ().mode != 3 && buggy.GetComponent<buggy> ().mode != 4) || move.movemode == 0) {
+			if ((move.movemode == (int)MOVEMODE.跨ぎ && buggy.GetComponent<buggy> ().mode != (int)BUGGYMODE.精算待ち && buggy.GetComponent<buggy> ().mode != (int)BUGGYMODE.居ない) || move.movemode == (int)MOVEMODE.通常) {
 				GameObject.Find ("weapontab").GetComponent<weapontab> ().tabclose ();
 				t1.text = string.Empty;
 				t2.text = string.Empty;
 				itemwin.SetActive (true);
-				if (move.movemode == 3) {
-					buggy.GetComponent<buggy> ().mode = 4;
+				if (move.movemode == (int)MOVEMODE.跨ぎ) {
+					buggy.GetComponent<buggy> ().mode = (int)BUGGYMODE.居ない;
 				} else {
-					move.movemode = 1;
+					move.movemode = (int)MOVEMODE.画面遷移;
 				}
 				// Takes the window's sibling index, which draws the menu button in front of the
 				// opened window.

@@ -42,7 +42,7 @@ public class itempoint : MonoBehaviour {
 
 		// While a menu is open (movemode 1 or 2, or buggy mode 4) the timer is frozen by
 		// collecting the paused seconds instead.
-		if(move.movemode==1||move.movemode==2||_buggy && _buggy.GetComponent<buggy>().mode==4){
+		if(move.movemode==(int)MOVEMODE.画面遷移||move.movemode==(int)MOVEMODE.停止||_buggy && _buggy.GetComponent<buggy>().mode==(int)BUGGYMODE.居ない){
 			updateflag=false;
 			menuopentime+=Time.deltaTime;
 		}

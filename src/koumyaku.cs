@@ -57,7 +57,7 @@ public class koumyaku : MonoBehaviour {
 		if (kind == 1) {
 			bool updateflag=true;
 			// Same menu pause as itempoint: paused seconds are added to the saved stamp.
-			if(move.movemode==1||move.movemode==2||_buggy && _buggy.GetComponent<buggy>().mode==4){
+			if(move.movemode==(int)MOVEMODE.画面遷移||move.movemode==(int)MOVEMODE.停止||_buggy && _buggy.GetComponent<buggy>().mode==(int)BUGGYMODE.居ない){
 				updateflag=false;
 				menuopentime+=Time.deltaTime;
 			}

@@ -33,13 +33,13 @@ public class mapui : MonoBehaviour {
     /// </summary>
     public void close() {
         setSE.SE(2);
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
             buggy.GetComponent<buggy>().mode = 2;
         }
-        else if (move.movemode != 2)
+        else if (move.movemode != (int)MOVEMODE.停止)
         {
-            move.movemode = 0;
+            move.movemode = (int)MOVEMODE.通常;
         }
         btn.SetActive(false);
         mapwin.SetActive(false);

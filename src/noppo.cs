@@ -56,7 +56,7 @@ public class noppo : MonoBehaviour
     {
         // Runs only while the walker is in mode 7 or the buggy is in mode 3; animflag must also be
         // set from outside.
-        if (move.movemode == 7 || buggyObj && buggyObj.GetComponent<buggy>().mode == 3)
+        if (move.movemode == 7 || buggyObj && buggyObj.GetComponent<buggy>().mode == (int)BUGGYMODE.精算待ち)
         {
             if (character != null && animflag)
             {
@@ -170,13 +170,13 @@ public class noppo : MonoBehaviour
                     }
                     // charamode 3 hands control back to the buggy; any other value frees the
                     // walker.
-                    if(charamode == 3)
+                    if(charamode == (int)MOVEMODE.跨ぎ)
                     {
                         buggyObj.GetComponent<buggy>().mode = 2;
                     }
                     else
                     {
-                        move.movemode = 0;
+                        move.movemode = (int)MOVEMODE.通常;
                     }
                     animflag = false;
                     haveflag = false;

@@ -59,7 +59,7 @@ public class warp : MonoBehaviour
         if (getmode == 1){
             // The count pauses in modes 1, 3 and 6 but is not reset, so standing still in those
             // modes neither fills nor empties the slider.
-            if (move.movemode != 1 && move.movemode != 3 && move.movemode != 6){
+            if (move.movemode != (int)MOVEMODE.画面遷移 && move.movemode != (int)MOVEMODE.跨ぎ && move.movemode != 6){
                 p ++;
                 //アイテムのpと比較
                 if (item.itemp < p)
@@ -216,7 +216,7 @@ public class warp : MonoBehaviour
         GameObject buggy = GameObject.Find("buggy");
         if(buggy){
             // 親から離す
-            if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "main_b7" && move.movemode != 3)
+            if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "main_b7" && move.movemode != (int)MOVEMODE.跨ぎ)
                 buggy.transform.SetParent(null);
             SaveData.SetVector2(KeyHelper.getKey(KEY.initBuggyPos), buggy.transform.position);
             SaveData.SetString(KeyHelper.getKey(KEY.initBuggyMuki), buggy.GetComponent<buggy>().muki);
@@ -231,8 +231,8 @@ public class warp : MonoBehaviour
         _character.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
         _character_shadow.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, shadow_alpha);
         // Mode 1 is left as it is; every other mode returns to 0.
-        if(move.movemode != 1) // バギーにローリングしたならIdoruのままにしておく
-            move.movemode = 0;
+        if(move.movemode != (int)MOVEMODE.画面遷移) // バギーにローリングしたならIdoruのままにしておく
+            move.movemode = (int)MOVEMODE.通常;
     }
 
 }
