@@ -34,7 +34,7 @@ public class weaponbtn : MonoBehaviour
         // 武器を持ってるかどうか確認
         for (int i = 0;i < Inventory.other.Count;i++){
             // Category 1 holds weapons; ids 15, 16 and 17 map to gun, knife and stone.
-            if(Inventory.other[i].cate == 1){
+            if(Inventory.other[i].cate == (int)CATE.weapon){
                 if(Inventory.other[i].id == 15)
                     gun = true;
                 if(Inventory.other[i].id == 16)
