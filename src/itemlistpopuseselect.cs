@@ -73,14 +73,11 @@ public class itemlistpopuseselect : MonoBehaviour
 		} else {
 			setSE.SE (10);
 			if(data.kouka == 1){
-				battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
-				cna.BatteryRC (160);
+				GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (160);
 			}else if(data.kouka == 2){
-				battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
-				cna.BatteryRC (80);
+				GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (80);
 			}else{
-				battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
-				cna.BatteryRC (40);
+				GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (40);
 			}
 			useItem (data.id);
 

@@ -95,8 +95,7 @@ public class mappop : MonoBehaviour {
             } else {
                 t1str = t1pinnum.ToString();
             }
-            string t1str2 = "Pin " + t1str + "/ " + maxpin.ToString();
-            t1.text = t1str2;
+            t1.text = "Pin " + t1str + "/ " + maxpin.ToString();
         }
         // Moves the pin 1 unit toward the camera on z so it draws in front of the map.
         p1 -= new Vector3(0, 0, 1);

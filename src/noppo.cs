@@ -163,9 +163,8 @@ public class noppo : MonoBehaviour
                     {
                         if (itemdata.id == 10)
                         {
-                            int[] temp = { 1 };
                             // Mode 2 with count 1 takes one of item 10 out of the inventory.
-                            Inventory.itemupdate(itemdata,2, temp);
+                            Inventory.itemupdate(itemdata,2, new int[] { 1 });
                         }
                     }
                     // charamode 3 hands control back to the buggy; any other value frees the

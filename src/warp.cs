@@ -106,8 +106,7 @@ public class warp : MonoBehaviour
                     // Equality fires once, when the fourth distinct tag is added; a later
                     // duplicate never reaches this branch.
                     if (warpPointTags.Count == 4){//全ポイント発見した場合達成
-                        tanmatu tt1 = GameObject.Find("tanmatuWindow").GetComponent<tanmatu>();
-                        tt1.setGoalClearedList(16);
+                        GameObject.Find("tanmatuWindow").GetComponent<tanmatu>().setGoalClearedList(16);
                     }
                 }
 
