@@ -54,16 +54,16 @@ public class mappop : MonoBehaviour {
         }
     }
 
-    public void act(Vector3 p1,Vector2 p2)
+    public void act(Vector3 worldpos,Vector2 mappos)
     {
         // A tap within range (0.5 by default) of a pin's map coordinate on both axes removes that
         // pin and closes the popup without opening the menu. Only the first match is removed.
         for (int i = 0; i < pinpos.Count; i++)
         {
-            if (p2.x + range > pinpos[i].x) {
-                if (p2.x - range  < pinpos[i].x) {
-                    if (p2.y + range > pinpos[i].y) {
-                        if (p2.y - range < pinpos[i].y) {
+            if (mappos.x + range > pinpos[i].x) {
+                if (mappos.x - range  < pinpos[i].x) {
+                    if (mappos.y + range > pinpos[i].y) {
+                        if (mappos.y - range < pinpos[i].y) {
                             // Remove from both lists at the same index to keep them aligned.
                             Destroy(pin[i]);
                             pin.RemoveAt(i);
@@ -98,10 +98,10 @@ public class mappop : MonoBehaviour {
             t1.text = "Pin " + t1str + "/ " + maxpin.ToString();
         }
         // Moves the pin 1 unit toward the camera on z so it draws in front of the map.
-        p1 -= new Vector3(0, 0, 1);
+        worldpos -= new Vector3(0, 0, 1);
         flag = 0;
-        pos1 = p1;
-        pos2 = p2;
+        pos1 = worldpos;
+        pos2 = mappos;
         // Arms the close-on-release in Update after one second.
         Invoke("set", 1);
     }
