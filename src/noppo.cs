@@ -105,36 +105,36 @@ public class noppo : MonoBehaviour
                 else if (_anim == 2)
                 {
                     Vector3 pos = _obj.transform.position;
-                    Vector3 move = new Vector3(transform.position.x, transform.position.y + 1f);
+                    Vector3 target = new Vector3(transform.position.x, transform.position.y + 1f);
 
-                    Vector3 vec = move - _obj.transform.position;
+                    Vector3 vec = target - _obj.transform.position;
                     // t is the number of 0.1-unit x steps left, and v spreads the height gap over
                     // them. For example, dx 1.0 gives t 10, so dy 0.5 gives v 0.05 per frame.
                     float t = Mathf.Abs(vec.x / 0.1f);
                     float v = Mathf.Abs(vec.y / t);
-                    if (move.x > character.transform.position.x)
+                    if (target.x > character.transform.position.x)
                     {
                         pos.x += 0.1f;
-                        if (pos.x >= move.x)
+                        if (pos.x >= target.x)
                         {
-                            pos.x = move.x;
+                            pos.x = target.x;
                         }
                     }
                     else
                     {
                         pos.x -= 0.1f;
-                        if (pos.x <= move.x)
+                        if (pos.x <= target.x)
                         {
-                            pos.x = move.x;
+                            pos.x = target.x;
                         }
                     }
                     pos.y += v;
-                    if (pos.y >= move.y)
+                    if (pos.y >= target.y)
                     {
-                        pos.y = move.y;
+                        pos.y = target.y;
                     }
-                    // Exact equality works because both axes are clamped to move's values.
-                    if (pos == move)
+                    // Exact equality works because both axes are clamped to target's values.
+                    if (pos == target)
                     {
                         _anim = 3;
                     }
