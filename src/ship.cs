@@ -58,17 +58,17 @@ public class ship : MonoBehaviour
                 }
             }
 
-			// Counts unopened boxes (ids 19 and 20); i records that id 19 is held. Id 10 sets
+			// Counts unopened boxes (ids 19 and 20); haveDennisRecord records that id 19 is held. Id 10 sets
 			// exflag.
 			int notopenbox = 0;
 			bool exflag = false;
 
-			int i = 0;
+			int haveDennisRecord = 0;
 			foreach(itemdata idata in itemlist.item){
 				if(idata.id == 19){
 					if(idata.Istock > 0){
 						notopenbox +=1;
-						i = 1;
+						haveDennisRecord = 1;
 					}
 				}else if(idata.id == 20){
 					if(idata.Istock > 0){
@@ -97,7 +97,7 @@ public class ship : MonoBehaviour
 					{
 						GameObject messageCanvas = GameObject.Find("MessageCanvas");
 						string[] nextmessageLists = messageCanvas.GetComponent<MessageList>().getMessageList(23);
-						if(i == 1){
+						if(haveDennisRecord == 1){
 							nextmessageLists = messageCanvas.GetComponent<MessageList>().getMessageList(24);
 						}
 						Message.skey = STORYKEY.itaiBackShip;
