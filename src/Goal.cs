@@ -129,14 +129,14 @@ public class Goal : MonoBehaviour
                 // result is null when the text is empty or starts with '|'.
                 for (int i = 0; i != str.Length; i++)
                 {
-                    string temp = str.Substring(i, 1);
-                    if (temp.Contains("|"))
+                    string letter = str.Substring(i, 1);
+                    if (letter.Contains("|"))
                     {
                         break;
                     }
                     else
                     {
-                        hosokustr = hosokustr + temp;
+                        hosokustr = hosokustr + letter;
                     }
                 }
                 titlehosoku.text = hosokustr;

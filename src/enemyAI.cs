@@ -95,14 +95,14 @@ public class enemyAI : MonoBehaviour {
 		PlayerPrefs.Save ();
 
 		// ゴール達成確認
-		int num = SaveData.GetInt (GoalKeyHelper.getKey (GOALKEY.killEnemyNum), 0);
-		num++;
-		SaveData.SetInt (GoalKeyHelper.getKey (GOALKEY.killEnemyNum), num);
+		int killcount = SaveData.GetInt (GoalKeyHelper.getKey (GOALKEY.killEnemyNum), 0);
+		killcount++;
+		SaveData.SetInt (GoalKeyHelper.getKey (GOALKEY.killEnemyNum), killcount);
 		SaveData.Save ();
 		// Goals 9 to 12 are 5, 10, 20 and 50 kills.
 		int[] goalnum = { 5, 10, 20, 50 };
 		for (int i = 0; i < goalnum.Length; i++) {
-			if (num == goalnum [i]) {
+			if (killcount == goalnum [i]) {
 				tanmatu tan = GameObject.Find ("tanmatuWindow").GetComponent<tanmatu> ();
 				tan.setGoalClearedList (9 + i);
 			}

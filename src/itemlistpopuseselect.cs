@@ -121,9 +121,9 @@ public class itemlistpopuseselect : MonoBehaviour
 
 
 	void useItem(int id){
-		foreach(itemdata id2 in itemlist.item.ToArray()){
-			if(id2.id == id){
-				Inventory.itemupdate (id2, 2, new int[]{1});
+		foreach(itemdata idata in itemlist.item.ToArray()){
+			if(idata.id == id){
+				Inventory.itemupdate (idata, 2, new int[]{1});
 			}
 		}
 	}

@@ -101,14 +101,14 @@ public class menustatus : MonoBehaviour {
 	void Update () {
         // The time in seconds is truncated to whole seconds; for example 3725 seconds shows as
         // 01:02:05.
-        ulong timeTemp = (ulong)mainstatus.time;
+        ulong totalSeconds = (ulong)mainstatus.time;
 
         //時間
-        int hour = (int)(timeTemp / 3600);
+        int hour = (int)(totalSeconds / 3600);
         //分
-        int min = (int)(timeTemp % 3600) / 60;
+        int min = (int)(totalSeconds % 3600) / 60;
         //秒
-        int sec = (int)(timeTemp % 60);
+        int sec = (int)(totalSeconds % 60);
 
         string timeString = string.Empty;
         // Two digits are padded only up to 99 hours; more hours print in full.
