@@ -28,7 +28,7 @@ public class Goal : MonoBehaviour
     void Start()
     {
         // Language 0 shows the Japanese text; any other value shows English.
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
             alert.transform.Find("Text").GetComponent<Text>().text = "目標クリア！";
         }
@@ -129,14 +129,14 @@ public class Goal : MonoBehaviour
                 // result is null when the text is empty or starts with '|'.
                 for (int i = 0; i != str.Length; i++)
                 {
-                    string temp = str.Substring(i, 1);
-                    if (temp.Contains("|"))
+                    string letter = str.Substring(i, 1);
+                    if (letter.Contains("|"))
                     {
                         break;
                     }
                     else
                     {
-                        hosokustr = hosokustr + temp;
+                        hosokustr = hosokustr + letter;
                     }
                 }
                 titlehosoku.text = hosokustr;

@@ -77,7 +77,7 @@ public class TitleScene : MonoBehaviour {
 
                     btntouchflag = true;
 
-					if (SystemScript.language == 0) {
+					if (SystemScript.language == LANGUAGE.jp) {
 						languageObjects[0].text = "データを引き継いでプレイしますか？";
 						languageObjects[1].text = "「引き継いでプレイ」を選択すると、\nステータス・アイテムを引き継いだまま\n最初からプレイができます。";
 						languageObjects [2].text = "引き継がないでプレイ";
@@ -155,7 +155,7 @@ public class TitleScene : MonoBehaviour {
 			HP.hp = -1;
 			battery.Battery = -1;
 			buggy.buggybattery = 0f;
-			move.movemode = 0;
+			move.movemode = (int)MOVEMODE.通常;
 			itemRadar.rader = false;
 			SystemScript.koukaTime_hot = 120f;
 			SystemScript.koukaFlag_hot = false;

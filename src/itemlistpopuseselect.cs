@@ -15,7 +15,7 @@ public class itemlistpopuseselect : MonoBehaviour
 	public Text[] languageObjects;
 
 	void Start() {
-		if (SystemScript.language == 0) { // 日本語
+		if (SystemScript.language == LANGUAGE.jp) { // 日本語
 			languageObjects[0].text = "どちらに　使用しますか？";
 			languageObjects[1].text = "自身のバッテリー";
 			languageObjects[2].text = "バギーのバッテリー";
@@ -61,7 +61,7 @@ public class itemlistpopuseselect : MonoBehaviour
 	/// </summary>
 	public void useMe(){
 		if (battery.Battery >= battery.maxbattery) {
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				alertWindow.transform.Find("Text").GetComponent<Text>().text = "バッテリーは満タンです。";
 				alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 			}else{
@@ -73,14 +73,11 @@ public class itemlistpopuseselect : MonoBehaviour
 		} else {
 			setSE.SE (10);
 			if(data.kouka == 1){
-				battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
-				cna.BatteryRC (160);
+				GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (160);
 			}else if(data.kouka == 2){
-				battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
-				cna.BatteryRC (80);
+				GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (80);
 			}else{
-				battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
-				cna.BatteryRC (40);
+				GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (40);
 			}
 			useItem (data.id);
 
@@ -95,7 +92,7 @@ public class itemlistpopuseselect : MonoBehaviour
 	public void useBuggy(){
 		// Buggy charge is a fraction where 1 means full; kouka 1, 2 and other give 1, 0.8 and 0.6.
 		if (buggy.buggybattery >= 1f) {
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				alertWindow.transform.Find("Text").GetComponent<Text>().text = "バギーの充電は満タンです。";
 				alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 			}else{
@@ -124,9 +121,9 @@ public class itemlistpopuseselect : MonoBehaviour
 
 
 	void useItem(int id){
-		foreach(itemdata id2 in itemlist.item.ToArray()){
-			if(id2.id == id){
-				Inventory.itemupdate (id2, 2, new int[]{1});
+		foreach(itemdata idata in itemlist.item.ToArray()){
+			if(idata.id == id){
+				Inventory.itemupdate (idata, 2, new int[]{1});
 			}
 		}
 	}

@@ -42,7 +42,7 @@ public class itempoint : MonoBehaviour {
 
 		// While a menu is open (movemode 1 or 2, or buggy mode 4) the timer is frozen by
 		// collecting the paused seconds instead.
-		if(move.movemode==1||move.movemode==2||_buggy && _buggy.GetComponent<buggy>().mode==4){
+		if(move.movemode==(int)MOVEMODE.画面遷移||move.movemode==(int)MOVEMODE.停止||_buggy && _buggy.GetComponent<buggy>().mode==(int)BUGGYMODE.居ない){
 			updateflag=false;
 			menuopentime+=Time.deltaTime;
 		}
@@ -113,7 +113,7 @@ public class itempoint : MonoBehaviour {
 						namami.getitem[i].probability = getitem[i].probability;
 					}
 				}
-				itObj = (GameObject)Instantiate(itemObj, transform.position, Quaternion.identity);
+				itObj = Instantiate(itemObj, transform.position, Quaternion.identity);
 				if(SceneManager.GetActiveScene().name == "main_b7" && itemObj.name == "blue_koumyaku_s"){
 					GameObject front = GameObject.Find ("front");
 					itObj.transform.SetParent(front.transform);

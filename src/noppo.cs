@@ -56,7 +56,7 @@ public class noppo : MonoBehaviour
     {
         // Runs only while the walker is in mode 7 or the buggy is in mode 3; animflag must also be
         // set from outside.
-        if (move.movemode == 7 || buggyObj && buggyObj.GetComponent<buggy>().mode == 3)
+        if (move.movemode == 7 || buggyObj && buggyObj.GetComponent<buggy>().mode == (int)BUGGYMODE.精算待ち)
         {
             if (character != null && animflag)
             {
@@ -105,36 +105,36 @@ public class noppo : MonoBehaviour
                 else if (_anim == 2)
                 {
                     Vector3 pos = _obj.transform.position;
-                    Vector3 move = new Vector3(transform.position.x, transform.position.y + 1f);
+                    Vector3 target = new Vector3(transform.position.x, transform.position.y + 1f);
 
-                    Vector3 vec = move - _obj.transform.position;
+                    Vector3 vec = target - _obj.transform.position;
                     // t is the number of 0.1-unit x steps left, and v spreads the height gap over
                     // them. For example, dx 1.0 gives t 10, so dy 0.5 gives v 0.05 per frame.
                     float t = Mathf.Abs(vec.x / 0.1f);
                     float v = Mathf.Abs(vec.y / t);
-                    if (move.x > character.transform.position.x)
+                    if (target.x > character.transform.position.x)
                     {
                         pos.x += 0.1f;
-                        if (pos.x >= move.x)
+                        if (pos.x >= target.x)
                         {
-                            pos.x = move.x;
+                            pos.x = target.x;
                         }
                     }
                     else
                     {
                         pos.x -= 0.1f;
-                        if (pos.x <= move.x)
+                        if (pos.x <= target.x)
                         {
-                            pos.x = move.x;
+                            pos.x = target.x;
                         }
                     }
                     pos.y += v;
-                    if (pos.y >= move.y)
+                    if (pos.y >= target.y)
                     {
-                        pos.y = move.y;
+                        pos.y = target.y;
                     }
-                    // Exact equality works because both axes are clamped to move's values.
-                    if (pos == move)
+                    // Exact equality works because both axes are clamped to target's values.
+                    if (pos == target)
                     {
                         _anim = 3;
                     }
@@ -163,20 +163,19 @@ public class noppo : MonoBehaviour
                     {
                         if (itemdata.id == 10)
                         {
-                            int[] temp = { 1 };
                             // Mode 2 with count 1 takes one of item 10 out of the inventory.
-                            Inventory.itemupdate(itemdata,2, temp);
+                            Inventory.itemupdate(itemdata,2, new int[] { 1 });
                         }
                     }
                     // charamode 3 hands control back to the buggy; any other value frees the
                     // walker.
-                    if(charamode == 3)
+                    if(charamode == (int)MOVEMODE.跨ぎ)
                     {
                         buggyObj.GetComponent<buggy>().mode = 2;
                     }
                     else
                     {
-                        move.movemode = 0;
+                        move.movemode = (int)MOVEMODE.通常;
                     }
                     animflag = false;
                     haveflag = false;
