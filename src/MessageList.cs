@@ -39,7 +39,7 @@ public class MessageList : MonoBehaviour {
 		//掛け合いは複数人での会話
 		
 		if(messageNumber == 1){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{"調査員３人の通信が途絶えてから数日経っている。星の調査よりも３人の捜索から開始した方がいいな。",
 					"船外活動は慎重に。バッテリーは復路の分も考えて行動するのがいいだろう。"};
 			}else{
@@ -48,7 +48,7 @@ public class MessageList : MonoBehaviour {
 			}
 
 		}else if(messageNumber == 2){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{"まさか。…いや、薄々は想像できていたことだ。しかし…実際に立ち会うと心が痛む。これならもっと、もっと早く探しに行けばよかった。",
 					"…キール・ダニーロヴィチ・ヴァロフの死亡を確認。これより遺体を回収し、宇宙船へ帰還する。"};
 			}else{
@@ -56,7 +56,7 @@ public class MessageList : MonoBehaviour {
 					"...confirmed the death of the Kir-Daniilovich-Valov. I will recover him bodies, and return from spaceship base now."};
 			}
 		}else if(messageNumber == 27){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{"まさか。…いや、薄々は想像できていたことだ。しかし…実際に立ち会うと心が痛む。これならもっと、もっと早く探しに行けばよかった。",
 					"…デニス・ブリンクマンの死亡を確認。これより遺体を回収し、宇宙船へ帰還する。"};
 			}else{
@@ -64,7 +64,7 @@ public class MessageList : MonoBehaviour {
 					"...confirmed the death of the Dennis Brinkmann. I will recover him bodies, and return from spaceship base now."};
 			}
 		}else if(messageNumber == 3){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 			message = new string[]{"キール・ダニーロヴィチ・ヴァロフの死亡を確認。これでデニス、キールの遺体を確認した。",
 				"リーダーの遺体が見つからないのは、長細い生命体とやらに持ち去られたか、まだ探していない場所にあるかのどちらかだな。",
 				"俺はこの星で一人じゃないか。会社との連絡も、この星では電波が届かない。",
@@ -80,7 +80,7 @@ public class MessageList : MonoBehaviour {
 					"So what is the best thing for me to do in this situation?"};
 			}
 		}else if(messageNumber == 4){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 			message = new string[]{"デニス・ブリンクマンの死亡を確認。これでデニス、キールの遺体を確認した。",
 				"リーダーの遺体が見つからないのは、長細い生命体とやらに持ち去られたか、まだ探していない場所にあるかのどちらかだな。",
 				"俺はこの星で一人じゃないか。会社との連絡も、この星では電波が届かない。",
@@ -96,7 +96,7 @@ public class MessageList : MonoBehaviour {
 					"So what is the best thing for me to do in this situation?"};
 			}
 		}else if(messageNumber == 28){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 			message = new string[]{"これでデニス、キールの遺体を確認した。",
 				"リーダーの遺体が見つからないのは、長細い生命体とやらに持ち去られたか、まだ探していない場所にあるかのどちらかだな。",
 				"俺はこの星で一人じゃないか。会社との連絡も、この星では電波が届かない。",
@@ -112,7 +112,7 @@ public class MessageList : MonoBehaviour {
 					"So what is the best thing for me to do in this situation?"};
 			}
 		}else if(messageNumber == 5){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"そうだ。監視者が誰もいないなら、このままどこかの居住惑星へ逃げて、俺も死んだことにすれば…。",
 					"一生隠れて生活することになるかもしれない。だがあの会社に帰るよりはマシだ。",
@@ -126,7 +126,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 6){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"まだ調査が残っている。俺は、地図を完成させなければ帰れないんだ。",
 					"憧れだった宇宙での仕事を続けていくために。"
@@ -138,7 +138,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 7){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"この惑星で歩行可能な箇所はすべて調査できたようだな。…これからどうする？俺はもう疲れた。"
 				};
@@ -148,7 +148,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 8){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"調査結果を持って本部へ帰還する。それで俺は生き延びていけるんだ。これでいい。これからもずっと、な…。"
 				};
@@ -158,7 +158,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 9){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"これだけ会社のためにやってきたが、もうたくさんだ。人と関わるくらいなら、静かなこの星に居る方がずっといい。",
 						"この星の危険区域は把握できたし、活動範囲を決めれば生活できるだろう。",
@@ -174,7 +174,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 10){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"今の生命体はなんだ。とっさに応戦したが…他の調査員は無事だろうか…。"
 				};
@@ -184,7 +184,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 11){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"雪か…。温度調節でバッテリーを多く消費するだろうし、長くは探索できないだろう。",
 					"耐寒素材になるものがあれば話は別だが…。"
@@ -196,7 +196,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 12){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"温度計の数値が異常に高いな。冷却機能でバッテリーを多く消費するだろう。",
 					"耐熱素材になるものがあればな…。"
@@ -208,7 +208,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 13){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"この柱は…何者かの手によって組み上げられているようだな。遺跡みたいなものか？",
 						"この星にそんなことができる知的生命体が存在していた…あるいは、今も存在しているのか…？"
@@ -220,7 +220,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 14){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"この化け物…今までのものより段違いに大きくないか？下手に刺激すると俺の命が危ない。"
 				};
@@ -230,7 +230,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 15){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"この化け物の大きさ、キールの記録にあった生命体か？",
 					"調査によれば、何かの血の匂いで敵対しなくなる…だったか。試してみるか？"
@@ -242,7 +242,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 16){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"なんだ、急に気分が悪くなってきた。遠くに長細い生命体が見える…引き返した方がいい気がする。"
 				};
@@ -252,7 +252,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 17){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"これがデニスの記録にあった「細長い生命体」か…。確か…リーダーの遺体を置いて逃げたと書いていたな…",
 						"だめだ、ここにいると頭がおかしくなりそうだ。一度引いた方がいい。"
@@ -264,7 +264,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 18){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"これは仲間が使っていた水陸両用バギーだな。",
 						"バッテリーを入れたらまだ動きそうだ。ここでエネルギーが無くなったんだろうか。"
@@ -276,7 +276,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 19){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"この物質転送装置は、バッテリーを使えば装置間を瞬時に移動できる。仲間が中継地点として設置したんだろう。"
 				};
@@ -286,7 +286,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 20){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"遺体を持って行って消えていった…。死体に興味を持つ習性は本当だったんだ。生贄ということか？",
 						"デニス、許してくれ…。"
@@ -298,7 +298,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 21){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"遺体を持って行って消えていった…。生贄ということか？俺は助かったのか…？",
 						"キール、許してくれ…。"
@@ -310,7 +310,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 22){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"他の調査員の安否は未だに分からない。引き続き準備を整えて捜索しよう。"
 				};
@@ -320,7 +320,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 23){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"キールを運んで宇宙船に戻ってきたが、他の調査員の安否は未だに分からない。",
 						"引き続き準備を整えて捜索しよう。"
@@ -332,7 +332,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 24){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"デニスを運んで宇宙船に戻ってきたが、他の調査員の安否は未だに分からない。",
 					"引き続き準備を整えて捜索しよう。"
@@ -344,7 +344,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 25){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"この生命体のゼリーは、耐熱強化に使えそうな気がする。回収しておこう。"
 				};
@@ -354,7 +354,7 @@ public class MessageList : MonoBehaviour {
 				};
 			}
 		}else if(messageNumber == 26){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				message = new string[]{
 					"この生命体のゼリーは、耐寒強化に使えそうな気がする。回収しておこう。"
 				};
