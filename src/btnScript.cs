@@ -35,7 +35,7 @@ public class btnScript : MonoBehaviour {
 		_character = GameObject.Find("character");
 		_buggy = GameObject.Find("buggy");
 
-		if(SystemScript.language == 0){
+		if(SystemScript.language == LANGUAGE.jp){
 			if(kind == 3) {
 				btnText.text = "回収";
 			} else {

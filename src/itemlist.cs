@@ -54,7 +54,7 @@ public class itemlist : MonoBehaviour
 			setLanguage ();
 			return;
 		}
-		if (SystemScript.language == 0) {
+		if (SystemScript.language == LANGUAGE.jp) {
 			// Arguments are: name, id, weight, category, kouka, description, bag stock, storage
 			// stock, sprite path under Resources. The two languages must keep the same ids and
 			// numbers.
@@ -131,7 +131,7 @@ public class itemlist : MonoBehaviour
 		List<itemdata> temp = item;
 		for (int i = 0; i != temp.Count; i++) {
 			itemdata temp2 = temp [i];
-			if (SystemScript.language == 0) {
+			if (SystemScript.language == LANGUAGE.jp) {
 				if (temp2.id == 0) {
 					temp2.name = "バッテリーパック大";
 					temp2.exp = "バッテリーを大回復";

@@ -99,7 +99,7 @@ public class itemlistpopbtn : MonoBehaviour
 				
 					// A full battery shows the alert and leaves the item in stock.
 					if (battery.Battery >= battery.maxbattery) {
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							alertWindow.transform.Find("Text").GetComponent<Text>().text = "バッテリーは満タンです。";
 							alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 						}else{
@@ -123,7 +123,7 @@ public class itemlistpopbtn : MonoBehaviour
 					}
 				} else if (Inventory.Invent [mainno].kouka == 2) {
 					if (battery.Battery >= battery.maxbattery) {
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							alertWindow.transform.Find("Text").GetComponent<Text>().text = "バッテリーは満タンです。";
 							alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 						}else{
@@ -143,7 +143,7 @@ public class itemlistpopbtn : MonoBehaviour
 					}
 				} else if (Inventory.Invent [mainno].kouka == 3) {
 					if (battery.Battery >= battery.maxbattery) {
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							alertWindow.transform.Find("Text").GetComponent<Text>().text = "バッテリーは満タンです。";
 							alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 						}else{
@@ -163,7 +163,7 @@ public class itemlistpopbtn : MonoBehaviour
 					}
 				} else if (Inventory.Invent [mainno].kouka == 4) { // かいふくのおくすり
 					if(HP.hp >= HP.maxHP){
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							alertWindow.transform.Find("Text").GetComponent<Text>().text = "ライフは満タンです。";
 							alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 						}else{
@@ -242,7 +242,7 @@ public class itemlistpopbtn : MonoBehaviour
 	public void mainnoset(int n){
 		mainno = n;
 		otherno = -1;
-		if(SystemScript.language == 0){
+		if(SystemScript.language == LANGUAGE.jp){
 			tukaubtntext.text="つかう";
 			suterubtn.transform.Find ("Text").GetComponent<Text>().text="すてる";
 		}else{
@@ -259,14 +259,14 @@ public class itemlistpopbtn : MonoBehaviour
 		mainno = -1;
 		otherno = n;
 		if(Inventory.other[otherno].kouka==1 || Inventory.other[otherno].kouka==2 || Inventory.other[otherno].kouka==6 || Inventory.other[otherno].kouka==7){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				tukaubtntext.text="つかう";
 			}else{
 				tukaubtntext.text="Use";
 			}
 		}
 		else{
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				tukaubtntext.text="装備";
 			}else{
 				tukaubtntext.text="Equip";

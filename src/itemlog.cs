@@ -116,7 +116,7 @@ public class itemlog : MonoBehaviour
 										if(d.Istock == 0){
 											logmode[i]=1;
 											logtext[i].fontSize=12;
-											if(SystemScript.language == 0){
+											if(SystemScript.language == LANGUAGE.jp){
 												logtext[i].text ="アイテム枠がいっぱいです";
 											} else {
 												logtext[i].text ="Item type of bag is full";
@@ -187,7 +187,7 @@ public class itemlog : MonoBehaviour
 
 									logmode[i]=1;
 									logtext[i].fontSize=12;
-									if(SystemScript.language == 0){
+									if(SystemScript.language == LANGUAGE.jp){
 										logtext[i].text ="アイテム重量がいっぱいです";
 									}else{
 										logtext[i].text ="Bag weight is full";
@@ -233,7 +233,7 @@ public class itemlog : MonoBehaviour
 
 								logmode[i]=1;
 								logtext[i].fontSize=12;
-								if(SystemScript.language == 0){
+								if(SystemScript.language == LANGUAGE.jp){
 									logtext[i].text ="もう何も無いようだ";
 								}else{
 									logtext[i].text ="No more nothing";

@@ -33,7 +33,7 @@ public class menusetting : MonoBehaviour {
         seSlider.value = SystemScript.seVolume;
 
         //ボタン選択
-        if(SystemScript.language == 0)
+        if(SystemScript.language == LANGUAGE.jp)
         {
             // Each button's label is written in the current language, so the Japanese button reads
             // "日本語" in Japanese mode and "Japanese" in English mode.
@@ -196,10 +196,10 @@ public class menusetting : MonoBehaviour {
         setSE.SE(4);
         // The body runs only on an actual change of language, so pressing the already active
         // button only plays the sound.
-        if (SystemScript.language == 1)
+        if (SystemScript.language == LANGUAGE.en)
         {
-            SystemScript.language = 0;
-            SaveData.SetInt(KeyHelper.getKey(KEY.setLanguage), 0);
+            SystemScript.language = LANGUAGE.jp;
+            SaveData.SetInt(KeyHelper.getKey(KEY.setLanguage), LANGUAGE.jp);
 
             jpBtn.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/btn_default_forcus_on");
             jpBtn.transform.Find("Text").GetComponent<Text>().text = "日本語";
@@ -229,10 +229,10 @@ public class menusetting : MonoBehaviour {
     public void changeEnglish()
     {
         setSE.SE(4);
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
-            SystemScript.language = 1;
-            SaveData.SetInt(KeyHelper.getKey(KEY.setLanguage), 1);
+            SystemScript.language = LANGUAGE.en;
+            SaveData.SetInt(KeyHelper.getKey(KEY.setLanguage), LANGUAGE.en);
 
             enBtn.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/btn_default_forcus_on");
             enBtn.transform.Find("Text").GetComponent<Text>().text = "英語";
@@ -258,7 +258,7 @@ public class menusetting : MonoBehaviour {
     public void deleteDataBtn()
     {
         setSE.SE(0);
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
             languageObjects[0].text = "ゲームのデータを削除します。\n\nよろしいですか？";
             languageObjects[1].text = "はい";
