@@ -212,7 +212,7 @@ public class EndingScene : MonoBehaviour
         HP.hp = -1;
         battery.Battery = -1;
         buggy.buggybattery = 0f;
-        move.movemode = 0;
+        move.movemode = (int)MOVEMODE.通常;
         itemRadar.rader = false;
         SystemScript.koukaTime_hot = 120;
         SystemScript.koukaFlag_hot = false;

@@ -104,7 +104,7 @@ public class btnScript : MonoBehaviour {
 
 	public void getItaiBtnDown() {
 		//マップピン編集モードなら無視する
-		if(move.movemode == 2) {
+		if(move.movemode == (int)MOVEMODE.停止) {
 			return;
 		}
 
@@ -128,7 +128,7 @@ public class btnScript : MonoBehaviour {
 	
 	public void pickelBtnDown() {
 		//マップピン編集モードなら無視する
-		if(move.movemode == 2) {
+		if(move.movemode == (int)MOVEMODE.停止) {
 			// Releasing here resets any gauge already built up while in map pin mode.
 			pickelBtnUp();
 			return;
@@ -139,7 +139,7 @@ public class btnScript : MonoBehaviour {
 		
 		_pressbtnmode = 2;
 
-		if(move.movemode != 3){
+		if(move.movemode != (int)MOVEMODE.跨ぎ){
 			// The gauge only grows while no attack or death animation runs, so digging pauses
 			// during combat.
 			if(_character && !_character.GetComponent<Animator>().GetBool("attack1") && !_character.GetComponent<Animator>().GetBool("attack2") 
@@ -233,7 +233,7 @@ public class btnScript : MonoBehaviour {
 		isPressing = false;
 		isPickel = false;
 		_pressbtnmode = 0;
-		if(move.movemode != 3){
+		if(move.movemode != (int)MOVEMODE.跨ぎ){
 			_character.GetComponent<Animator>().SetBool("pickel", false);
 			_character.GetComponent<move>().slider1.SetActive(false);
 		} else {
@@ -264,7 +264,7 @@ public class btnScript : MonoBehaviour {
 		// Only a dig press (mode 2) left the gauge and pickel animation on, so only that case is
 		// undone.
 		if(_pressbtnmode == 2) {
-			if(move.movemode != 3){
+			if(move.movemode != (int)MOVEMODE.跨ぎ){
 				_character.GetComponent<Animator>().SetBool("pickel", false);
 				_character.GetComponent<move>().slider1.SetActive(false);
 			} else {

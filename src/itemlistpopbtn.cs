@@ -33,13 +33,13 @@ public class itemlistpopbtn : MonoBehaviour
 	public void tukau(){
 
 		// Movemode 2 blocks every item use, before any sound plays.
-		if(move.movemode==2){ return; }
+		if(move.movemode==(int)MOVEMODE.停止){ return; }
 
 		setSE.SE (0);
 		bool select=false;   // 移動用バッテリー自身かバギーか選択させる
 		// Battery items (kouka 1 to 3) ask for a target only in movemode 3 or while
 		// buggy.batteryuseflag is set; otherwise they charge the suit directly.
-		if (move.movemode == 3) {  // 水中モードなら選択
+		if (move.movemode == (int)MOVEMODE.跨ぎ) {  // 水中モードなら選択
 			select=true;
 		} else if (buggy.batteryuseflag) {   // バギーモードへのチェンジもしくはバギーモード
 			select=true;

@@ -143,7 +143,7 @@ public class menusetting : MonoBehaviour {
         bool buggyflag = true;
 
         // Movemode 3 means riding the buggy, so the buggy's scene is recorded as the current one.
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
             SaveData.SetString(KeyHelper.getKey(KEY.initBuggyScene), SceneManager.GetActiveScene().name);
         }
@@ -175,7 +175,7 @@ public class menusetting : MonoBehaviour {
         // moment the button was pressed.
         SaveData.Save();
 
-        if(move.movemode== 3)     //バギーに乗っていたら
+        if(move.movemode== (int)MOVEMODE.跨ぎ)     //バギーに乗っていたら
         {
             if (buggyObj)
             {
@@ -186,7 +186,7 @@ public class menusetting : MonoBehaviour {
         }
         else
         {
-            move.movemode = 1;
+            move.movemode = (int)MOVEMODE.画面遷移;
         }
     }
 
@@ -332,7 +332,7 @@ public class menusetting : MonoBehaviour {
         battery.Battery = -1;
         buggy.buggybattery = 0;
 
-        move.movemode = 0;
+        move.movemode = (int)MOVEMODE.通常;
 
         itemRadar.rader = false;
 
