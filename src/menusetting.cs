@@ -181,7 +181,7 @@ public class menusetting : MonoBehaviour {
             {
                 // While riding, the buggy is switched to mode 4 instead of resetting the player
                 // mode to 1.
-                buggyObj.GetComponent<buggy>().mode = 4;
+                buggyObj.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
             }
         }
         else
