@@ -68,7 +68,7 @@
   		}
   		for(int i=0;i<other.Count;i++)
   		{
-  			if(other[i].cate==1)
+  			if(other[i].cate==(int)CATE.weapon)
   			{
 
   			}
@@ -153,7 +153,7 @@
 
   		for (int i = 0; i < item.Count; i++) {
   			if (item [i].Istock > 0) {
-  				if (item [i].cate == 0) {
+  				if (item [i].cate == (int)CATE.stock) {
   					weight += (item[i].weight *item [i].Istock);
   					Invent.Add(item[i]);
   				}
@@ -186,7 +186,7 @@
   			// Weight is added here for cate 0, as modes 1 and 2 subtract it.
   			itemdata test=item[d.id];
 
-  			if (test.cate == 0) {//戦闘系アイテム
+  			if (test.cate == (int)CATE.stock) {//戦闘系アイテム
   				weight += test.weight * cun[0];
   				if (test.Istock == 0) {
   					test.Istock += cun[0];
@@ -238,7 +238,7 @@
   		}
   		else if (mode == 1) {//アイテムを消費するとき
   			itemdata test=item[d.id];
-  			if (test.cate == 0) {
+  			if (test.cate == (int)CATE.stock) {
   				// Mode 1 clears the whole stock whatever cun holds. The weight subtracted is the
   				// remaining stock times unit weight.
   				weight -= (test.weight *test.Istock);
@@ -273,7 +273,7 @@
   			weight -= (test.weight * cun [0]);
   			item[d.id]=test;
 
-  			if(test.cate==0)
+  			if(test.cate==(int)CATE.stock)
   			{
   				if (test.Istock <= 0) {
   					itemupdate (test, 1, cun);

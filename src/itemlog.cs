@@ -37,7 +37,7 @@ public class itemlog : MonoBehaviour
 					int n = 0;   bool b=false;
 					foreach(itemdata d in itemlist.item){
 						if(d.name == List[0]){
-							if(d.cate==0){
+							if(d.cate==(int)CATE.stock){
 								// Category 0 items must fit both the weight limit and the slot
 								// count; other categories are always taken.
 								if(mainstatus.MAXWeight >= Inventory.weight + d.weight){
