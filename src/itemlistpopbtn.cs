@@ -110,10 +110,9 @@ public class itemlistpopbtn : MonoBehaviour
 						alertWindow.SetActive (true);
 					} else {
 						setSE.SE (10);
-						battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
 						// Kouka 1, 2 and 3 recharge 160, 80 and 40; the same amounts are repeated
 						// in itemlistpopuseselect.useMe.
-						cna.BatteryRC (160);
+						GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (160);
 						useItem (Inventory.Invent [mainno].id);
 
 						// The new battery value is saved after the item is removed, so a reload
@@ -134,8 +133,7 @@ public class itemlistpopbtn : MonoBehaviour
 						alertWindow.SetActive (true);
 					} else {
 						setSE.SE (10);
-						battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
-						cna.BatteryRC (80);
+						GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (80);
 						useItem (Inventory.Invent [mainno].id);
 
 						SaveData.SetInt (KeyHelper.getKey (KEY.initBattery), battery.Battery);
@@ -154,8 +152,7 @@ public class itemlistpopbtn : MonoBehaviour
 						alertWindow.SetActive (true);
 					} else {
 						setSE.SE (10);
-						battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
-						cna.BatteryRC (40);
+						GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (40);
 						useItem (Inventory.Invent [mainno].id);
 						
 						SaveData.SetInt (KeyHelper.getKey (KEY.initBattery), battery.Battery);
@@ -175,8 +172,7 @@ public class itemlistpopbtn : MonoBehaviour
 					}else{
 					
 						setSE.SE (11);
-						HP h = GameObject.FindGameObjectWithTag ("hp").GetComponent<HP> ();
-						h.RC (60);
+						GameObject.FindGameObjectWithTag ("hp").GetComponent<HP> ().RC (60);
 						useItem (Inventory.Invent [mainno].id);
 					
 						SaveData.SetInt (KeyHelper.getKey (KEY.initHp), HP.hp);
