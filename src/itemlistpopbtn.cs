@@ -213,9 +213,9 @@ public class itemlistpopbtn : MonoBehaviour
 	/// each one is decremented.
 	/// </summary>
 	void useItem(int id){
-		foreach(itemdata id2 in itemlist.item.ToArray()){
-			if(id2.id == id){
-				Inventory.itemupdate (id2, 2, new int[]{1});
+		foreach(itemdata item in itemlist.item.ToArray()){
+			if(item.id == id){
+				Inventory.itemupdate (item, 2, new int[]{1});
 			}
 		}
 	}
