@@ -171,11 +171,11 @@ public class btnScript : MonoBehaviour {
 					_pickelP = 0;
 					//取得処理
 
-					GameObject hoge = this.transform.root.gameObject;
-					if(hoge.GetComponent<koumyaku>()) {
-						hoge.GetComponent<koumyaku>().get();
+					GameObject root = this.transform.root.gameObject;
+					if(root.GetComponent<koumyaku>()) {
+						root.GetComponent<koumyaku>().get();
 					} else {
-						List<GameObject> kids = GetAllChildren.GetAll(hoge);
+						List<GameObject> kids = GetAllChildren.GetAll(root);
 						foreach(GameObject kid in kids) {
 							if(kid.GetComponent<koumyaku>()) {
 								kid.GetComponent<koumyaku>().get();
@@ -211,11 +211,11 @@ public class btnScript : MonoBehaviour {
 			if(_pickelP >= 60) {
 				_pickelP = 0;
 				//取得処理
-				GameObject hoge = this.transform.root.gameObject;
-				if(hoge.GetComponent<koumyaku>()) {
-					hoge.GetComponent<koumyaku>().get();
+				GameObject root = this.transform.root.gameObject;
+				if(root.GetComponent<koumyaku>()) {
+					root.GetComponent<koumyaku>().get();
 				} else {
-					List<GameObject> kids = GetAllChildren.GetAll(hoge);
+					List<GameObject> kids = GetAllChildren.GetAll(root);
 					foreach(GameObject kid in kids) {
 						if(kid.GetComponent<koumyaku>()) {
 							kid.GetComponent<koumyaku>().get();
