@@ -41,7 +41,7 @@ public class mappin : MonoBehaviour {
     public GameObject mapwaku;
 
     private float magnification;
-    private int p4;
+    private int quadrant;
     private bool mapflag;
 
     // Use this for initialization
@@ -135,25 +135,25 @@ public class mappin : MonoBehaviour {
                             {
                                 if (Screen.height / 2 > clickPosition.y)
                                 {
-                                    p4 = 1;
+                                    quadrant = 1;
                                 }
                                 else
                                 {
-                                    p4 = 4;
+                                    quadrant = 4;
                                 }
                             }
                             else
                             {
                                 if (Screen.height / 2 > clickPosition.y)
                                 {
-                                    p4 = 2;
+                                    quadrant = 2;
                                 }
                                 else
                                 {
-                                    p4 = 3;
+                                    quadrant = 3;
                                 }
                             }
-                            if (p4 == 1)
+                            if (quadrant == 1)
                             {
                                 pop2.SetActive(false);
                                 pop3.SetActive(false);
@@ -173,7 +173,7 @@ public class mappin : MonoBehaviour {
                                 // above hit something.
                                 pop1.GetComponent<mappop>().act(cam.ScreenToWorldPoint(clickPosition), hit.textureCoord * 64);
                             }
-                            if (p4 == 2)
+                            if (quadrant == 2)
                             {
                                 pop1.SetActive(false);
                                 pop3.SetActive(false);
@@ -189,7 +189,7 @@ public class mappin : MonoBehaviour {
                                 ui3.SetActive(false);
                                 pop2.GetComponent<mappop>().act(cam.ScreenToWorldPoint(clickPosition), hit.textureCoord * 64);
                             }
-                            if (p4 == 3)
+                            if (quadrant == 3)
                             {
                                 pop1.SetActive(false);
                                 pop2.SetActive(false);
@@ -203,7 +203,7 @@ public class mappin : MonoBehaviour {
                                 ui3.SetActive(false);
                                 pop3.GetComponent<mappop>().act(cam.ScreenToWorldPoint(clickPosition), hit.textureCoord * 64);
                             }
-                            if (p4 == 4)
+                            if (quadrant == 4)
                             {
                                 pop1.SetActive(false);
                                 pop2.SetActive(false);
