@@ -310,8 +310,8 @@ public class mappin : MonoBehaviour {
     Vector2 getScreenBottomLeft()
     {
         // With the cast, the world corner keeps only x and y.
-        Vector2 rightTop = (Vector2)GetComponent<Camera>().ScreenToWorldPoint(Vector2.zero);//画面左下のワールド座標を取得し、オフセット
-        return rightTop;
+        Vector2 bottomLeft = (Vector2)GetComponent<Camera>().ScreenToWorldPoint(Vector2.zero);//画面左下のワールド座標を取得し、オフセット
+        return bottomLeft;
     }
     Vector2 getScreenTopRight()
     {
