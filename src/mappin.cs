@@ -247,9 +247,9 @@ public class mappin : MonoBehaviour {
             // snaps to initpos.
             if (GetComponent<Camera>().orthographicSize < 6.44f)
             {
-                Vector3 cliral
+                Vector3 cursorScreenPos
                     = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
-                Vector3 touchpos = Camera.main.ScreenToWorldPoint(cliral) + offset;
+                Vector3 touchpos = Camera.main.ScreenToWorldPoint(cursorScreenPos) + offset;
 
                 // World width and height of the visible area. A quarter of each is the margin kept
                 // inside the map edges when clamping.
