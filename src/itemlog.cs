@@ -34,7 +34,7 @@ public class itemlog : MonoBehaviour
 			for(int i=0; i<5;i++){
 				if(logmode[i] ==0){
 
-					int n = 0;   bool b=false;
+					int missCount = 0;   bool found=false;
 					foreach(itemdata d in itemlist.item){
 						if(d.name == List[0]){
 							if(d.cate==(int)CATE.stock){
@@ -222,14 +222,14 @@ public class itemlog : MonoBehaviour
 								Destroy(ListG[0]);
 								Inventory.itemupdate (d, 0, new int[]{1});
 							}
-							b=true;
+							found=true;
 							break;
 						
 						}else{
-							n++;
+							missCount++;
 							// The "nothing" message uses Count-1, so it appears when the name
 							// misses every entry but the last.
-							if(n==itemlist.item.Count-1 && !b){
+							if(missCount==itemlist.item.Count-1 && !found){
 
 								logmode[i]=1;
 								logtext[i].fontSize=12;
