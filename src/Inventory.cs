@@ -87,9 +87,9 @@
                     {
                         if (items[i].id == 22)
                         {
-                            itemdata data2 = items[i];
-                            data2.Istock = 1;
-                            items[i] = data2;
+                            itemdata droneItem = items[i];
+                            droneItem.Istock = 1;
+                            items[i] = droneItem;
                             break;
                         }
                     }
