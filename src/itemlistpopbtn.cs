@@ -33,13 +33,13 @@ public class itemlistpopbtn : MonoBehaviour
 	public void tukau(){
 
 		// Movemode 2 blocks every item use, before any sound plays.
-		if(move.movemode==2){ return; }
+		if(move.movemode==(int)MOVEMODE.停止){ return; }
 
 		setSE.SE (0);
 		bool select=false;   // 移動用バッテリー自身かバギーか選択させる
 		// Battery items (kouka 1 to 3) ask for a target only in movemode 3 or while
 		// buggy.batteryuseflag is set; otherwise they charge the suit directly.
-		if (move.movemode == 3) {  // 水中モードなら選択
+		if (move.movemode == (int)MOVEMODE.跨ぎ) {  // 水中モードなら選択
 			select=true;
 		} else if (buggy.batteryuseflag) {   // バギーモードへのチェンジもしくはバギーモード
 			select=true;
@@ -99,7 +99,7 @@ public class itemlistpopbtn : MonoBehaviour
 				
 					// A full battery shows the alert and leaves the item in stock.
 					if (battery.Battery >= battery.maxbattery) {
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							alertWindow.transform.Find("Text").GetComponent<Text>().text = "バッテリーは満タンです。";
 							alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 						}else{
@@ -110,10 +110,9 @@ public class itemlistpopbtn : MonoBehaviour
 						alertWindow.SetActive (true);
 					} else {
 						setSE.SE (10);
-						battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
 						// Kouka 1, 2 and 3 recharge 160, 80 and 40; the same amounts are repeated
 						// in itemlistpopuseselect.useMe.
-						cna.BatteryRC (160);
+						GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (160);
 						useItem (Inventory.Invent [mainno].id);
 
 						// The new battery value is saved after the item is removed, so a reload
@@ -123,7 +122,7 @@ public class itemlistpopbtn : MonoBehaviour
 					}
 				} else if (Inventory.Invent [mainno].kouka == 2) {
 					if (battery.Battery >= battery.maxbattery) {
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							alertWindow.transform.Find("Text").GetComponent<Text>().text = "バッテリーは満タンです。";
 							alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 						}else{
@@ -134,8 +133,7 @@ public class itemlistpopbtn : MonoBehaviour
 						alertWindow.SetActive (true);
 					} else {
 						setSE.SE (10);
-						battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
-						cna.BatteryRC (80);
+						GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (80);
 						useItem (Inventory.Invent [mainno].id);
 
 						SaveData.SetInt (KeyHelper.getKey (KEY.initBattery), battery.Battery);
@@ -143,7 +141,7 @@ public class itemlistpopbtn : MonoBehaviour
 					}
 				} else if (Inventory.Invent [mainno].kouka == 3) {
 					if (battery.Battery >= battery.maxbattery) {
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							alertWindow.transform.Find("Text").GetComponent<Text>().text = "バッテリーは満タンです。";
 							alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 						}else{
@@ -154,8 +152,7 @@ public class itemlistpopbtn : MonoBehaviour
 						alertWindow.SetActive (true);
 					} else {
 						setSE.SE (10);
-						battery cna = GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ();
-						cna.BatteryRC (40);
+						GameObject.FindGameObjectWithTag ("battery").GetComponent<battery> ().BatteryRC (40);
 						useItem (Inventory.Invent [mainno].id);
 						
 						SaveData.SetInt (KeyHelper.getKey (KEY.initBattery), battery.Battery);
@@ -163,7 +160,7 @@ public class itemlistpopbtn : MonoBehaviour
 					}
 				} else if (Inventory.Invent [mainno].kouka == 4) { // かいふくのおくすり
 					if(HP.hp >= HP.maxHP){
-						if(SystemScript.language == 0){
+						if(SystemScript.language == LANGUAGE.jp){
 							alertWindow.transform.Find("Text").GetComponent<Text>().text = "ライフは満タンです。";
 							alertWindow.transform.Find("okbtn").transform.Find("Text").GetComponent<Text>().text="はい";
 						}else{
@@ -175,8 +172,7 @@ public class itemlistpopbtn : MonoBehaviour
 					}else{
 					
 						setSE.SE (11);
-						HP h = GameObject.FindGameObjectWithTag ("hp").GetComponent<HP> ();
-						h.RC (60);
+						GameObject.FindGameObjectWithTag ("hp").GetComponent<HP> ().RC (60);
 						useItem (Inventory.Invent [mainno].id);
 					
 						SaveData.SetInt (KeyHelper.getKey (KEY.initHp), HP.hp);
@@ -217,9 +213,9 @@ public class itemlistpopbtn : MonoBehaviour
 	/// each one is decremented.
 	/// </summary>
 	void useItem(int id){
-		foreach(itemdata id2 in itemlist.item.ToArray()){
-			if(id2.id == id){
-				Inventory.itemupdate (id2, 2, new int[]{1});
+		foreach(itemdata item in itemlist.item.ToArray()){
+			if(item.id == id){
+				Inventory.itemupdate (item, 2, new int[]{1});
 			}
 		}
 	}
@@ -242,7 +238,7 @@ public class itemlistpopbtn : MonoBehaviour
 	public void mainnoset(int n){
 		mainno = n;
 		otherno = -1;
-		if(SystemScript.language == 0){
+		if(SystemScript.language == LANGUAGE.jp){
 			tukaubtntext.text="つかう";
 			suterubtn.transform.Find ("Text").GetComponent<Text>().text="すてる";
 		}else{
@@ -259,14 +255,14 @@ public class itemlistpopbtn : MonoBehaviour
 		mainno = -1;
 		otherno = n;
 		if(Inventory.other[otherno].kouka==1 || Inventory.other[otherno].kouka==2 || Inventory.other[otherno].kouka==6 || Inventory.other[otherno].kouka==7){
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				tukaubtntext.text="つかう";
 			}else{
 				tukaubtntext.text="Use";
 			}
 		}
 		else{
-			if(SystemScript.language == 0){
+			if(SystemScript.language == LANGUAGE.jp){
 				tukaubtntext.text="装備";
 			}else{
 				tukaubtntext.text="Equip";

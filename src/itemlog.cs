@@ -34,10 +34,10 @@ public class itemlog : MonoBehaviour
 			for(int i=0; i<5;i++){
 				if(logmode[i] ==0){
 
-					int n = 0;   bool b=false;
+					int missCount = 0;   bool found=false;
 					foreach(itemdata d in itemlist.item){
 						if(d.name == List[0]){
-							if(d.cate==0){
+							if(d.cate==(int)CATE.stock){
 								// Category 0 items must fit both the weight limit and the slot
 								// count; other categories are always taken.
 								if(mainstatus.MAXWeight >= Inventory.weight + d.weight){
@@ -116,7 +116,7 @@ public class itemlog : MonoBehaviour
 										if(d.Istock == 0){
 											logmode[i]=1;
 											logtext[i].fontSize=12;
-											if(SystemScript.language == 0){
+											if(SystemScript.language == LANGUAGE.jp){
 												logtext[i].text ="アイテム枠がいっぱいです";
 											} else {
 												logtext[i].text ="Item type of bag is full";
@@ -187,7 +187,7 @@ public class itemlog : MonoBehaviour
 
 									logmode[i]=1;
 									logtext[i].fontSize=12;
-									if(SystemScript.language == 0){
+									if(SystemScript.language == LANGUAGE.jp){
 										logtext[i].text ="アイテム重量がいっぱいです";
 									}else{
 										logtext[i].text ="Bag weight is full";
@@ -222,18 +222,18 @@ public class itemlog : MonoBehaviour
 								Destroy(ListG[0]);
 								Inventory.itemupdate (d, 0, new int[]{1});
 							}
-							b=true;
+							found=true;
 							break;
 						
 						}else{
-							n++;
+							missCount++;
 							// The "nothing" message uses Count-1, so it appears when the name
 							// misses every entry but the last.
-							if(n==itemlist.item.Count-1 && !b){
+							if(missCount==itemlist.item.Count-1 && !found){
 
 								logmode[i]=1;
 								logtext[i].fontSize=12;
-								if(SystemScript.language == 0){
+								if(SystemScript.language == LANGUAGE.jp){
 									logtext[i].text ="もう何も無いようだ";
 								}else{
 									logtext[i].text ="No more nothing";

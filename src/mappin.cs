@@ -41,7 +41,7 @@ public class mappin : MonoBehaviour {
     public GameObject mapwaku;
 
     private float magnification;
-    private int p4;
+    private int quadrant;
     private bool mapflag;
 
     // Use this for initialization
@@ -135,25 +135,25 @@ public class mappin : MonoBehaviour {
                             {
                                 if (Screen.height / 2 > clickPosition.y)
                                 {
-                                    p4 = 1;
+                                    quadrant = 1;
                                 }
                                 else
                                 {
-                                    p4 = 4;
+                                    quadrant = 4;
                                 }
                             }
                             else
                             {
                                 if (Screen.height / 2 > clickPosition.y)
                                 {
-                                    p4 = 2;
+                                    quadrant = 2;
                                 }
                                 else
                                 {
-                                    p4 = 3;
+                                    quadrant = 3;
                                 }
                             }
-                            if (p4 == 1)
+                            if (quadrant == 1)
                             {
                                 pop2.SetActive(false);
                                 pop3.SetActive(false);
@@ -173,7 +173,7 @@ public class mappin : MonoBehaviour {
                                 // above hit something.
                                 pop1.GetComponent<mappop>().act(cam.ScreenToWorldPoint(clickPosition), hit.textureCoord * 64);
                             }
-                            if (p4 == 2)
+                            if (quadrant == 2)
                             {
                                 pop1.SetActive(false);
                                 pop3.SetActive(false);
@@ -189,7 +189,7 @@ public class mappin : MonoBehaviour {
                                 ui3.SetActive(false);
                                 pop2.GetComponent<mappop>().act(cam.ScreenToWorldPoint(clickPosition), hit.textureCoord * 64);
                             }
-                            if (p4 == 3)
+                            if (quadrant == 3)
                             {
                                 pop1.SetActive(false);
                                 pop2.SetActive(false);
@@ -203,7 +203,7 @@ public class mappin : MonoBehaviour {
                                 ui3.SetActive(false);
                                 pop3.GetComponent<mappop>().act(cam.ScreenToWorldPoint(clickPosition), hit.textureCoord * 64);
                             }
-                            if (p4 == 4)
+                            if (quadrant == 4)
                             {
                                 pop1.SetActive(false);
                                 pop2.SetActive(false);
@@ -247,9 +247,9 @@ public class mappin : MonoBehaviour {
             // snaps to initpos.
             if (GetComponent<Camera>().orthographicSize < 6.44f)
             {
-                Vector3 cliral
+                Vector3 cursorScreenPos
                     = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
-                Vector3 touchpos = Camera.main.ScreenToWorldPoint(cliral) + offset;
+                Vector3 touchpos = Camera.main.ScreenToWorldPoint(cursorScreenPos) + offset;
 
                 // World width and height of the visible area. A quarter of each is the margin kept
                 // inside the map edges when clamping.
@@ -310,8 +310,8 @@ public class mappin : MonoBehaviour {
     Vector2 getScreenBottomLeft()
     {
         // With the cast, the world corner keeps only x and y.
-        Vector2 rightTop = (Vector2)GetComponent<Camera>().ScreenToWorldPoint(Vector2.zero);//画面左下のワールド座標を取得し、オフセット
-        return rightTop;
+        Vector2 bottomLeft = (Vector2)GetComponent<Camera>().ScreenToWorldPoint(Vector2.zero);//画面左下のワールド座標を取得し、オフセット
+        return bottomLeft;
     }
     Vector2 getScreenTopRight()
     {
