@@ -69,7 +69,7 @@ public class tanmatu : MonoBehaviour
 
         // Language 0 gets the Japanese table and any other value gets the English one. Both tables
         // must keep the same ids and reward values.
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
             // goaldata arguments as this class reads them: id, title, text, rewardkindnum,
             // reward1ID, reward1num, reward2ID, reward2num. A reward2ID of -1 means there is no
@@ -387,7 +387,7 @@ public class tanmatu : MonoBehaviour
 
         if (no == 1)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/21 デニス・ブリンクマン";
                 t2.text = "この星はおかしい。\n気味が悪い生命体がうようよしている。\nリーダーがヤツらにやられてしまった。リーダーを背負って拠点に戻ってる途中、細長いヤツに遭遇した。\n急に、めまいや呼吸困難が起き、怖くなってリーダーを置いて逃げてしまった。\nヤツは死体を執拗に眺め、こちらに興味はなくなっていた。\nなんとか逃げられたが、俺は最低なやつだ・・・。\n早く戻って皆と合流しなければ。この星は危険すぎる。";
@@ -403,7 +403,7 @@ public class tanmatu : MonoBehaviour
         }
         else if (no == 3)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/21 キール・ダニーロヴィチ・ヴァロフ";
                 t2.text = "この星には、謎の生命体がたくさんいる。\n遺跡も見つけたが、この星の生命体が作ったものなのか？\n中には、おぞましく大きな”何か”がいた。\nこちらに気づくと、まるで私を食べるかのように追いかけてきたが、何とか逃げ切ることができた。\nしかし、あの怪物の後ろに、多くの資源があるのが見えた。\nせっかく奥まで来たのに、調査の成果なしで戻るわけにはいかない。どうにかしてあの怪物を倒せないだろうか。";
@@ -439,7 +439,7 @@ public class tanmatu : MonoBehaviour
         setSE.SE(30);
         if (kind == 1)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/21 デニス・ブリンクマン";
                 t2.text = "あぁ、ここはすごく寒い・・・。";
@@ -455,7 +455,7 @@ public class tanmatu : MonoBehaviour
         }
         else if (kind == 3)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/22 キール・ダニーロヴィチ・ヴァロフ";
                 t2.text = "他の生命体の死骸で気をひかせたり色々試したが、ある１つのことがわかった。\nどうやらあの怪物は「匂い」でこちらを判断しているらしい。\n他の生命体を倒したときに宇宙服にあいつらの血のようなものがついてしまったのだが、\nあの怪物に出会っても、追いかけてくることはなかった。\n倒すことは難しそうだが、これでいい成果が得られそうだ。";
@@ -479,7 +479,7 @@ public class tanmatu : MonoBehaviour
 
         if (kind == 1)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/21 デニス・ブリンクマン";
                 t2.text = "この星はおかしい。\n気味が悪い生命体がうようよしている。\nリーダーがヤツらにやられてしまった。リーダーを背負って拠点に戻ってる途中、細長いヤツに遭遇した。\n急に、めまいや呼吸困難が起き、怖くなってリーダーを置いて逃げてしまった。\nヤツは死体を執拗に眺め、こちらに興味はなくなっていた。\nなんとか逃げられたが、俺は最低なやつだ・・・。\n早く戻って皆と合流しなければ。この星は危険すぎる。";
@@ -494,7 +494,7 @@ public class tanmatu : MonoBehaviour
         }
         else if (kind == 3)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/21 キール・ダニーロヴィチ・ヴァロフ";
                 t2.text = "この星には、謎の生命体がたくさんいる。\n遺跡も見つけたが、この星の生命体が作ったものなのか？\n中には、おぞましく大きな”何か”がいた。\nこちらに気づくと、まるで私を食べるかのように追いかけてきたが、何とか逃げ切ることができた。\nしかし、あの怪物の後ろに、多くの資源があるのが見えた。\nせっかく奥まで来たのに、調査の成果なしで戻るわけにはいかない。どうにかしてあの怪物を倒せないだろうか。";
@@ -626,7 +626,7 @@ public class tanmatu : MonoBehaviour
         // Kept for the send buttons, which look the goal up again by this id.
         goalid = id;
         Text rTitle = rewardWindow.transform.Find("waku").transform.Find("Text").GetComponent<Text>();
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
             rTitle.text = "報酬受取";
         }
@@ -655,7 +655,7 @@ public class tanmatu : MonoBehaviour
                     }
                     if (rkind == 1)
                     {
-                        if (SystemScript.language == 0)
+                        if (SystemScript.language == LANGUAGE.jp)
                         {
                             gRewardText.text = "[報酬]\n" + r1Name + ":" + data.reward1num + "個";
                         }
@@ -676,7 +676,7 @@ public class tanmatu : MonoBehaviour
                         {
                             r2Name = idata.name;
                         }
-                        if (SystemScript.language == 0)
+                        if (SystemScript.language == LANGUAGE.jp)
                         {
                             gRewardText.text = "[報酬]\n" + r1Name + ":" + data.reward1num + "個\n" + r2Name + ":" + data.reward2num + "個";
                         }
@@ -743,7 +743,7 @@ public class tanmatu : MonoBehaviour
                     isSelectableBag = false;
                 }
 
-                if (SystemScript.language == 0)
+                if (SystemScript.language == LANGUAGE.jp)
                 {
                     bagbtn.transform.Find("Text").GetComponent<Text>().text = "BAGに入れる";
                     chestbtn.transform.Find("Text").GetComponent<Text>().text = "倉庫に送る";
