@@ -261,13 +261,13 @@ public class tanmatu : MonoBehaviour
             // once.
             if (_gameoverflag == false)
             {
-                if (move.movemode == 3)
+                if (move.movemode == (int)MOVEMODE.跨ぎ)
                 {
                     buggy.GetComponent<buggy>().mode = 2;
                 }
                 else
                 {
-                    move.movemode = 0;
+                    move.movemode = (int)MOVEMODE.通常;
                 }
             }
             else
@@ -371,13 +371,13 @@ public class tanmatu : MonoBehaviour
         GameObject buggy = GameObject.Find("buggy");
         // Freezes the player while reading. In the buggy, mode 4 is set. Otherwise movemode
         // becomes 1, unless it is 2, which is left unchanged.
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
-            buggy.GetComponent<buggy>().mode = 4;
+            buggy.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
         }
-        else if (move.movemode != 2)
+        else if (move.movemode != (int)MOVEMODE.停止)
         {
-            move.movemode = 1;
+            move.movemode = (int)MOVEMODE.画面遷移;
         }
         // The text starts transparent so the fade in Update begins from 0.
         c = .0f;
@@ -530,13 +530,13 @@ public class tanmatu : MonoBehaviour
             GameObject.Find("CanvasMAP").GetComponent<mapui>().close3();
         }
         GameObject buggy = GameObject.Find("buggy");
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
-            buggy.GetComponent<buggy>().mode = 4;
+            buggy.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
         }
-        else if (move.movemode != 2)
+        else if (move.movemode != (int)MOVEMODE.停止)
         {
-            move.movemode = 1;
+            move.movemode = (int)MOVEMODE.画面遷移;
         }
         selfc = .0f;
         if (selfflag == false)
@@ -567,13 +567,13 @@ public class tanmatu : MonoBehaviour
             selfobj3.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
             if (_gameoverflag == false)
             {
-                if (move.movemode == 3)
+                if (move.movemode == (int)MOVEMODE.跨ぎ)
                 {
                     buggy.GetComponent<buggy>().mode = 2;
                 }
                 else
                 {
-                    move.movemode = 0;
+                    move.movemode = (int)MOVEMODE.通常;
                 }
             }
             else
@@ -704,7 +704,7 @@ public class tanmatu : MonoBehaviour
                     {
                         rewardweight += idata.weight * data.reward2num;
                     }
-                    if (idata.cate == 0)
+                    if (idata.cate == (int)CATE.stock)
                     {
                         if (idata.Istock > 0)
                         {
