@@ -302,14 +302,14 @@ public class tanmatu : MonoBehaviour
             // 4. The story key is saved at once so it is persisted as seen.
             if (hasItem == false)
             {
-                GameObject gameObject = GameObject.Find("MessageCanvas");
-                string[] s = gameObject.GetComponent<MessageList>().getMessageList(27);
+                GameObject messageCanvas = GameObject.Find("MessageCanvas");
+                string[] s = messageCanvas.GetComponent<MessageList>().getMessageList(27);
                 if (kind == 3 || kind == 4)
                 {
-                    s = gameObject.GetComponent<MessageList>().getMessageList(2);
+                    s = messageCanvas.GetComponent<MessageList>().getMessageList(2);
                 }
                 Message.skey = STORYKEY.firstItai;
-                gameObject.GetComponent<SetStory>().setMainStory(STORYKEY.firstItai, s);
+                messageCanvas.GetComponent<SetStory>().setMainStory(STORYKEY.firstItai, s);
                 SaveData.SetBool(StoryKeyHelper.getKey(Message.skey), true);
                 SaveData.Save();
             }
@@ -317,15 +317,15 @@ public class tanmatu : MonoBehaviour
             {
                 // Item held: show the secondItai story as a choice (selectflag). The message set
                 // is 4, or 3 for kinds 3 and 4.
-                GameObject gameObject2 = GameObject.Find("MessageCanvas");
-                string[] s2 = gameObject2.GetComponent<MessageList>().getMessageList(4);
+                GameObject messageCanvas = GameObject.Find("MessageCanvas");
+                string[] s = messageCanvas.GetComponent<MessageList>().getMessageList(4);
                 if (kind == 3 || kind == 4)
                 {
-                    s2 = gameObject2.GetComponent<MessageList>().getMessageList(3);
+                    s = messageCanvas.GetComponent<MessageList>().getMessageList(3);
                 }
                 if (!SaveData.GetBool(StoryKeyHelper.getKey(STORYKEY.secondItai), false)) Message.selectflag = true;
                 Message.skey = STORYKEY.secondItai;
-                gameObject2.GetComponent<SetStory>().setMainStory(STORYKEY.secondItai, s2);
+                messageCanvas.GetComponent<SetStory>().setMainStory(STORYKEY.secondItai, s);
                 SaveData.SetBool(StoryKeyHelper.getKey(Message.skey), true);
                 SaveData.Save();
             }
@@ -598,22 +598,22 @@ public class tanmatu : MonoBehaviour
     // ゴール達成したら、優先でIDをリストに入れておく
     public void setGoalClearedList(int id)
     {
-        // Despite the name, true means the id is not saved yet. Only a first clear is added, saved
+        // isNew is true while the id is not saved yet. Only a first clear is added, saved
         // and alerted, so repeat calls do nothing.
-        bool isExist = true; ;
-        List<int> tmpList = SaveData.GetList(KeyHelper.getKey(KEY.goalclearedlist), new List<int>());
-        foreach (int goalClearedId in tmpList)
+        bool isNew = true; ;
+        List<int> clearedList = SaveData.GetList(KeyHelper.getKey(KEY.goalclearedlist), new List<int>());
+        foreach (int goalClearedId in clearedList)
         {
             if (goalClearedId == id)
             {
-                isExist = false;
+                isNew = false;
                 break;
             }
         }
-        if (isExist == true)
+        if (isNew == true)
         {
-            tmpList.Add(id);
-            SaveData.SetList(KeyHelper.getKey(KEY.goalclearedlist), tmpList);
+            clearedList.Add(id);
+            SaveData.SetList(KeyHelper.getKey(KEY.goalclearedlist), clearedList);
             SaveData.Save();
             Goal goal = GameObject.Find("GoalCanvas").GetComponent<Goal>();
             goal.visibleAlert(id);
@@ -719,18 +719,18 @@ public class tanmatu : MonoBehaviour
                 {
                     isSelectableBag = false;
                     //もしすでに存在するモノならできる様に
-                    int tmpnum = 0;
+                    int heldRewardNum = 0;
                     foreach (itemdata _idata in itemlist.item)
                     {
                         if (_idata.id == data.reward1ID || _idata.id == data.reward2ID)
                         {
                             if (_idata.Istock > 0)
                             {
-                                tmpnum += 1;
+                                heldRewardNum += 1;
                             }
                         }
                     }
-                    if (tmpnum == rkind)
+                    if (heldRewardNum == rkind)
                     {
                         isSelectableBag = true;
                     }
@@ -850,17 +850,17 @@ public class tanmatu : MonoBehaviour
         // Saves the item list and marks the goal's reward as taken, once per goal id. The single
         // Save below writes both.
         SaveData.SetList(KeyHelper.getKey(KEY.itemlist), ld);
-        bool flag = true;
+        bool notReceived = true;
         List<int> rewardGetList = SaveData.GetList(KeyHelper.getKey(KEY.rewardGetList), new List<int>());
         foreach (int getgoalid in rewardGetList)
         {
             if (getgoalid == goalid)
             {
-                flag = false;
+                notReceived = false;
                 break;
             }
         }
-        if (flag == true)
+        if (notReceived == true)
         {
             rewardGetList.Add(goalid);
             SaveData.SetList(KeyHelper.getKey(KEY.rewardGetList), rewardGetList);
@@ -920,18 +920,18 @@ public class tanmatu : MonoBehaviour
         chestbtn.SetActive(true);
         chestbtn.GetComponent<RectTransform>().sizeDelta = new Vector2(203, chestbtn.GetComponent<RectTransform>().sizeDelta.y);
         // 受け取ったか否か
-        bool flag = true;
+        bool notReceived = true;
         List<int> rewardGetList = SaveData.GetList(KeyHelper.getKey(KEY.rewardGetList), new List<int>());
         foreach (int getgoalid in rewardGetList)
         {
             if (getgoalid == goalid)
             {
-                flag = false;
+                notReceived = false;
                 break;
             }
         }
 
-        if (flag == true)
+        if (notReceived == true)
         {
             rewardGetList.Add(goalid);
             SaveData.SetList(KeyHelper.getKey(KEY.rewardGetList), rewardGetList);
