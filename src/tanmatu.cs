@@ -891,8 +891,7 @@ public class tanmatu : MonoBehaviour
                     {
                         if (i.id == data.reward1ID)
                         {
-                            int[] temp = { data.reward1num };
-                            Inventory.itemupdate(i, 0, temp);
+                            Inventory.itemupdate(i, 0, new int[] { data.reward1num });
                         }
                     }
                 }
@@ -903,13 +902,11 @@ public class tanmatu : MonoBehaviour
                     {
                         if (i.id == data.reward1ID)
                         {
-                            int[] temp = { data.reward1num };
-                            Inventory.itemupdate(i, 0, temp);
+                            Inventory.itemupdate(i, 0, new int[] { data.reward1num });
                         }
                         if (i.id == data.reward2ID)
                         {
-                            int[] temp = { data.reward2num };
-                            Inventory.itemupdate(i, 0, temp);
+                            Inventory.itemupdate(i, 0, new int[] { data.reward2num });
                         }
                     }
                 }
