@@ -146,7 +146,7 @@ public class buggy : MonoBehaviour
 
         // language 0 uses Japanese labels with extra letter spacing; any other value uses English
         // with none.
-        if (SystemScript.language == 0) {
+        if (SystemScript.language == LANGUAGE.jp) {
 			languageObjects[0].text = "乗る";
 			languageObjects[1].text = "充電";
 			languageObjects[2].text = "降りる";
@@ -722,7 +722,7 @@ public class buggy : MonoBehaviour
                 SaveData.SetInt(KeyHelper.getKey(KEY.initMode), move.movemode);
                 SaveData.Save();
             } else {
-				if (SystemScript.language == 0) {
+				if (SystemScript.language == LANGUAGE.jp) {
 					languageObjects[3].text = "バギーのバッテリーがないため、乗車できません";
 					languageObjects[4].text = "はい";
 				} else {
@@ -790,7 +790,7 @@ public class buggy : MonoBehaviour
             mainCanvas.GetComponent<itembtn>().itemlistshow();
             mainCanvas.GetComponent<itembtn>().act(0);
         } else {
-			if (SystemScript.language == 0) {
+			if (SystemScript.language == LANGUAGE.jp) {
 				languageObjects[3].text = "バギーの充電に必要なバッテリーが足りません";
 				languageObjects[4].text = "はい";
 			} else {
