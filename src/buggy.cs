@@ -78,7 +78,7 @@ public class buggy : MonoBehaviour
             // When not riding, the buggy may have been left on the far side of a boundary in
             // main_c2 or main_d6; these checks move it to x = 34 so it is reachable from where the
             // character stands.
-            if (move.movemode != 3)
+            if (move.movemode != (int)MOVEMODE.跨ぎ)
             {
                 // 隠しマップ対応
                 Vector2 mainpos = SaveData.GetVector2(KeyHelper.getKey(KEY.initPos), SystemScript.pos);
@@ -139,10 +139,10 @@ public class buggy : MonoBehaviour
 
         // Riding carries over across scene loads, so the character is put back on the buggy right
         // away.
-        if (move.movemode == 3) { ride(); }
+        if (move.movemode == (int)MOVEMODE.跨ぎ) { ride(); }
         // Parked above y = 0 while not riding means it is on the cliff, so it moves with the cliff
         // object.
-        if ((gakeObject) && (transform.position.y > 0) && (move.movemode != 3)) { transform.SetParent(gakeObject.transform); }
+        if ((gakeObject) && (transform.position.y > 0) && (move.movemode != (int)MOVEMODE.跨ぎ)) { transform.SetParent(gakeObject.transform); }
 
         // language 0 uses Japanese labels with extra letter spacing; any other value uses English
         // with none.
@@ -246,7 +246,7 @@ public class buggy : MonoBehaviour
                                 SaveData.SetVector2(KeyHelper.getKey(KEY.initFront), road.nextFrontPos);
                                 SaveData.SetString(KeyHelper.getKey(KEY.initScene), road.nextArea);
 
-                                if (move.movemode == 3) {
+                                if (move.movemode == (int)MOVEMODE.跨ぎ) {
                                     SaveData.SetString(KeyHelper.getKey(KEY.initBuggyScene), road.nextArea);
                                     // When riding, the buggy's saved spot is the character's
                                     // arrival point raised 0.7 so they arrive together.
@@ -257,7 +257,7 @@ public class buggy : MonoBehaviour
 
                                 // Mode 4 freezes the buggy during the fade so no more taps are
                                 // handled before the scene loads.
-                                if (move.movemode == 3) { mode = 4; }
+                                if (move.movemode == (int)MOVEMODE.跨ぎ) { mode = (int)BUGGYMODE.居ない; }
                                 Fade fade = GameObject.Find("FadeCanvas").GetComponent<Fade>();
                                 fade.FadeIn(0.1f, () => { SceneManager.LoadScene(road.nextArea); });
 								return;
@@ -478,7 +478,7 @@ public class buggy : MonoBehaviour
                 chara.GetComponent<move>().muki = muki;
                 break;
 
-            case 3: //ジャンプ中に動いてる状態
+            case (int)BUGGYMODE.精算待ち: //ジャンプ中に動いてる状態
                 p = 0;
                 anim.SetBool("idling", false);
 
@@ -531,7 +531,7 @@ public class buggy : MonoBehaviour
 
                 break;
 
-            case 4:
+            case (int)BUGGYMODE.居ない:
                 p = 0;
                 anim.SetBool("run", false);
                 anim.SetBool("idling", true);
@@ -541,7 +541,7 @@ public class buggy : MonoBehaviour
 
         // Battery drains only while riding, not in main2 and not during jumps or frozen states:
         // 0.01 every 3 seconds, so a full charge of 1 lasts about 300 seconds of riding.
-        if ((move.movemode == 3) && (mode != 3) && (mode != 4))
+        if ((move.movemode == (int)MOVEMODE.跨ぎ) && (mode != (int)BUGGYMODE.精算待ち) && (mode != (int)BUGGYMODE.居ない))
         {
             if (SceneManager.GetActiveScene().name != "main2")
             {
@@ -576,7 +576,7 @@ public class buggy : MonoBehaviour
     {
         if (collision.gameObject.name == "character")
         {
-            if (move.movemode == 0)
+            if (move.movemode == (int)MOVEMODE.通常)
             {
                 // btnState picks which button layout slides in: 0 the centered one, 1 the left
                 // one, others the right one.
@@ -659,7 +659,7 @@ public class buggy : MonoBehaviour
         }
 
         // Driving through a puddle while riding clears the effect flag and hides its effect.
-        if ((collision.gameObject.tag == "mizutamari") && (move.movemode == 3))
+        if ((collision.gameObject.tag == "mizutamari") && (move.movemode == (int)MOVEMODE.跨ぎ))
         {
             if ((SystemScript.woobloodflag) || (chara.GetComponent<move>().wooEf.activeSelf))
             {
@@ -714,7 +714,7 @@ public class buggy : MonoBehaviour
     }
 
     public void ridebtn() {
-        if (move.movemode == 0) {
+        if (move.movemode == (int)MOVEMODE.通常) {
             // Riding needs a charge above zero; otherwise an alert opens and movement is locked
             // until alertClose.
             if (buggybattery > 0) {
@@ -733,7 +733,7 @@ public class buggy : MonoBehaviour
                 alertWindow.SetActive(true);
                 // While riding the buggy is frozen with mode 4; otherwise the character is locked
                 // with movemode 1.
-                if (move.movemode == 3) { mode = 4; } else { move.movemode = 1; }
+                if (move.movemode == (int)MOVEMODE.跨ぎ) { mode = (int)BUGGYMODE.居ない; } else { move.movemode = (int)MOVEMODE.画面遷移; }
             }
         }
     }
@@ -757,7 +757,7 @@ public class buggy : MonoBehaviour
         // instead.
         chara.transform.SetParent(gameObject.transform);
         chara.transform.position = transform.position;
-        move.movemode = 3;
+        move.movemode = (int)MOVEMODE.跨ぎ;
         chara.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
         chara.GetComponent<Animator>().SetBool("null", true);
         chara2.SetActive(true);
@@ -782,7 +782,7 @@ public class buggy : MonoBehaviour
         bool _find = false;
         // Charging opens the item list only if a battery pack (cate 0, kouka 1 to 3) is in the bag.
         foreach (var a in itemlist.item) {
-            if ((a.cate == 0) && (a.kouka >= 1) && (a.kouka <= 3) && (a.Istock > 0)) { _find = true; break; }
+            if ((a.cate == (int)CATE.stock) && (a.kouka >= 1) && (a.kouka <= 3) && (a.Istock > 0)) { _find = true; break; }
         }
         
         if (_find) {
@@ -799,7 +799,7 @@ public class buggy : MonoBehaviour
 			}
             setSE.SE(3);
             alertWindow.SetActive(true);
-            if (move.movemode == 3) { mode = 4; } else { move.movemode = 1; }
+            if (move.movemode == (int)MOVEMODE.跨ぎ) { mode = (int)BUGGYMODE.居ない; } else { move.movemode = (int)MOVEMODE.画面遷移; }
         }
     }
 
@@ -846,7 +846,7 @@ public class buggy : MonoBehaviour
 		alertWindow.SetActive(false);
         // Undoes the lock set when the alert opened: back to driving if riding, otherwise back to
         // walking.
-        if (move.movemode == 3) { mode = 2; } else { move.movemode = 0; }
+        if (move.movemode == (int)MOVEMODE.跨ぎ) { mode = 2; } else { move.movemode = (int)MOVEMODE.通常; }
     }
 
     private void OnActiveSceneChanged(Scene prevScene, Scene nextScene) // シーン遷移した時（他シーンから戻った時も含む）
