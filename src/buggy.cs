@@ -631,9 +631,8 @@ public class buggy : MonoBehaviour
             if (maepoint.GetComponent<stoppoint>().no != 2)
             {
                 Vector3 mpoint = maepoint.transform.position;
-                string str = maepoint.GetComponent<stoppoint>().muki;
 
-                if (str == "左")
+                if (maepoint.GetComponent<stoppoint>().muki == "左")
                 {
                     btnState = 2;
                     if (pos.x <= mpoint.x)
