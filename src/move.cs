@@ -35,7 +35,7 @@ public class move : MonoBehaviour {
 
     public GameObject buggyObj;
 
-    public static int movemode = 1;
+    public static int movemode = (int)MOVEMODE.画面遷移;
     public GameObject mappopObj;
     private GameObject _noppoObj;
 
@@ -56,7 +56,7 @@ public class move : MonoBehaviour {
         //0：壁通常　1：歩行不可　2：死亡　3：バギー中　4：バギー終了
         //5：ジャンプ中　6：ジャンプ後　7：地上
 
-        if (movemode != 3 && movemode != 2) movemode = 1;
+        if (movemode != (int)MOVEMODE.跨ぎ && movemode != (int)MOVEMODE.停止) movemode = (int)MOVEMODE.画面遷移;
         pos = transform.position;
 
         if (SceneManager.GetActiveScene().name != "main") {
@@ -90,7 +90,7 @@ public class move : MonoBehaviour {
         Fade fade = GameObject.Find("FadeCanvas").GetComponent<Fade>();
         fade.FadeOut(0.1f, () => {
             int initMode = SaveData.GetInt(KeyHelper.getKey(KEY.initMode), 0);
-            if (initMode != 3 || movemode == 1) {
+            if (initMode != (int)MOVEMODE.跨ぎ || movemode == (int)MOVEMODE.画面遷移) {
                 //0：壁通常　1：歩行不可　2：死亡　3：バギー中　4：バギー終了
                 //5：ジャンプ中　6：ジャンプ後　7：地上
 
@@ -98,7 +98,7 @@ public class move : MonoBehaviour {
 
                 // After the fade, ordinary modes become 0 so walking is possible; 6 (after jump)
                 // and 2 (dead) are kept so their handling in Update still runs.
-                if (movemode != 6 && movemode != 2) movemode = 0;
+                if (movemode != 6 && movemode != (int)MOVEMODE.停止) movemode = (int)MOVEMODE.通常;
 
                 // Persists the resolved mode so that a reload starts from the same state.
                 SaveData.SetInt(KeyHelper.getKey(KEY.initMode), movemode);
@@ -106,14 +106,14 @@ public class move : MonoBehaviour {
             }
 
             //バギー下車時
-            if (initMode == 3 && movemode != 3) {
+            if (initMode == (int)MOVEMODE.跨ぎ && movemode != (int)MOVEMODE.跨ぎ) {
                 // Map pin position is the map cell scaled by 0.1015625 from the origin (-13.35,
                 // 16); map.X 10 gives x -12.334375.
                 mappopObj.GetComponent<mappop>().pin4(new Vector3(-13.35f + map.X * 0.1015625f, 16f + map.Y * 0.1015625f, 0), new Vector2(map.X, map.Y));
             }
 
             //死
-            if (initMode == 2) {
+            if (initMode == (int)MOVEMODE.停止) {
                 HP.hp = 0;
             }
 
@@ -159,7 +159,7 @@ public class move : MonoBehaviour {
 
 
         //歩行可
-        if (movemode == 0) {
+        if (movemode == (int)MOVEMODE.通常) {
             if (item.itemp != 0) {
                 slider1.SetActive(true);
                 slider2.value = item.itemp;
@@ -209,7 +209,7 @@ public class move : MonoBehaviour {
                             // In the buggy, the buggy's scene follows the player; in main_b7 the
                             // buggy position is kept unsaved when the buggy is not a child of
                             // "main".
-                            if (movemode == 3) {
+                            if (movemode == (int)MOVEMODE.跨ぎ) {
                                 SaveData.SetString(KeyHelper.getKey(KEY.initBuggyScene), road.nextArea);
                             } else if (SceneManager.GetActiveScene().name == "main_b7") {
                                 GameObject main = GameObject.Find("main");
@@ -225,10 +225,10 @@ public class move : MonoBehaviour {
                             SaveData.Save();
                             // Walking is blocked during the fade so no further tap triggers a
                             // second scene load.
-                            if (movemode == 3) {
-                                buggyObj.GetComponent<buggy>().mode = 4;
+                            if (movemode == (int)MOVEMODE.跨ぎ) {
+                                buggyObj.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
                             } else {
-                                movemode = 1;
+                                movemode = (int)MOVEMODE.画面遷移;
                             }
 
                             Fade fade = GameObject.Find("FadeCanvas").GetComponent<Fade>();
@@ -515,7 +515,7 @@ public class move : MonoBehaviour {
             transform.position = pos;
         }
         //歩行不可
-        if (movemode == 1 || movemode == 3 || movemode == 6) {
+        if (movemode == (int)MOVEMODE.画面遷移 || movemode == (int)MOVEMODE.跨ぎ || movemode == 6) {
             anim.SetBool("move", false);
             anim.SetBool("attack1", false);
             anim.SetBool("attack2", false);
@@ -523,7 +523,7 @@ public class move : MonoBehaviour {
         }
 
         //プレイヤー死亡
-        if (movemode == 2) {
+        if (movemode == (int)MOVEMODE.停止) {
             anim.SetBool("death", true);
 
             // Runs in a single frame because the mode is set to 1 right after, so the death count
@@ -533,12 +533,12 @@ public class move : MonoBehaviour {
             SaveData.Save();
 
             pos = new Vector3(transform.position.x, pos.y, 0);
-            movemode = 1;
+            movemode = (int)MOVEMODE.画面遷移;
         }
 
         //バギー下車
         if (movemode == 4) {
-            movemode = 0;
+            movemode = (int)MOVEMODE.通常;
 
             if (muki == "左") {
                 gameObject.transform.rotation = Quaternion.Euler(0, 180, 0);
@@ -571,7 +571,7 @@ public class move : MonoBehaviour {
                         if (pos.y <= landPoint.transform.position.y) {
                             pos.y = landPoint.transform.position.y;
                             tappos = pos;
-                            movemode = 0;
+                            movemode = (int)MOVEMODE.通常;
                             anim.SetBool("jump", false);
                             anim.SetTrigger("land");
                             shadow.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, shadow_alpha);
@@ -587,7 +587,7 @@ public class move : MonoBehaviour {
                 }
             }
         } else if (movemode != 6) {
-            if (movemode == 3)
+            if (movemode == (int)MOVEMODE.跨ぎ)
                 shadow.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
             else
                 shadow.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, shadow_alpha);
@@ -626,10 +626,10 @@ public class move : MonoBehaviour {
         }
 
         //バギー中以外
-        if (movemode == 0 || movemode == 3) {
+        if (movemode == (int)MOVEMODE.通常 || movemode == (int)MOVEMODE.跨ぎ) {
             // Battery and the effect timer run only when walking or in the buggy, and not while
             // the buggy is in mode 3 or 4.
-            if (buggyObj.GetComponent<buggy>().mode != 3 && buggyObj.GetComponent<buggy>().mode != 4) {
+            if (buggyObj.GetComponent<buggy>().mode != (int)BUGGYMODE.精算待ち && buggyObj.GetComponent<buggy>().mode != (int)BUGGYMODE.居ない) {
                 if (SceneManager.GetActiveScene().name != "main2") {
                     timeleft -= Time.deltaTime;
                     if (timeleft <= 0) {
@@ -719,7 +719,7 @@ public class move : MonoBehaviour {
 
     void OnApplicationQuit() {
         bool save = true;
-        if (movemode == 3) {
+        if (movemode == (int)MOVEMODE.跨ぎ) {
             if (SceneManager.GetActiveScene().name == "main_c2") {
                 // Quitting in the buggy at or left of these x values saves the player just past
                 // them and the buggy at x 34.
@@ -746,7 +746,7 @@ public class move : MonoBehaviour {
         }
 
         if (save) {
-            if (movemode != 3)
+            if (movemode != (int)MOVEMODE.跨ぎ)
                 SaveData.SetVector2(KeyHelper.getKey(KEY.initPos), (Vector2)transform.position);
             else
                 SaveData.SetVector2(KeyHelper.getKey(KEY.initPos), new Vector2(transform.position.x, buggyObj.transform.position.y - 0.7f));
@@ -755,7 +755,7 @@ public class move : MonoBehaviour {
             bool savebug = true;
             // In main_b7 on foot, the buggy position is kept unsaved when the buggy is not under
             // "main", as in the area change above.
-            if (SceneManager.GetActiveScene().name == "main_b7" && movemode != 3) {
+            if (SceneManager.GetActiveScene().name == "main_b7" && movemode != (int)MOVEMODE.跨ぎ) {
                 GameObject main = GameObject.Find("main");
                 if (buggyObj.transform.parent != (main != null ? main.transform : null)) {
                     savebug = false;
