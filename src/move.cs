@@ -265,7 +265,7 @@ public class move : MonoBehaviour {
                     // One footprint every 8 steps on snow or blizzard.
                     if (footcun > 7) {
                         footcun = 0;
-                        GameObject footprintClone = Instantiate(footprint, new Vector3(transform.position.x, transform.position.y - 0.8f, transform.position.z), Quaternion.identity) as GameObject;
+                        GameObject footprintClone = Instantiate(footprint, new Vector3(transform.position.x, transform.position.y - 0.8f, transform.position.z), Quaternion.identity);
                     }
                 }
 
@@ -296,7 +296,7 @@ public class move : MonoBehaviour {
                 if (_ondo == "雪" || _ondo == "吹雪") {
                     if (footcun > 7) {
                         footcun = 0;
-                        GameObject footprintClone = Instantiate(footprint, new Vector3(transform.position.x, transform.position.y - 0.8f, transform.position.z), Quaternion.identity) as GameObject;
+                        GameObject footprintClone = Instantiate(footprint, new Vector3(transform.position.x, transform.position.y - 0.8f, transform.position.z), Quaternion.identity);
                         footprintClone.transform.Rotate(0, 180, 0);
                     }
                 }
