@@ -448,7 +448,7 @@ public class move : MonoBehaviour {
             }
 
 
-            Vector3 cPos;
+            Vector3 distance;
             //jump
             if (jumpPoint && landPoint) {
                 // While the player is above the land point, reaching the jump point's x pins the
@@ -472,14 +472,14 @@ public class move : MonoBehaviour {
 
             //洞窟　壁登り　StreetA
             if (caveExit && caveIn) {
-                cPos = caveExit.transform.position - caveIn.transform.position;
+                distance = caveExit.transform.position - caveIn.transform.position;
                 // Number of 0.1-unit walking steps needed to cross the slope horizontally; with
                 // caveExit 3 units right of caveIn this is 30 steps.
-                float absx = System.Math.Abs(cPos.x / 0.1f);
+                float absx = System.Math.Abs(distance.x / 0.1f);
                 // Vertical rise per step, so the slope is climbed evenly; a 1.5-unit height over
                 // 30 steps gives 0.05 per frame. If the entrance and exit share an x, absx is zero
                 // and the step becomes infinite or NaN.
-                float y = System.Math.Abs(cPos.y / absx);
+                float y = System.Math.Abs(distance.y / absx);
 
                 //right
                 if (SceneManager.GetActiveScene().name == "main_a_cave") {
