@@ -94,7 +94,7 @@ public class tanmatuSelf : MonoBehaviour
         // size 21, since the longer English text needs the smaller font.
         switch (SystemScript.language)
         {
-            case 0:
+            case LANGUAGE.jp:
                 btns[0].transform.Find("Text").GetComponent<Text>().fontSize = 24;
                 btns[1].transform.Find("Text").GetComponent<Text>().fontSize = 24;
                 btns[2].transform.Find("Text").GetComponent<Text>().fontSize = 24;
@@ -179,7 +179,7 @@ public class tanmatuSelf : MonoBehaviour
                 kkNo.text = "No." + (i + 1);
                 switch (SystemScript.language)
                 {
-                    case 0:
+                    case LANGUAGE.jp:
                         kkTime.text = kirokuTime[i];
                         break;
                     default:
@@ -200,7 +200,7 @@ public class tanmatuSelf : MonoBehaviour
                 temobj.GetComponent<RectTransform>().sizeDelta = new Vector2(temobj.transform.Find("waku").GetComponent<Image>().rectTransform.sizeDelta.x, kirokuSize + (30 * (kkMessage.text.Length / 21)));
                 // Language 1 overrides the estimate above with about 45 characters per 25-unit
                 // line, and adds 23 per extra line to the row.
-                if (SystemScript.language == 1)
+                if (SystemScript.language == LANGUAGE.en)
                 {
                     kkMessage.rectTransform.sizeDelta = new Vector2(kkMessage.rectTransform.sizeDelta.x, 25 * ((kkMessage.text.Length / 45) + 1));
                     temobj.GetComponent<RectTransform>().sizeDelta = new Vector2(temobj.transform.Find("waku").GetComponent<Image>().rectTransform.sizeDelta.x, kirokuSize + (23 * (kkMessage.text.Length / 45)));
@@ -357,7 +357,7 @@ public class tanmatuSelf : MonoBehaviour
                 hosoku.text = plusHosoku;
                 switch (SystemScript.language)
                 {
-                    case 0:
+                    case LANGUAGE.jp:
                         reward.text = "[報酬]";
                         break;
                     default:
@@ -376,7 +376,7 @@ public class tanmatuSelf : MonoBehaviour
                 }
                 switch (SystemScript.language)
                 {
-                    case 0:
+                    case LANGUAGE.jp:
                         reward1num.text = tempg[i].reward1num + "個";
                         break;
                     default:
@@ -397,7 +397,7 @@ public class tanmatuSelf : MonoBehaviour
                     }
                     switch (SystemScript.language)
                     {
-                        case 0:
+                        case LANGUAGE.jp:
                             reward2num.text = tempg[i].reward2num + "個";
                             break;
                         default:
@@ -412,7 +412,7 @@ public class tanmatuSelf : MonoBehaviour
                     {
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 reward1.text = "ゲームクリア";
                                 break;
                             default:
@@ -437,7 +437,7 @@ public class tanmatuSelf : MonoBehaviour
                         temobj.transform.Find("Cleared").GetComponent<Text>().GetComponent<Text>().color = new Color(1f, 0, 0, 1f);
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 gobtn.transform.Find("Text").GetComponent<Text>().text = "報酬を受け取る";
                                 break;
                             default:
@@ -474,7 +474,7 @@ public class tanmatuSelf : MonoBehaviour
                             {
                                 switch (SystemScript.language)
                                 {
-                                    case 0:
+                                    case LANGUAGE.jp:
                                         gobtn.transform.Find("Text").GetComponent<Text>().text = "報酬受け取り済み";
                                         break;
                                     default:
@@ -527,7 +527,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 0:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "資源・アイテムの取得";
                                 break;
                             default:
@@ -539,7 +539,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 1:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "戦闘方法";
                                 break;
                             default:
@@ -551,7 +551,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 2:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "強化方法";
                                 break;
                             default:
@@ -563,7 +563,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 3:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "加工方法";
                                 break;
                             default:
@@ -575,7 +575,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 4:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "BATTERYとLIFE";
                                 break;
                             default:
@@ -587,7 +587,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 5:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "マップの使用方法";
                                 break;
                             default:
@@ -599,7 +599,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 7:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "アイテムレーダーの使用方法";
                                 break;
                             default:
@@ -611,7 +611,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 8:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "ワープポイントの使用方法";
                                 break;
                             default:
@@ -623,7 +623,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 9:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "資源・アイテムについて";
                                 break;
                             default:
@@ -635,7 +635,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 10:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "強化方法（武器）";
                                 break;
                             default:
