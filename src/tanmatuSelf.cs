@@ -324,28 +324,22 @@ public class tanmatuSelf : MonoBehaviour
                 switch (id)
                 {
                     case 9:
-                        int num1 = SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0);
-                        plusHosoku = plusHosoku + num1 + "/5";
+                        plusHosoku = plusHosoku + SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0) + "/5";
                         break;
                     case 10:
-                        int num2 = SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0);
-                        plusHosoku = plusHosoku + num2 + "/10";
+                        plusHosoku = plusHosoku + SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0) + "/10";
                         break;
                     case 11:
-                        int num3 = SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0);
-                        plusHosoku = plusHosoku + num3 + "/20";
+                        plusHosoku = plusHosoku + SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0) + "/20";
                         break;
                     case 12:
-                        int num4 = SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0);
-                        plusHosoku = plusHosoku + num4 + "/50";
+                        plusHosoku = plusHosoku + SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0) + "/50";
                         break;
                     case 15:
-                        int num5 = SaveData.GetList<int>(GoalKeyHelper.getKey(GOALKEY.createItemNum), new List<int>()).Count;
-                        plusHosoku = plusHosoku + num5 + "/6";
+                        plusHosoku = plusHosoku + SaveData.GetList<int>(GoalKeyHelper.getKey(GOALKEY.createItemNum), new List<int>()).Count + "/6";
                         break;
                     case 16:
-                        int num6 = SaveData.GetList<int>(GoalKeyHelper.getKey(GOALKEY.releaseWarpPointTag), new List<int>()).Count;
-                        plusHosoku = plusHosoku + num6 + "/4";
+                        plusHosoku = plusHosoku + SaveData.GetList<int>(GoalKeyHelper.getKey(GOALKEY.releaseWarpPointTag), new List<int>()).Count + "/4";
                         break;
                     case 17:
                     case 18:
