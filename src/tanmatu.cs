@@ -69,7 +69,7 @@ public class tanmatu : MonoBehaviour
 
         // Language 0 gets the Japanese table and any other value gets the English one. Both tables
         // must keep the same ids and reward values.
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
             // goaldata arguments as this class reads them: id, title, text, rewardkindnum,
             // reward1ID, reward1num, reward2ID, reward2num. A reward2ID of -1 means there is no
@@ -261,13 +261,13 @@ public class tanmatu : MonoBehaviour
             // once.
             if (_gameoverflag == false)
             {
-                if (move.movemode == 3)
+                if (move.movemode == (int)MOVEMODE.跨ぎ)
                 {
                     buggy.GetComponent<buggy>().mode = 2;
                 }
                 else
                 {
-                    move.movemode = 0;
+                    move.movemode = (int)MOVEMODE.通常;
                 }
             }
             else
@@ -302,14 +302,14 @@ public class tanmatu : MonoBehaviour
             // 4. The story key is saved at once so it is persisted as seen.
             if (hasItem == false)
             {
-                GameObject gameObject = GameObject.Find("MessageCanvas");
-                string[] s = gameObject.GetComponent<MessageList>().getMessageList(27);
+                GameObject messageCanvas = GameObject.Find("MessageCanvas");
+                string[] s = messageCanvas.GetComponent<MessageList>().getMessageList(27);
                 if (kind == 3 || kind == 4)
                 {
-                    s = gameObject.GetComponent<MessageList>().getMessageList(2);
+                    s = messageCanvas.GetComponent<MessageList>().getMessageList(2);
                 }
                 Message.skey = STORYKEY.firstItai;
-                gameObject.GetComponent<SetStory>().setMainStory(STORYKEY.firstItai, s);
+                messageCanvas.GetComponent<SetStory>().setMainStory(STORYKEY.firstItai, s);
                 SaveData.SetBool(StoryKeyHelper.getKey(Message.skey), true);
                 SaveData.Save();
             }
@@ -317,15 +317,15 @@ public class tanmatu : MonoBehaviour
             {
                 // Item held: show the secondItai story as a choice (selectflag). The message set
                 // is 4, or 3 for kinds 3 and 4.
-                GameObject gameObject2 = GameObject.Find("MessageCanvas");
-                string[] s2 = gameObject2.GetComponent<MessageList>().getMessageList(4);
+                GameObject messageCanvas = GameObject.Find("MessageCanvas");
+                string[] s = messageCanvas.GetComponent<MessageList>().getMessageList(4);
                 if (kind == 3 || kind == 4)
                 {
-                    s2 = gameObject2.GetComponent<MessageList>().getMessageList(3);
+                    s = messageCanvas.GetComponent<MessageList>().getMessageList(3);
                 }
                 if (!SaveData.GetBool(StoryKeyHelper.getKey(STORYKEY.secondItai), false)) Message.selectflag = true;
                 Message.skey = STORYKEY.secondItai;
-                gameObject2.GetComponent<SetStory>().setMainStory(STORYKEY.secondItai, s2);
+                messageCanvas.GetComponent<SetStory>().setMainStory(STORYKEY.secondItai, s);
                 SaveData.SetBool(StoryKeyHelper.getKey(Message.skey), true);
                 SaveData.Save();
             }
@@ -371,13 +371,13 @@ public class tanmatu : MonoBehaviour
         GameObject buggy = GameObject.Find("buggy");
         // Freezes the player while reading. In the buggy, mode 4 is set. Otherwise movemode
         // becomes 1, unless it is 2, which is left unchanged.
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
-            buggy.GetComponent<buggy>().mode = 4;
+            buggy.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
         }
-        else if (move.movemode != 2)
+        else if (move.movemode != (int)MOVEMODE.停止)
         {
-            move.movemode = 1;
+            move.movemode = (int)MOVEMODE.画面遷移;
         }
         // The text starts transparent so the fade in Update begins from 0.
         c = .0f;
@@ -387,7 +387,7 @@ public class tanmatu : MonoBehaviour
 
         if (no == 1)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/21 デニス・ブリンクマン";
                 t2.text = "この星はおかしい。\n気味が悪い生命体がうようよしている。\nリーダーがヤツらにやられてしまった。リーダーを背負って拠点に戻ってる途中、細長いヤツに遭遇した。\n急に、めまいや呼吸困難が起き、怖くなってリーダーを置いて逃げてしまった。\nヤツは死体を執拗に眺め、こちらに興味はなくなっていた。\nなんとか逃げられたが、俺は最低なやつだ・・・。\n早く戻って皆と合流しなければ。この星は危険すぎる。";
@@ -403,7 +403,7 @@ public class tanmatu : MonoBehaviour
         }
         else if (no == 3)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/21 キール・ダニーロヴィチ・ヴァロフ";
                 t2.text = "この星には、謎の生命体がたくさんいる。\n遺跡も見つけたが、この星の生命体が作ったものなのか？\n中には、おぞましく大きな”何か”がいた。\nこちらに気づくと、まるで私を食べるかのように追いかけてきたが、何とか逃げ切ることができた。\nしかし、あの怪物の後ろに、多くの資源があるのが見えた。\nせっかく奥まで来たのに、調査の成果なしで戻るわけにはいかない。どうにかしてあの怪物を倒せないだろうか。";
@@ -439,7 +439,7 @@ public class tanmatu : MonoBehaviour
         setSE.SE(30);
         if (kind == 1)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/21 デニス・ブリンクマン";
                 t2.text = "あぁ、ここはすごく寒い・・・。";
@@ -455,7 +455,7 @@ public class tanmatu : MonoBehaviour
         }
         else if (kind == 3)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/22 キール・ダニーロヴィチ・ヴァロフ";
                 t2.text = "他の生命体の死骸で気をひかせたり色々試したが、ある１つのことがわかった。\nどうやらあの怪物は「匂い」でこちらを判断しているらしい。\n他の生命体を倒したときに宇宙服にあいつらの血のようなものがついてしまったのだが、\nあの怪物に出会っても、追いかけてくることはなかった。\n倒すことは難しそうだが、これでいい成果が得られそうだ。";
@@ -479,7 +479,7 @@ public class tanmatu : MonoBehaviour
 
         if (kind == 1)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/21 デニス・ブリンクマン";
                 t2.text = "この星はおかしい。\n気味が悪い生命体がうようよしている。\nリーダーがヤツらにやられてしまった。リーダーを背負って拠点に戻ってる途中、細長いヤツに遭遇した。\n急に、めまいや呼吸困難が起き、怖くなってリーダーを置いて逃げてしまった。\nヤツは死体を執拗に眺め、こちらに興味はなくなっていた。\nなんとか逃げられたが、俺は最低なやつだ・・・。\n早く戻って皆と合流しなければ。この星は危険すぎる。";
@@ -494,7 +494,7 @@ public class tanmatu : MonoBehaviour
         }
         else if (kind == 3)
         {
-            if (SystemScript.language == 0)
+            if (SystemScript.language == LANGUAGE.jp)
             {
                 t1.text = "2091/02/21 キール・ダニーロヴィチ・ヴァロフ";
                 t2.text = "この星には、謎の生命体がたくさんいる。\n遺跡も見つけたが、この星の生命体が作ったものなのか？\n中には、おぞましく大きな”何か”がいた。\nこちらに気づくと、まるで私を食べるかのように追いかけてきたが、何とか逃げ切ることができた。\nしかし、あの怪物の後ろに、多くの資源があるのが見えた。\nせっかく奥まで来たのに、調査の成果なしで戻るわけにはいかない。どうにかしてあの怪物を倒せないだろうか。";
@@ -530,13 +530,13 @@ public class tanmatu : MonoBehaviour
             GameObject.Find("CanvasMAP").GetComponent<mapui>().close3();
         }
         GameObject buggy = GameObject.Find("buggy");
-        if (move.movemode == 3)
+        if (move.movemode == (int)MOVEMODE.跨ぎ)
         {
-            buggy.GetComponent<buggy>().mode = 4;
+            buggy.GetComponent<buggy>().mode = (int)BUGGYMODE.居ない;
         }
-        else if (move.movemode != 2)
+        else if (move.movemode != (int)MOVEMODE.停止)
         {
-            move.movemode = 1;
+            move.movemode = (int)MOVEMODE.画面遷移;
         }
         selfc = .0f;
         if (selfflag == false)
@@ -567,13 +567,13 @@ public class tanmatu : MonoBehaviour
             selfobj3.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
             if (_gameoverflag == false)
             {
-                if (move.movemode == 3)
+                if (move.movemode == (int)MOVEMODE.跨ぎ)
                 {
                     buggy.GetComponent<buggy>().mode = 2;
                 }
                 else
                 {
-                    move.movemode = 0;
+                    move.movemode = (int)MOVEMODE.通常;
                 }
             }
             else
@@ -598,22 +598,22 @@ public class tanmatu : MonoBehaviour
     // ゴール達成したら、優先でIDをリストに入れておく
     public void setGoalClearedList(int id)
     {
-        // Despite the name, true means the id is not saved yet. Only a first clear is added, saved
+        // isNew is true while the id is not saved yet. Only a first clear is added, saved
         // and alerted, so repeat calls do nothing.
-        bool isExist = true; ;
-        List<int> tmpList = SaveData.GetList(KeyHelper.getKey(KEY.goalclearedlist), new List<int>());
-        foreach (int goalClearedId in tmpList)
+        bool isNew = true; ;
+        List<int> clearedList = SaveData.GetList(KeyHelper.getKey(KEY.goalclearedlist), new List<int>());
+        foreach (int goalClearedId in clearedList)
         {
             if (goalClearedId == id)
             {
-                isExist = false;
+                isNew = false;
                 break;
             }
         }
-        if (isExist == true)
+        if (isNew == true)
         {
-            tmpList.Add(id);
-            SaveData.SetList(KeyHelper.getKey(KEY.goalclearedlist), tmpList);
+            clearedList.Add(id);
+            SaveData.SetList(KeyHelper.getKey(KEY.goalclearedlist), clearedList);
             SaveData.Save();
             Goal goal = GameObject.Find("GoalCanvas").GetComponent<Goal>();
             goal.visibleAlert(id);
@@ -626,7 +626,7 @@ public class tanmatu : MonoBehaviour
         // Kept for the send buttons, which look the goal up again by this id.
         goalid = id;
         Text rTitle = rewardWindow.transform.Find("waku").transform.Find("Text").GetComponent<Text>();
-        if (SystemScript.language == 0)
+        if (SystemScript.language == LANGUAGE.jp)
         {
             rTitle.text = "報酬受取";
         }
@@ -655,7 +655,7 @@ public class tanmatu : MonoBehaviour
                     }
                     if (rkind == 1)
                     {
-                        if (SystemScript.language == 0)
+                        if (SystemScript.language == LANGUAGE.jp)
                         {
                             gRewardText.text = "[報酬]\n" + r1Name + ":" + data.reward1num + "個";
                         }
@@ -676,7 +676,7 @@ public class tanmatu : MonoBehaviour
                         {
                             r2Name = idata.name;
                         }
-                        if (SystemScript.language == 0)
+                        if (SystemScript.language == LANGUAGE.jp)
                         {
                             gRewardText.text = "[報酬]\n" + r1Name + ":" + data.reward1num + "個\n" + r2Name + ":" + data.reward2num + "個";
                         }
@@ -704,7 +704,7 @@ public class tanmatu : MonoBehaviour
                     {
                         rewardweight += idata.weight * data.reward2num;
                     }
-                    if (idata.cate == 0)
+                    if (idata.cate == (int)CATE.stock)
                     {
                         if (idata.Istock > 0)
                         {
@@ -719,18 +719,18 @@ public class tanmatu : MonoBehaviour
                 {
                     isSelectableBag = false;
                     //もしすでに存在するモノならできる様に
-                    int tmpnum = 0;
+                    int heldRewardNum = 0;
                     foreach (itemdata _idata in itemlist.item)
                     {
                         if (_idata.id == data.reward1ID || _idata.id == data.reward2ID)
                         {
                             if (_idata.Istock > 0)
                             {
-                                tmpnum += 1;
+                                heldRewardNum += 1;
                             }
                         }
                     }
-                    if (tmpnum == rkind)
+                    if (heldRewardNum == rkind)
                     {
                         isSelectableBag = true;
                     }
@@ -743,7 +743,7 @@ public class tanmatu : MonoBehaviour
                     isSelectableBag = false;
                 }
 
-                if (SystemScript.language == 0)
+                if (SystemScript.language == LANGUAGE.jp)
                 {
                     bagbtn.transform.Find("Text").GetComponent<Text>().text = "BAGに入れる";
                     chestbtn.transform.Find("Text").GetComponent<Text>().text = "倉庫に送る";
@@ -850,17 +850,17 @@ public class tanmatu : MonoBehaviour
         // Saves the item list and marks the goal's reward as taken, once per goal id. The single
         // Save below writes both.
         SaveData.SetList(KeyHelper.getKey(KEY.itemlist), ld);
-        bool flag = true;
+        bool notReceived = true;
         List<int> rewardGetList = SaveData.GetList(KeyHelper.getKey(KEY.rewardGetList), new List<int>());
         foreach (int getgoalid in rewardGetList)
         {
             if (getgoalid == goalid)
             {
-                flag = false;
+                notReceived = false;
                 break;
             }
         }
-        if (flag == true)
+        if (notReceived == true)
         {
             rewardGetList.Add(goalid);
             SaveData.SetList(KeyHelper.getKey(KEY.rewardGetList), rewardGetList);
@@ -891,8 +891,7 @@ public class tanmatu : MonoBehaviour
                     {
                         if (i.id == data.reward1ID)
                         {
-                            int[] temp = { data.reward1num };
-                            Inventory.itemupdate(i, 0, temp);
+                            Inventory.itemupdate(i, 0, new int[] { data.reward1num });
                         }
                     }
                 }
@@ -903,13 +902,11 @@ public class tanmatu : MonoBehaviour
                     {
                         if (i.id == data.reward1ID)
                         {
-                            int[] temp = { data.reward1num };
-                            Inventory.itemupdate(i, 0, temp);
+                            Inventory.itemupdate(i, 0, new int[] { data.reward1num });
                         }
                         if (i.id == data.reward2ID)
                         {
-                            int[] temp = { data.reward2num };
-                            Inventory.itemupdate(i, 0, temp);
+                            Inventory.itemupdate(i, 0, new int[] { data.reward2num });
                         }
                     }
                 }
@@ -920,18 +917,18 @@ public class tanmatu : MonoBehaviour
         chestbtn.SetActive(true);
         chestbtn.GetComponent<RectTransform>().sizeDelta = new Vector2(203, chestbtn.GetComponent<RectTransform>().sizeDelta.y);
         // 受け取ったか否か
-        bool flag = true;
+        bool notReceived = true;
         List<int> rewardGetList = SaveData.GetList(KeyHelper.getKey(KEY.rewardGetList), new List<int>());
         foreach (int getgoalid in rewardGetList)
         {
             if (getgoalid == goalid)
             {
-                flag = false;
+                notReceived = false;
                 break;
             }
         }
 
-        if (flag == true)
+        if (notReceived == true)
         {
             rewardGetList.Add(goalid);
             SaveData.SetList(KeyHelper.getKey(KEY.rewardGetList), rewardGetList);

@@ -94,7 +94,7 @@ public class tanmatuSelf : MonoBehaviour
         // size 21, since the longer English text needs the smaller font.
         switch (SystemScript.language)
         {
-            case 0:
+            case LANGUAGE.jp:
                 btns[0].transform.Find("Text").GetComponent<Text>().fontSize = 24;
                 btns[1].transform.Find("Text").GetComponent<Text>().fontSize = 24;
                 btns[2].transform.Find("Text").GetComponent<Text>().fontSize = 24;
@@ -179,7 +179,7 @@ public class tanmatuSelf : MonoBehaviour
                 kkNo.text = "No." + (i + 1);
                 switch (SystemScript.language)
                 {
-                    case 0:
+                    case LANGUAGE.jp:
                         kkTime.text = kirokuTime[i];
                         break;
                     default:
@@ -200,7 +200,7 @@ public class tanmatuSelf : MonoBehaviour
                 temobj.GetComponent<RectTransform>().sizeDelta = new Vector2(temobj.transform.Find("waku").GetComponent<Image>().rectTransform.sizeDelta.x, kirokuSize + (30 * (kkMessage.text.Length / 21)));
                 // Language 1 overrides the estimate above with about 45 characters per 25-unit
                 // line, and adds 23 per extra line to the row.
-                if (SystemScript.language == 1)
+                if (SystemScript.language == LANGUAGE.en)
                 {
                     kkMessage.rectTransform.sizeDelta = new Vector2(kkMessage.rectTransform.sizeDelta.x, 25 * ((kkMessage.text.Length / 45) + 1));
                     temobj.GetComponent<RectTransform>().sizeDelta = new Vector2(temobj.transform.Find("waku").GetComponent<Image>().rectTransform.sizeDelta.x, kirokuSize + (23 * (kkMessage.text.Length / 45)));
@@ -324,28 +324,22 @@ public class tanmatuSelf : MonoBehaviour
                 switch (id)
                 {
                     case 9:
-                        int num1 = SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0);
-                        plusHosoku = plusHosoku + num1 + "/5";
+                        plusHosoku = plusHosoku + SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0) + "/5";
                         break;
                     case 10:
-                        int num2 = SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0);
-                        plusHosoku = plusHosoku + num2 + "/10";
+                        plusHosoku = plusHosoku + SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0) + "/10";
                         break;
                     case 11:
-                        int num3 = SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0);
-                        plusHosoku = plusHosoku + num3 + "/20";
+                        plusHosoku = plusHosoku + SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0) + "/20";
                         break;
                     case 12:
-                        int num4 = SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0);
-                        plusHosoku = plusHosoku + num4 + "/50";
+                        plusHosoku = plusHosoku + SaveData.GetInt(GoalKeyHelper.getKey(GOALKEY.killEnemyNum), 0) + "/50";
                         break;
                     case 15:
-                        int num5 = SaveData.GetList<int>(GoalKeyHelper.getKey(GOALKEY.createItemNum), new List<int>()).Count;
-                        plusHosoku = plusHosoku + num5 + "/6";
+                        plusHosoku = plusHosoku + SaveData.GetList<int>(GoalKeyHelper.getKey(GOALKEY.createItemNum), new List<int>()).Count + "/6";
                         break;
                     case 16:
-                        int num6 = SaveData.GetList<int>(GoalKeyHelper.getKey(GOALKEY.releaseWarpPointTag), new List<int>()).Count;
-                        plusHosoku = plusHosoku + num6 + "/4";
+                        plusHosoku = plusHosoku + SaveData.GetList<int>(GoalKeyHelper.getKey(GOALKEY.releaseWarpPointTag), new List<int>()).Count + "/4";
                         break;
                     case 17:
                     case 18:
@@ -357,7 +351,7 @@ public class tanmatuSelf : MonoBehaviour
                 hosoku.text = plusHosoku;
                 switch (SystemScript.language)
                 {
-                    case 0:
+                    case LANGUAGE.jp:
                         reward.text = "[報酬]";
                         break;
                     default:
@@ -376,7 +370,7 @@ public class tanmatuSelf : MonoBehaviour
                 }
                 switch (SystemScript.language)
                 {
-                    case 0:
+                    case LANGUAGE.jp:
                         reward1num.text = tempg[i].reward1num + "個";
                         break;
                     default:
@@ -397,7 +391,7 @@ public class tanmatuSelf : MonoBehaviour
                     }
                     switch (SystemScript.language)
                     {
-                        case 0:
+                        case LANGUAGE.jp:
                             reward2num.text = tempg[i].reward2num + "個";
                             break;
                         default:
@@ -412,7 +406,7 @@ public class tanmatuSelf : MonoBehaviour
                     {
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 reward1.text = "ゲームクリア";
                                 break;
                             default:
@@ -437,7 +431,7 @@ public class tanmatuSelf : MonoBehaviour
                         temobj.transform.Find("Cleared").GetComponent<Text>().GetComponent<Text>().color = new Color(1f, 0, 0, 1f);
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 gobtn.transform.Find("Text").GetComponent<Text>().text = "報酬を受け取る";
                                 break;
                             default:
@@ -474,7 +468,7 @@ public class tanmatuSelf : MonoBehaviour
                             {
                                 switch (SystemScript.language)
                                 {
-                                    case 0:
+                                    case LANGUAGE.jp:
                                         gobtn.transform.Find("Text").GetComponent<Text>().text = "報酬受け取り済み";
                                         break;
                                     default:
@@ -527,7 +521,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 0:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "資源・アイテムの取得";
                                 break;
                             default:
@@ -539,7 +533,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 1:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "戦闘方法";
                                 break;
                             default:
@@ -551,7 +545,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 2:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "強化方法";
                                 break;
                             default:
@@ -563,7 +557,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 3:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "加工方法";
                                 break;
                             default:
@@ -575,7 +569,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 4:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "BATTERYとLIFE";
                                 break;
                             default:
@@ -587,7 +581,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 5:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "マップの使用方法";
                                 break;
                             default:
@@ -599,7 +593,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 7:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "アイテムレーダーの使用方法";
                                 break;
                             default:
@@ -611,7 +605,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 8:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "ワープポイントの使用方法";
                                 break;
                             default:
@@ -623,7 +617,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 9:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "資源・アイテムについて";
                                 break;
                             default:
@@ -635,7 +629,7 @@ public class tanmatuSelf : MonoBehaviour
                     case 10:
                         switch (SystemScript.language)
                         {
-                            case 0:
+                            case LANGUAGE.jp:
                                 tutoName.text = "強化方法（武器）";
                                 break;
                             default:
