@@ -1,6 +1,5 @@
 /// <summary>
-/// Values of SystemScript.language. Int constants, so callers compare them with the int directly
-/// or through an (int) cast.
+/// Values of SystemScript.language. Int constants, so callers compare them with the int directly.
 /// </summary>
 static class LANGUAGE
 {
